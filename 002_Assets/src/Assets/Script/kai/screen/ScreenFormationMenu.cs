@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class vhs_ScreenFormationMenu : vhs_ScreenBase
+{
+
+}

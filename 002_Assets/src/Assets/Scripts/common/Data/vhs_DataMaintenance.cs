@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class vhs_DataMaintenance  
+{
+	public static string maintenancemessage = string.Empty;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class vhs_ScreenCharacterMenu : vhs_ScreenBase
+{
+}

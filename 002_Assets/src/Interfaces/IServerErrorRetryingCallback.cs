@@ -1,0 +1,3 @@
+public interface IServerErrorRetryingCallback {
+	void OnServerErrorRetrying();
+}

@@ -1,0 +1,212 @@
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+
+/// @cond
+public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
+	private const int		_MAX_selectitem_NUM = 10;
+	private const string	_ScreenName = "JOB";
+	private List<string>	_selectitem;
+	private UIButton		_button_decide;
+	private UIButton		_Button_All;
+
+	private string[] _formation;
+
+	private Int32 _CommunicationsItemCount;
+	
+	string[] _SaleJobData;
+	int _sellprice;
+	int _sellpoint;
+	
+	private static Dictionary<string, int> uk;
+	private static Dictionary<string, int> ul;
+	/// @endcond
+
+	public cyvivan_ScreenJobDelete() {}
+	
+	public override void CreateScreen() {
+		
+		_usemask = false;
+		_nowscreen = cyvivan_ScreenController.SCREEN_ID.SCREEN_JOBDELETE;
+		_formation = cyvivan_DataPool.root.GetFormation();
+		_BUTTON_VIEW_NUM = 15;
+		InitializeJobList();
+		
+		_selectitem = new List<string>();
+		
+		for( int ii = 0; ii < _buttonnum; ii++ ) {
+			_icon[ii].SetLongPress( true );
+		}
+		
+		_button_decide = transform.Find("Camera/Anchor_Bottom/Panel_Bottom/Button_Decide").GetComponent< UIButton >();
+		_button_decide.isEnabled = false;
+		
+		_Button_All = transform.Find("Camera/Anchor_Bottom/Panel_Bottom/Button_All").gameObject.GetComponent< UIButton >();
+		_Button_All.isEnabled = false;
+		
+		UpdateJobList();
+		
+		base.CreateScreen();
+	}
+	
+	public override void UpdateJobList() {
+		
+		if( _buttonnum == 0 ) {
+			return;
+		}
+		
+		SortData();
+		
+		cyvivan_IconImage.SORT sort = GetIconBg();
+		
+		for( int ii = 0; ii < _buttonnum; ii++ ) {
+			
+			//	ƒAƒCƒRƒ“‰æ‘œ‚ÌXV
+			_icon[ii].SetImage( _jobdata[ii]._data.jobicon, 0 );
+			// ‘I‘ðó‘Ô
+			if( CheckFormationFromMusumeUnique( _jobdata[ii]._param.musume_unique ) ){
+				_icon[ii].SetFormed( _usemask );
+			} else {
+				int num = GetSelect( _jobdata[ii]._param.musume_unique );
+				if( num != 0 ) {
+					_icon[ii].SetSelectNumber( num );
+				} else if( _selectitem.Count >= _MAX_selectitem_NUM ){
+					_icon[ii].SetSelectNumber( 0 );
+				} else {
+					_icon[ii].ReleaseSelectNumber();
+				}
+			}
+			//	“ÁŽêƒAƒCƒRƒ“‚É‚·‚é.
+			bool isSpecialicon = cyvivan_DataPool.root.CheckSpecialJobForFestival( _jobdata[ii]._param.musume_unique, 0 );
+			_icon[ii].SetSpecial( isSpecialicon );
+			int iconnumid = GetIconNumber( _jobdata[ii] );
+			_icon[ii].SetNumber( sort, iconnumid );
+		}
+		
+		UpdateDecideButton();
+	}
+	
+	private int GetSelect( string uniqueid ) {
+		for( int jj = _selectitem.Count, ii = 0; ii < jj; ii++ ) {
+			if( _selectitem[ii] == uniqueid ) {
+				return ii + 1;
+			}
+		}
+		return 0;
+	}
+	
+	private void UpdateDecideButton() {
+		if( _selectitem.Count > 0 ) {
+			_button_decide.isEnabled = true;
+			_Button_All.isEnabled = true;
+		} else {
+			_button_decide.isEnabled = false;
+			_Button_All.isEnabled = false;
+		}
+	}
+	
+	private void UpdateSelect( string uniqueid ) {
+		if( _selectitem.Contains( uniqueid ) ) {
+			cyvivan_Controller.root.soundController.PlaySE( 2, false, 1f );
+			_selectitem.Remove( uniqueid );
+		} else {
+			if( _selectitem.Count >= _MAX_selectitem_NUM ) {
+				cyvivan_Controller.root.soundController.PlaySE( 5, false, 1f );
+				return;
+			}
+			cyvivan_Controller.root.soundController.PlaySE( 1, false, 1f );
+			_selectitem.Add( uniqueid );
+		}
+	}
+	
+	public override void ButtonClicked( string btnname ) {
+		
+		switch( btnname ) {
+		case "Button_Back":
+			cyvivan_Controller.root.screenController.SetScreen( cyvivan_ScreenController.SCREEN_ID.SCREEN_JOBMENU );
+			break;
+		case "Button_Sort":
+			base.ButtonClicked( btnname );	//•œ‹A
+			break;
+		case "Button_All":
+			_selectitem = new List<string>();
+			UpdateJobList();
+			break;
+		case "Button_Decide":
+			
+			cyvivan_DataDialogCommon.ReplaceTable[] replaceTable = { new cyvivan_DataDialogCommon.ReplaceTable( "$SELL_TEXT$", "JOB,0,0" )};
+			cyvivan_DataDialogCommon.SetCommonParam( cyvivan_DataDialogCommon.COMMON_ID.DIALOG_SELL, replaceTable );
+			cyvivan_DataCommon.root._selectitem = _selectitem;
+			cyvivan_Controller.root.dialogController.SetDialog( cyvivan_DialogController.DIALOG_ID.DIALOG_SELL, OnDeleteJob );
+			
+			break;
+		default:
+			int num = int.Parse( btnname.Substring(_BUTTON_LABEL.Length) );
+			if( CheckFormationFromMusumeUnique( _jobdata[num]._param.musume_unique ) ) {
+				cyvivan_Controller.root.soundController.PlaySE( 5, false, 1f );
+				return;
+			}
+			UpdateSelect( _jobdata[num]._param.musume_unique );
+			UpdateJobList();
+			break;
+		}
+	}
+
+	public void OnDeleteJob( string buttonname ) {
+		
+		switch( buttonname ) {
+		case "Button_No":
+			cyvivan_Controller.root.screenController.SetScreen( cyvivan_ScreenController.SCREEN_ID.SCREEN_JOBDELETE );
+			break;
+		case "Button_Yes":
+		//	‘IŠð‚µ‚½uniqueid‚©‚ç‚Ì”p–½‚ÌŽÀŽÀs
+			_SaleJobData = new string[_selectitem.Count];
+		
+			for( int ii = 0; ii < _selectitem.Count; ii++ ){
+				_SaleJobData[ii] = ( string )_selectitem[ii];
+			
+			}
+		
+			cyvivan_Controller.root.networkController.JobDataSale( _SaleJobData, onItemDataUpdate );
+			break;
+		}
+	}
+	
+	private void onItemDataUpdate( string result ){
+		Debug.Log( "onItemDataUpdate=" + result );
+		if( CheckNetworkError( result, null ) ) {
+			return;
+		}
+		
+			string sale = "卒業生と別れました";
+			cyvivan_DataDialogCommon.ReplaceTable[] replaceTable = { new cyvivan_DataDialogCommon.ReplaceTable( "$HELP_TEXT$", sale )};
+			cyvivan_DataDialogCommon.SetCommonParam( cyvivan_DataDialogCommon.COMMON_ID.DIALOG_HELP, replaceTable );			
+			
+			job_musume_sale_reward_t[] wSaleValue = DATAPOOL.root.job_musume_sale_result.reward;
+			int wvalueCoin = 0;
+			int wvaluePoint = 0;
+			for( int ii = 0; ii < wSaleValue.Length; ii++){
+				int wItemId = wSaleValue[ii].item_id;
+				int wItemNum = wSaleValue[ii].num;
+				if( wItemId == 999 ){
+					wvalueCoin += wItemNum;
+				}
+				if( wItemId == 997 ){
+					wvaluePoint += wItemNum;
+				}
+				
+			}
+			
+			cyvivan_DataCommon.root.totalCoinValue = wvalueCoin;
+			cyvivan_DataCommon.root.totalPointValue = wvaluePoint;
+			
+			cyvivan_Controller.root.dialogController.ReleaseDialog(cyvivan_DialogController.DIALOG_ID.DIALOG_SELL);		
+
+			cyvivan_Controller.root.dialogController.SetDialog( cyvivan_DialogController.DIALOG_ID.DIALOG_SELL_FINISH, null );				
+			cyvivan_Controller.root.screenController.SetScreen( cyvivan_ScreenController.SCREEN_ID.SCREEN_JOBDELETE );	
+		
+	}
+	
+}	
+
+/// @endcond
