@@ -57,7 +57,7 @@ public class vhs_ButtonController : MonoBehaviour {
                 {
                     return;
                 }
-                if(vhs_Controller.root.screenController.GetCurrentScreen() == vhs_ScreenController.SCREEN_ID.SCREEN_TITLE)
+                if(vhs_Controller.root.screenController.GetCurrentScreen() == vhs_ScreenController.SCREEN_ID.SCREEN_MAP)
                 {
                     return;
                 }

@@ -37,7 +37,7 @@ public class vhs_DialogItemUse : vhs_DialogBase
 	protected override void ButtonClicked(string btnname)
 	{
 		//コールバック
-		callback(btnname);
+		_listener(btnname);
 		//ダイアログを開放
 		vhs_Controller.root.dialogController.ReleaseDialog(vhs_DialogController.DIALOG_ID.DIALOG_ITEM_USE);
 	}

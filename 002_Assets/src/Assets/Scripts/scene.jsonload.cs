@@ -1,7 +1,6 @@
 using System.IO;
 using System.Net;
 using UnityEngine;
-using MobageUnity;
 
 
 public class loadandtext : MonoBehaviour, IServerResponseCallback, IServerResponseErrorCallback, IServerErrorRetryingCallback

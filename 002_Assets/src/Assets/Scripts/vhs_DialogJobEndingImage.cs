@@ -16,7 +16,7 @@ public class vhs_DialogJobEndingImage : vhs_DialogBase
 		
 		if(jobendingdata != null)
 		{
-			image.GetComponent<UITexture>().mainTexture = VGDownloader.DownloadManager.GetTextureLoader("st_" + jobendingdata.jobend_gra,string.Empty);
+			image.GetComponent<UITexture>().mainTexture = VGDownloader.DownloadManager.GetTextureLoader()("st_" + jobendingdata.jobend_gra,string.Empty);
 			image.GetComponent<UITexture>().MakePixelPerfect();
 		}
 		

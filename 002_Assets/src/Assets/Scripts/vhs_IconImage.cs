@@ -1,5 +1,5 @@
 using UnityEngine;
-using VGDownloader;
+using static VGDownloader;
 
 public class vhs_IconImage : MonoBehaviour {
 

@@ -112,7 +112,7 @@ public class vhs_ScreenJobDetail : vhs_ScreenBase
 		{
 			imageid = vhs_DataPool.root.GetMusumeImage();
 		}
-		transform.Find("Camera/AnchorC/Panel_Image/Texture").GetComponent<UITexture>().mainTexture = VGDownloader.DownloadManager.GetTextureLoader(imageid,string.Empty);
+		transform.Find("Camera/AnchorC/Panel_Image/Texture").GetComponent<UITexture>().mainTexture = VGDownloader.DownloadManager.GetTextureLoader()(imageid,string.Empty);
 		
 		if(vhs_DataCharacter.root._playername != string.Empty)
 		{
@@ -131,7 +131,7 @@ public class vhs_ScreenJobDetail : vhs_ScreenBase
 		if(_musumejob.jobnumber != 0)
 		{
 			string iconname = "jobstar_" + _musumejob.grade.ToString("D2");
-			transform.Find("Camera/Anchor/Panel_Menu/Go_Grade/Panel/Icon_Grade").GetComponent<UITexture>().mainTexture = VGDownloader.DownloadManager.GetTextureLoader(iconname,"icon_grade");
+			transform.Find("Camera/Anchor/Panel_Menu/Go_Grade/Panel/Icon_Grade").GetComponent<UITexture>().mainTexture = VGDownloader.DownloadManager.GetTextureLoader()(iconname,"icon_grade");
 			transform.Find("Camera/Anchor/Panel_Menu/Go_Grade/Panel/Icon_Grade").GetComponent<UITexture>().MakePixelPerfect();
 		}
 		else
@@ -171,7 +171,7 @@ public class vhs_ScreenJobDetail : vhs_ScreenBase
 			{
 				Debug.Log("icon_ability_:" + jobability.abilityicon);
 				string iconid = "icon_ability_" + jobability.abilityicon;
-				transform.Find("Camera/Anchor/Panel_Menu/Go_Ability/Panel_Icon/Ability").GetComponent<UITexture>().mainTexture = VGDownloader.DownloadManager.GetTextureLoader(iconid,string.Empty);
+				transform.Find("Camera/Anchor/Panel_Menu/Go_Ability/Panel_Icon/Ability").GetComponent<UITexture>().mainTexture = VGDownloader.DownloadManager.GetTextureLoader()(iconid,string.Empty);
 				transform.Find("Camera/Anchor/Panel_Menu/Go_Ability/Panel_Label/Label_Ability").gameObject.GetComponent<UILabel>().text = jobability.text;
 			}
 		}

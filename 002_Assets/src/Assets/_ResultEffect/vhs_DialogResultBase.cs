@@ -213,7 +213,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 		_jingleId = 0;
 		
 		Time.timeScale = 1.0f;
-		this.oz = listener;
+		this._listener = listener;
 		
 		vhs_Controller.root.mainStatus.RemoveBoard();
 		vhs_Controller.root.screenController.RemoveBackButton();	//戻るボタン
@@ -474,7 +474,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 		// イメージセット、表示
 		string sprite_name = _NAME_RESULT_BOARD_SPRITE[_typeResultBoard];
 		UITexture texture = _goResultBoard.GetComponent<UITexture>();
-		texture.mainTexture	= vhs.VGDownloader.DownloadManager.GetTextureLoader()(sprite_name,string.Empty);
+		texture.mainTexture	= VGDownloader.DownloadManager.GetTextureLoader()(sprite_name,string.Empty);
 
 		_goResultBoard.SetActive(false);
 	}
@@ -725,7 +725,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 		// 表示
 		string sprite_name = "icon_ability_" + _abilityIconName;
 		UITexture texture = _goAbilityIcon.GetComponent<UITexture>();
-		texture.mainTexture	= vhs.VGDownloader.DownloadManager.GetTextureLoader()(sprite_name,string.Empty);
+		texture.mainTexture	= VGDownloader.DownloadManager.GetTextureLoader()(sprite_name,string.Empty);
 
 		_goAbilityIcon.SetActive(true);
 
@@ -754,7 +754,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 		// 表示
 		string sprite_name = "icon_ability_" + _abilityIconName2;
 		UITexture texture = _goAbilityIcon2.GetComponent<UITexture>();
-		texture.mainTexture	= vhs.VGDownloader.DownloadManager.GetTextureLoader()(sprite_name,string.Empty);
+		texture.mainTexture	= VGDownloader.DownloadManager.GetTextureLoader()(sprite_name,string.Empty);
 
 		_goAbilityIcon2.SetActive(true);
 
@@ -1771,7 +1771,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 	private void CountUpMoney()
 	{
 		if(_isSkip) {
-			_goMoney.GetComponent<vhs.vhs_Number>().UpdateNumber( vhs_TextFunction.AddComma( _money ), vhs.vhs_Number.NumberColor.BASECOLOR );
+			_goMoney.GetComponent<vhs_Number>().UpdateNumber( vhs_TextFunction.AddComma( _money ), vhs_Number.NumberColor.BASECOLOR );
 
 			if(_isEffect) {
 				TweenScale.Begin(_goMoney, 0f, new Vector3(1,1,1));
@@ -1828,7 +1828,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 	private void OnUpdateCountUpMoney(double value)
 	{
 		int num = (int)value;
-		_goMoney.GetComponent<vhs.vhs_Number>().UpdateNumber( vhs_TextFunction.AddComma( num), vhs.vhs_Number.NumberColor.BASECOLOR );
+		_goMoney.GetComponent<vhs_Number>().UpdateNumber( vhs_TextFunction.AddComma( num), vhs_Number.NumberColor.BASECOLOR );
 		
 		int tmpMoney = _money;
 		
@@ -1843,7 +1843,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 	private void CountUpEventMoney()
 	{
 		if(_isSkip) {
-			_goEventMoney.GetComponent<vhs.vhs_Number>().UpdateNumber("+" + vhs_TextFunction.AddComma( _eventmoney), vhs.vhs_Number.NumberColor.BASECOLOR );
+			_goEventMoney.GetComponent<vhs_Number>().UpdateNumber("+" + vhs_TextFunction.AddComma( _eventmoney), vhs_Number.NumberColor.BASECOLOR );
 
 			if(_isEffect) {
 				TweenScale.Begin(_goEventMoney, 0f, new Vector3(1,1,1));
@@ -1895,7 +1895,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 	private void OnUpdateCountUpEventMoney(double value)
 	{
 		int num = (int)value;
-		_goEventMoney.GetComponent<vhs.vhs_Number>().UpdateNumber("+" + vhs_TextFunction.AddComma( num), vhs.vhs_Number.NumberColor.BASECOLOR );
+		_goEventMoney.GetComponent<vhs_Number>().UpdateNumber("+" + vhs_TextFunction.AddComma( num), vhs_Number.NumberColor.BASECOLOR );
 		
 		int tmpMoney = _eventmoney;
 		
@@ -1910,7 +1910,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 	private void CountUpGachaPoint()
 	{
 		if(_isSkip) {
-			_goGachapoint.GetComponent<vhs.vhs_Number>().UpdateNumber("+" + vhs_TextFunction.AddComma( _gachapoint), vhs.vhs_Number.NumberColor.BASECOLOR );
+			_goGachapoint.GetComponent<vhs_Number>().UpdateNumber("+" + vhs_TextFunction.AddComma( _gachapoint), vhs_Number.NumberColor.BASECOLOR );
 
 			if(_isEffect) {
 				TweenScale.Begin(_goGachapoint, 0f, new Vector3(1,1,1));
@@ -1962,7 +1962,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 	private void OnUpdateCountUpGachaPoint(double value)
 	{
 		int num = (int)value;
-		_goGachapoint.GetComponent<vhs.vhs_Number>().UpdateNumber("+" + vhs_TextFunction.AddComma( num), vhs.vhs_Number.NumberColor.BASECOLOR );
+		_goGachapoint.GetComponent<vhs_Number>().UpdateNumber("+" + vhs_TextFunction.AddComma( num), vhs_Number.NumberColor.BASECOLOR );
 		
 		int tmpMoney = _gachapoint;
 		

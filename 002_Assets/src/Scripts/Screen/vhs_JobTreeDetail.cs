@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using VGDownloader;
+using static VGDownloader;
 
 public class vhs_JobTreeDetail : vhs_ScreenBase {
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using VGDownloader;
+using static VGDownloader;
 using System.Collections.Generic;
 
 public class vhs_MapJobTree : MonoBehaviour {

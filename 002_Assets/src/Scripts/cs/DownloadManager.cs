@@ -6,7 +6,6 @@ using EVVELIA.Util;
 using VGThread = VGThreadUtil.VGThread;
 using Task = VGThreadUtil.UnityTask;
 using TaskHolder = VGThreadUtil.UnityTaskHolder;
-using TaskFuncHolder = VGThreadUtil.UnityFuncHolder;
 
 namespace EVVELIA
 {
@@ -88,7 +87,7 @@ namespace EVVELIA
 				// Downloading json file
 				do {
 					{
-						var requestContainer = new TaskFuncHolder<string>(() => webrequest.error);
+						var requestContainer = new VGThreadUtil.UnityFuncHolder<string>(() => webrequest.error);
 						Task.Exec(requestContainer);
 						errorStr = requestContainer.Result;
 					}
@@ -96,12 +95,12 @@ namespace EVVELIA
 					if (errorStr != null) {
 						Debug.LogError(errorStr);
 						
-						var requestContainer2 = new TaskFuncHolder<WWW>(() => new WWW(mCDNUrl + mFileName));
+						var requestContainer2 = new VGThreadUtil.UnityFuncHolder<WWW>(() => new WWW(mCDNUrl + mFileName));
 						Task.Exec(requestContainer2);
 						webrequest = requestContainer2.Result;
 						
 					} else {
-						var requestContainer3 = new TaskFuncHolder<bool>(() => webrequest.isDone);
+						var requestContainer3 = new VGThreadUtil.UnityFuncHolder<bool>(() => webrequest.isDone);
 						Task.Exec(requestContainer3);
 						isDone = requestContainer3.Result;
 					}
@@ -111,7 +110,7 @@ namespace EVVELIA
 				} while(isDone == false || errorStr != null) ;
 				
 				// get string array
-				var textContainer = new TaskFuncHolder<string>(() => webrequest.text);
+				var textContainer = new VGThreadUtil.UnityFuncHolder<string>(() => webrequest.text);
 				Task.Exec(textContainer);
 				var json = textContainer.Result;
 
@@ -121,7 +120,7 @@ namespace EVVELIA
 				Debug.Log ("AssetBundle ReleaseVersion:"+decoded.release_version);
 
 				// 次回バージョンが変わっていたら旧バージョンのChahceを削除する
-				var cleanCached = new TaskFuncHolder<bool>(() => {
+				var cleanCached = new VGThreadUtil.UnityFuncHolder<bool>(() => {
 					const string cacheKey = "assetversion";
 					
 					bool isNeedCacheClean = false;
@@ -156,7 +155,7 @@ namespace EVVELIA
 				mTotalNum = decoded.contents.Length;
 
 				{
-					var checkFreeSpace = new TaskFuncHolder<bool>(() => {
+					var checkFreeSpace = new VGThreadUtil.UnityFuncHolder<bool>(() => {
 						long needSpace = 0;
 							for (int i = 0; i < decoded.contents.Length; i++) {
 							var content	= decoded.contents[i];
@@ -186,7 +185,7 @@ namespace EVVELIA
 							var content	= decoded.contents[i];
 							string path = string.Format(pathFormat, mCDNUrl, content.name);
 							Debug.Log("AssetBundle path: " + path);
-							var reqContainer = new TaskFuncHolder<WWW>(() => WWW.LoadFromCacheOrDownload(path, content.version));
+							var reqContainer = new VGThreadUtil.UnityFuncHolder<WWW>(() => WWW.LoadFromCacheOrDownload(path, content.version));
 							Task.Exec(reqContainer);
 							var req = reqContainer.Result;
 							
@@ -194,26 +193,26 @@ namespace EVVELIA
 							isDone = false;
 
 							do {
-								var reqProgressContainer = new TaskFuncHolder<float>(() => req.progress);
+								var reqProgressContainer = new VGThreadUtil.UnityFuncHolder<float>(() => req.progress);
 								Task.Exec(reqProgressContainer);
 								mInProgress = (downloadCount + reqProgressContainer.Result) / bundleNum;
 								mProgressOne = reqProgressContainer.Result;
 
 								
-								var reqErrorContainer = new TaskFuncHolder<string>(() => req.error);
+								var reqErrorContainer = new VGThreadUtil.UnityFuncHolder<string>(() => req.error);
 								Task.Exec(reqErrorContainer);
 								reqError = reqErrorContainer.Result;
 
 								if (reqError != null) {
 									Debug.LogError(reqError);
-									reqContainer = new TaskFuncHolder<WWW>(() => WWW.LoadFromCacheOrDownload(path, content.version));
+									reqContainer = new VGThreadUtil.UnityFuncHolder<WWW>(() => WWW.LoadFromCacheOrDownload(path, content.version));
 									Task.Exec(reqContainer);
 									req = reqContainer.Result;
 								}
 								mGotFatalError = reqError ;
 								System.Threading.Thread.Sleep(10);
 								
-								var reqIsDoneContainer = new TaskFuncHolder<bool>(() => req.isDone);
+								var reqIsDoneContainer = new VGThreadUtil.UnityFuncHolder<bool>(() => req.isDone);
 								Task.Exec(reqIsDoneContainer);
 								isDone = reqIsDoneContainer.Result;
 								
@@ -226,7 +225,7 @@ namespace EVVELIA
 							
 							localDeviceFiles[i].name = content.name;
 							
-							var assetBundleContainer = new TaskFuncHolder<AssetBundle>(() => req.assetBundle);
+							var assetBundleContainer = new VGThreadUtil.UnityFuncHolder<AssetBundle>(() => req.assetBundle);
 							Task.Exec(assetBundleContainer);
 							localDeviceFiles[i].assetBundle = assetBundleContainer.Result;
 

@@ -75,9 +75,9 @@ public class vhs_DialogSerialCodeInput : vhs_DialogBase
 				break;
 		}
 
-         if (OnClickHandler != null)
+         if (_listener != null)
          {
-             OnClickHandler(buttonname);
+             _listener(buttonname);
 		}
     }
 

@@ -28,6 +28,7 @@ public class vhs_MainStatus : MonoBehaviour
     SUBMENU
   }
 
+  public static class STATUS_TYPE { public const int STATUS_ALL = 0, STATUS_BATTLE = 1; }  // UpdateViewParamStatus: 0=素のパラメータ 1=装備込み(対戦)
   public const int MAX_VALUE_NUM = 999;
   public GameObject _badgePrefab;
   private GameObject _barAp;

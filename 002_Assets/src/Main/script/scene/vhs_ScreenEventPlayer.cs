@@ -1390,15 +1390,15 @@ public class vhs_ScreenEventPlayer : vhs_ScreenBase
 		TweenScale.Begin( image,0,new Vector3( 300, 86, 1 ));
 		tws = TweenScale.Begin( image,.3f,new Vector3( 86, 86, 1 ));
 		tws.method = UITweener.Method.EaseIn;
-		tws.onFinished = delegate() {
+		tws.onFinished = delegate {
 			vhs_Controller.root.soundController.PlaySE(vhs_SoundController.SE_ID.SE_ABILITY_UP);
 			Vector3 pos = _player.GetBattleParamPosition(t);
 			twp = TweenPosition.Begin( abilityball[u][idx][n], 0.3f, new Vector3(pos.x,pos.y-8,pos.z) );
 			twp.method = UITweener.Method.EaseIn;
-			twp.onFinished = delegate() {
+			twp.onFinished = delegate {
 				TweenScale.Begin( abilityball[u][idx][n],0.1f,new Vector3( 2.1f, 2.3f, 1 ));
-				TweenScale.Begin( image,0.1f,new Vector3( 146, 86, 1 )).onFinished = delegate() {
-					TweenAlpha.Begin( abilityball[u][idx][n],0.2f,0f).onFinished = delegate() {
+				TweenScale.Begin( image,0.1f,new Vector3( 146, 86, 1 )).onFinished = delegate {
+					TweenAlpha.Begin( abilityball[u][idx][n],0.2f,0f).onFinished = delegate {
 						Destroy( abilityball[u][idx][n] );
 						abilityball[u][idx][n] = null;
 					};

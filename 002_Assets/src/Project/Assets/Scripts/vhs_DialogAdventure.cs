@@ -1,8 +1,7 @@
 using System;
 using LitJson;
 using UnityEngine;
-using VGDownloader;
-using MobageUnity;
+using static VGDownloader;
 
 public class vhs_DialogAdventure : vhs_DialogBase {
     private const int _CURSOR_STEP_0 = 0;

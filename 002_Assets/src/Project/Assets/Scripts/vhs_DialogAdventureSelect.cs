@@ -1,7 +1,7 @@
 using System;
 using LitJson;
 using UnityEngine;
-using VGDownloader;
+using static VGDownloader;
 
 public class vhs_DialogAdventureSelect : vhs_DialogBase {
     private const int MAX_SELECT_NUM = 3;
@@ -41,8 +41,8 @@ public class vhs_DialogAdventureSelect : vhs_DialogBase {
     }
 
     protected override void ButtonClicked( string buttonname ){
-        if( m_clickListener!= null ){
-            m_clickListener( buttonname );
+        if( _listener!= null ){
+            _listener( buttonname );
         }
     }
 }

@@ -1,8 +1,7 @@
 using System;
 using LitJson;
 using UnityEngine;
-using VGDownloader;
-using MobageUnity;
+using static VGDownloader;
 
 public class vhs_DialogApShortage : vhs_DialogBase {
     private const int _SHOP_AP_ID = 1;

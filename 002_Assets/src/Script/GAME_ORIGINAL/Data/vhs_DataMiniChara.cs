@@ -7,6 +7,7 @@ public class vhs_DataMiniChara
     private const int TUTORIAL_JOB_ID = 9999;						// チュートリアル用の職業ID
     private const int TUTORIAL_PARTS_TYPE = 3;						// ミニチュートリアル盾娘のパーツタイプ
     private const int TUTORIAL_PARTS_ID = 3100012;					// ミニチュートリアル塔娘の盾の上げ下げID
+    public enum MINICHARA_ORDER { NUM = 49 }						// ミニキャラの組み立てパーツ数
 
     // 指定したミニキャラのパーツIDからcsvデータを取得する
     public staticdata.parts GetMiniCharaPartsFromID(int id)

@@ -89,24 +89,24 @@ public class vhs_DialogBattleResult : vhs_DialogResultBase
 		_title = _data.theme_name;
 
 		//	吹き出しの文章【デフォルト】
-		_typeMessage = MESSAGE_TYPE.MESSAGE_0008_LOSE; // LOSE
+		_typeMessage = _TYPE_MESSAGE_BATTLE_LOSE; // LOSE
 
 		//	表彰ボード【デフォルト】
-		_typeResultBoard = TYPE_RESULT.TYPE_0007_LOSE; // ペーパー：負けた
+		_typeResultBoard = _TYPE_RESULT_SELECTION_LOSE; // ペーパー：負けた
 
 
 		//	成功した！勝った時のみイメージが変わる
 		if(vhs_DataBattle.root.battleResult.result == 1)// WIN WIN WIN WIN
 		{
-			_typeMessage     = MESSAGE_TYPE.MESSAGE_0007_WIN; // WIN
-			_typeResultBoard = TYPE_RESULT.TYPE_0008_WIN; // ペーパー：勝った
+			_typeMessage     = _TYPE_MESSAGE_BATTLE_WIN; // WIN
+			_typeResultBoard = _TYPE_RESULT_SELECTION_WIN; // ペーパー：勝った
 		}
 
 		//	引分けの勝ち
 		if(vhs_DataBattle.root.battleResult.result == 2)// DRAW DRAW DRAW DRAW
 		{
-			_typeMessage     = MESSAGE_TYPE.MESSAGE_0006_SAME; // DRAW ﾚﾂﾄｴｽｶﾚｰｼｮﾝ！
-			_typeResultBoard = TYPE_RESULT.TYPE_0009_SAME; // ペーパー：勝った（レツテスカレーション）
+			_typeMessage     = _TYPE_MESSAGE_BATTLE_PERFECT_WIN; // DRAW ﾚﾂﾄｴｽｶﾚｰｼｮﾝ！
+			_typeResultBoard = _TYPE_RESULT_SELECTION_PERFECT_WIN; // ペーパー：勝った（レツテスカレーション）
 		}
 
 		//	Powerに表示される画像

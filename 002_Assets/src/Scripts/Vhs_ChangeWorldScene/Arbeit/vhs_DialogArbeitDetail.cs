@@ -11,6 +11,7 @@ public class vhs_DialogArbeitDetail : vhs_DialogBase
 	private const string _ITEM_NAME = "Item_";
 	private const string _RATE_NAME = "Rate_";
 	private const int _MAX_ITEM_SLOT_NUM = 10;
+	private enum EVENT_SUCCESS { GREAT, SUCCESS, FAIL };	// 成功判定 (vhs_DataArbeit.success の値: 0=大成功 1=成功 2=失敗)
 	
 	private string[] _NAME_CHARACTERISTIC_ICON_SPRITE = new string[]{
 		

@@ -1,6 +1,4 @@
 using UnityEngine;
-using vhs;
-using vhs_App;
 
 public class vhs_GachaResult : vhs_DialogBase
 {

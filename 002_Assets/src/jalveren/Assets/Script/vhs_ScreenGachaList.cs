@@ -1,6 +1,4 @@
 using UnityEngine;
-using vhs;
-using vhs_App;
 using System.Collections.Generic;
 
 public class vhs_ScreenGachaList : vhs_ScreenBase

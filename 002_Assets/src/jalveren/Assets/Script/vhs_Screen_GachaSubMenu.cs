@@ -1,6 +1,4 @@
 using UnityEngine;
-using vhs;
-using vhs_App;
 
 public class vhs_Screen_GachaSubMenu : vhs_ScreenBase
 {

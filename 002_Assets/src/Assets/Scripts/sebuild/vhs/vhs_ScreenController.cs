@@ -376,6 +376,36 @@ public class vhs_ScreenController : MonoBehaviour
 		DEBUG_STATUS_CONTROLLER,
 	}
 
+	///////////////////////////////////////////////////////////////////////////////
+	// チュートリアルの段階（値はサーバの tutorial_step と同じ番号）
+	///////////////////////////////////////////////////////////////////////////////
+	public enum TUTORIAL_ID
+	{
+		TUTORIAL_03_WORK_SELECT = 3,			// 初仕事：アルバイト選択
+		TUTORIAL_04_WORK_PUZZLE,				// 初仕事：お勉強（パズル）
+		TUTORIAL_05_WORK_REWARD,				// 初仕事：報酬
+		TUTORIAL_06_WORK_EVALL,					// 初仕事：評価
+		TUTORIAL_07_THEMEBATTLE_SELECT,			// テーマバトル選択
+		TUTORIAL_08_THEMEBATTLE_COMP,			// テーマバトル終了
+		TUTORIAL_09_GRADUATION,					// 卒業
+		TUTORIAL_10_GRADUATION_COMP,			// 卒業後：新しい娘の名前
+		TUTORIAL_11_JOB_SELECT,					// ジョブでアルバイト選択
+		TUTORIAL_12_JOB_WORK_SELECT,			// ジョブでアルバイト
+		TUTORIAL_13_JOB_WORK_PUZZLE,			// ジョブでお勉強
+		TUTORIAL_14_JOB_WORK_REWARD,			// ジョブでお勉強：報酬
+		TUTORIAL_15_JOB_WORK_EVALL,				// ジョブでお勉強：評価
+		TUTORIAL_16_SKILL_TRAINING_SELECT,		// スキル特訓：選択
+		TUTORIAL_17_SKILL_TRAINING_PUZZLE,		// スキル特訓：パズル
+		TUTORIAL_18_SKILL_TRAINING_REWARD,		// スキル特訓：報酬
+		TUTORIAL_19_SKILL_TRAINING_EVALL,		// スキル特訓：評価
+		TUTORIAL_20_SKILL_TRAINING_COMP,		// スキル特訓終了
+		TUTORIAL_21_SHOP_GACHA,					// ガチャ
+		TUTORIAL_22_BATTLE_EQUIPMENT,			// 装備
+		TUTORIAL_23_THEMEBATTLE,				// テーマバトル
+		TUTORIAL_24_THEMEBATTLE_COMP,			// テーマバトル終了
+		TUTORIAL_26_FESTIVAL_MUSUME_MEET = 26,	// お祭り（女神大戦）
+	}
+
 	class InvokeScreenMap
 	{
 		public SCREEN_ID _id;					// 画面ID.

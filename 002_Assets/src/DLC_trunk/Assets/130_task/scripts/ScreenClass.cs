@@ -62,7 +62,7 @@ public class vhs_ScreenClass : vhs_ScreenBuildingBase
 		Destroy (transform.Find("Camera/Anchor/Panel_Menu").gameObject.GetComponent<UIDraggablePanel>());
 
 		_screenBg = transform.Find("Camera/Anchor/Panel_Bg").gameObject;
-		if (vhs_Controller.root.screenController.GetLastScreen()==vhs_ScreenController.SCREEN_ID.SCREEN_PUZZLEPLAY)
+		if (vhs_Controller.root.screenController.GetLastScreen()==vhs_ScreenController.SCREEN_ID.SCREEN_PUZZLE)
 		{
 			TweenAlpha.Begin(_screenBg, 0, 0);
 			TweenAlpha.Begin(_screenBg, 0.3f, 1);

@@ -102,9 +102,9 @@ public class vhs_DialogHelp : vhs_DialogBase
 			vhs_Controller.root.dialogController.ReleaseDialog( vhs_DialogController.DIALOG_ID.DIALOG_HELP );
 			break;
 		}
-		if( output != null )
+		if( _listener != null )
 		{
-			output( buttonname );
+			_listener( buttonname );
 		}
 		else
 		{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZennoNix;
 
 public class vhs_ScreenSubMenu : vhs_ScreenBase
 {

@@ -48,9 +48,9 @@ public class vhs_DialogSort : vhs_DialogBase
 
 	protected override void ButtonClicked( string buttonname )
 	{
-		if( oz!=null )
+		if( _listener!=null )
 		{
-			oz( buttonname );
+			_listener( buttonname );
 		}
 
 		switch( buttonname )

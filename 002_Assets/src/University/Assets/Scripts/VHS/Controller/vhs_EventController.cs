@@ -43,7 +43,7 @@ public class vhs_EventController
 
 		switch (currentscreen)
 		{
-        case vhs_ScreenController.SCREEN_ID.SCREEN_HOME:
+        case vhs_ScreenController.SCREEN_ID.SCREEN_MAP:
 
             talkevent_t tevent = vhs_DataPool.root.GetTalkEventFromType(1, -1);
             if (tevent != null && tevent.talk_id != null)

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using MobageUnity;
-using CommonData;
 
 public class vhs_ScreenDownloading : vhs_ScreenBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MobageUnity;
 
 public class vhs_ScreenInitialize : vhs_ScreenBase
 {

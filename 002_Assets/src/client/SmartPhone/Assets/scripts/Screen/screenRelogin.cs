@@ -1,6 +1,4 @@
 using UnityEngine;
-using CommonData;
-using MobageUnity;
 
 public class vhs_ScreenRelogin : vhs_ScreenBase
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CommonData;
-using MobageUnity;
 using LitJson;
 
 public class vhs_ScreenTop : MonoBehaviour

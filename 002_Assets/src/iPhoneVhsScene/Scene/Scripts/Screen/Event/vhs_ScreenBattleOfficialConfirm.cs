@@ -207,8 +207,8 @@ public class vhs_ScreenBattleOfficialConfirm : vhs_ScreenTweenActionBase
 
 		if(_versusAnime.isFinished){ return; }
 
-		if(state != State.STANDBY) return;
-		if(_versusAnime.phase != vhs_VersusAnimation.PHASE.LEFT_IN) return;
+		if(state != ACTION_STATE_END) return;
+		if(_versusAnime.phase != vhs_VersusAnimation._PHASE_ANIME_INIT) return;
 		
 		_versusAnime.SetNextPhase();
 	}

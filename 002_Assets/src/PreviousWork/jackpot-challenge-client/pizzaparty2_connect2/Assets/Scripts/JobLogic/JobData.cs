@@ -16,7 +16,7 @@ public class JobData : System.ICloneable {
 		_data = data;
 		_paramvalue = value;
 		_abilitytype = 0;
-		_abilitydata =  cyvivan_DataPool.root.GetAbilityDataFromID( _data.ability[ 0 ] );
+		_abilitydata =  vhs_DataPool.root.GetAbilityDataFromID( _data.ability[ 0 ] );
 		if( null != _abilitydata ){
 			_abilitytype = _abilitydata.ability_type;
 			_abilitysortparam[ _abilitytype ] = 99;

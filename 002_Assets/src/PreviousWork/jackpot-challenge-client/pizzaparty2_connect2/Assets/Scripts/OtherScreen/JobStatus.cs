@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class cyvivan_JobStatus : MonoBehaviour {
+public class vhs_JobStatus : MonoBehaviour {
 	private string				_id;
 	private int					_wait;
 	private bool				_isInitialize;
@@ -8,7 +8,7 @@ public class cyvivan_JobStatus : MonoBehaviour {
 	private GameObject			_image;
 	private GameObject			_cursor;
 	
-	public cyvivan_JobStatus() : base() {}
+	public vhs_JobStatus() : base() {}
 
 	public void Initialize(
 		string id,

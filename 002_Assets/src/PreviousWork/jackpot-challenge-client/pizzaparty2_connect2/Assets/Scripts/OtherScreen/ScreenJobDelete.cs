@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// @cond
-public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
+public class vhs_ScreenJobDelete : vhs_ScreenJobListBase {
 	private const int		_MAX_selectitem_NUM = 10;
 	private const string	_ScreenName = "JOB";
 	private List<string>	_selectitem;
@@ -22,13 +22,13 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 	private static Dictionary<string, int> ul;
 	/// @endcond
 
-	public cyvivan_ScreenJobDelete() {}
+	public vhs_ScreenJobDelete() {}
 	
 	public override void CreateScreen() {
 		
 		_usemask = false;
-		_nowscreen = cyvivan_ScreenController.SCREEN_ID.SCREEN_JOBDELETE;
-		_formation = cyvivan_DataPool.root.GetFormation();
+		_nowscreen = vhs_ScreenController.SCREEN_ID.SCREEN_JOBDELETE;
+		_formation = vhs_DataPool.root.GetFormation();
 		_BUTTON_VIEW_NUM = 15;
 		InitializeJobList();
 		
@@ -57,7 +57,7 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 		
 		SortData();
 		
-		cyvivan_IconImage.SORT sort = GetIconBg();
+		vhs_IconImage.SORT sort = GetIconBg();
 		
 		for( int ii = 0; ii < _buttonnum; ii++ ) {
 			
@@ -77,7 +77,7 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 				}
 			}
 			//	“ÁŽêƒAƒCƒRƒ“‚É‚·‚é.
-			bool isSpecialicon = cyvivan_DataPool.root.CheckSpecialJobForFestival( _jobdata[ii]._param.musume_unique, 0 );
+			bool isSpecialicon = vhs_DataPool.root.CheckSpecialJobForFestival( _jobdata[ii]._param.musume_unique, 0 );
 			_icon[ii].SetSpecial( isSpecialicon );
 			int iconnumid = GetIconNumber( _jobdata[ii] );
 			_icon[ii].SetNumber( sort, iconnumid );
@@ -107,14 +107,14 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 	
 	private void UpdateSelect( string uniqueid ) {
 		if( _selectitem.Contains( uniqueid ) ) {
-			cyvivan_Controller.root.soundController.PlaySE( 2, false, 1f );
+			vhs_Controller.root.soundController.PlaySE( 2, false, 1f );
 			_selectitem.Remove( uniqueid );
 		} else {
 			if( _selectitem.Count >= _MAX_selectitem_NUM ) {
-				cyvivan_Controller.root.soundController.PlaySE( 5, false, 1f );
+				vhs_Controller.root.soundController.PlaySE( 5, false, 1f );
 				return;
 			}
-			cyvivan_Controller.root.soundController.PlaySE( 1, false, 1f );
+			vhs_Controller.root.soundController.PlaySE( 1, false, 1f );
 			_selectitem.Add( uniqueid );
 		}
 	}
@@ -123,7 +123,7 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 		
 		switch( btnname ) {
 		case "Button_Back":
-			cyvivan_Controller.root.screenController.SetScreen( cyvivan_ScreenController.SCREEN_ID.SCREEN_JOBMENU );
+			vhs_Controller.root.screenController.SetScreen( vhs_ScreenController.SCREEN_ID.SCREEN_JOBMENU );
 			break;
 		case "Button_Sort":
 			base.ButtonClicked( btnname );	//•œ‹A
@@ -134,16 +134,16 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 			break;
 		case "Button_Decide":
 			
-			cyvivan_DataDialogCommon.ReplaceTable[] replaceTable = { new cyvivan_DataDialogCommon.ReplaceTable( "$SELL_TEXT$", "JOB,0,0" )};
-			cyvivan_DataDialogCommon.SetCommonParam( cyvivan_DataDialogCommon.COMMON_ID.DIALOG_SELL, replaceTable );
-			cyvivan_DataCommon.root._selectitem = _selectitem;
-			cyvivan_Controller.root.dialogController.SetDialog( cyvivan_DialogController.DIALOG_ID.DIALOG_SELL, OnDeleteJob );
+			vhs_DataDialogCommon.ReplaceTable[] replaceTable = { new vhs_DataDialogCommon.ReplaceTable( "$SELL_TEXT$", "JOB,0,0" )};
+			vhs_DataDialogCommon.SetCommonParam( vhs_DataDialogCommon.COMMON_ID.DIALOG_SELL, replaceTable );
+			vhs_DataCommon.root._selectitem = _selectitem;
+			vhs_Controller.root.dialogController.SetDialog( vhs_DialogController.DIALOG_ID.DIALOG_SELL, OnDeleteJob );
 			
 			break;
 		default:
 			int num = int.Parse( btnname.Substring(_BUTTON_LABEL.Length) );
 			if( CheckFormationFromMusumeUnique( _jobdata[num]._param.musume_unique ) ) {
-				cyvivan_Controller.root.soundController.PlaySE( 5, false, 1f );
+				vhs_Controller.root.soundController.PlaySE( 5, false, 1f );
 				return;
 			}
 			UpdateSelect( _jobdata[num]._param.musume_unique );
@@ -156,7 +156,7 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 		
 		switch( buttonname ) {
 		case "Button_No":
-			cyvivan_Controller.root.screenController.SetScreen( cyvivan_ScreenController.SCREEN_ID.SCREEN_JOBDELETE );
+			vhs_Controller.root.screenController.SetScreen( vhs_ScreenController.SCREEN_ID.SCREEN_JOBDELETE );
 			break;
 		case "Button_Yes":
 		//	‘IŠð‚µ‚½uniqueid‚©‚ç‚Ì”p–½‚ÌŽÀŽÀs
@@ -167,7 +167,7 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 			
 			}
 		
-			cyvivan_Controller.root.networkController.JobDataSale( _SaleJobData, onItemDataUpdate );
+			vhs_Controller.root.networkController.JobDataSale( _SaleJobData, onItemDataUpdate );
 			break;
 		}
 	}
@@ -179,8 +179,8 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 		}
 		
 			string sale = "卒業生と別れました";
-			cyvivan_DataDialogCommon.ReplaceTable[] replaceTable = { new cyvivan_DataDialogCommon.ReplaceTable( "$HELP_TEXT$", sale )};
-			cyvivan_DataDialogCommon.SetCommonParam( cyvivan_DataDialogCommon.COMMON_ID.DIALOG_HELP, replaceTable );			
+			vhs_DataDialogCommon.ReplaceTable[] replaceTable = { new vhs_DataDialogCommon.ReplaceTable( "$HELP_TEXT$", sale )};
+			vhs_DataDialogCommon.SetCommonParam( vhs_DataDialogCommon.COMMON_ID.DIALOG_HELP, replaceTable );			
 			
 			job_musume_sale_reward_t[] wSaleValue = DATAPOOL.root.job_musume_sale_result.reward;
 			int wvalueCoin = 0;
@@ -197,13 +197,13 @@ public class cyvivan_ScreenJobDelete : cyvivan_ScreenJobListBase {
 				
 			}
 			
-			cyvivan_DataCommon.root.totalCoinValue = wvalueCoin;
-			cyvivan_DataCommon.root.totalPointValue = wvaluePoint;
+			vhs_DataCommon.root.totalCoinValue = wvalueCoin;
+			vhs_DataCommon.root.totalPointValue = wvaluePoint;
 			
-			cyvivan_Controller.root.dialogController.ReleaseDialog(cyvivan_DialogController.DIALOG_ID.DIALOG_SELL);		
+			vhs_Controller.root.dialogController.ReleaseDialog(vhs_DialogController.DIALOG_ID.DIALOG_SELL);		
 
-			cyvivan_Controller.root.dialogController.SetDialog( cyvivan_DialogController.DIALOG_ID.DIALOG_SELL_FINISH, null );				
-			cyvivan_Controller.root.screenController.SetScreen( cyvivan_ScreenController.SCREEN_ID.SCREEN_JOBDELETE );	
+			vhs_Controller.root.dialogController.SetDialog( vhs_DialogController.DIALOG_ID.DIALOG_SELL_FINISH, null );				
+			vhs_Controller.root.screenController.SetScreen( vhs_ScreenController.SCREEN_ID.SCREEN_JOBDELETE );	
 		
 	}
 	

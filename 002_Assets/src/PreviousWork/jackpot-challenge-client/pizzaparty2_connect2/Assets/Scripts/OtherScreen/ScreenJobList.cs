@@ -5,29 +5,29 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// @cond
-public class cyvivan_ScreenJobList : cyvivan_ScreenJobListBase {
+public class vhs_ScreenJobList : vhs_ScreenJobListBase {
 	/// @cond
 	private static Dictionary<string, int> um;
 	/// @endcond
 
-	public cyvivan_ScreenJobList() {}
+	public vhs_ScreenJobList() {}
 
 	public override void CreateScreen() {
 
-		if( cyvivan_DataCharacter.root._joblistBack == cyvivan_ScreenController.SCREEN_ID.SCREEN_CHARACTERTOP ) {
-			cyvivan_Controller.root.mainStatus.SetBoard( "place_graduate" );
+		if( vhs_DataCharacter.root._joblistBack == vhs_ScreenController.SCREEN_ID.SCREEN_CHARACTERTOP ) {
+			vhs_Controller.root.mainStatus.SetBoard( "place_graduate" );
 		} else {
-			cyvivan_Controller.root.mainStatus.SetBoard( "place_list" );
+			vhs_Controller.root.mainStatus.SetBoard( "place_list" );
 		}
-		cyvivan_Controller.root.screenController.PlaceBoardEnabled( true );
+		vhs_Controller.root.screenController.PlaceBoardEnabled( true );
 
 		InitializeJobList();
 		UpdateJobList();
 
-		if( cyvivan_DataCharacter.root._useBackup ) {
-			_panelMenu.transform.localPosition = cyvivan_DataCharacter.root._jobPosition;
-			_panelMenu.GetComponent< UIPanel >().clipRange = cyvivan_DataCharacter.root._jobClipRange;
-			cyvivan_DataCharacter.root._useBackup = false;
+		if( vhs_DataCharacter.root._useBackup ) {
+			_panelMenu.transform.localPosition = vhs_DataCharacter.root._jobPosition;
+			_panelMenu.GetComponent< UIPanel >().clipRange = vhs_DataCharacter.root._jobClipRange;
+			vhs_DataCharacter.root._useBackup = false;
 		}
 
 		base.CreateScreen();
@@ -37,7 +37,7 @@ public class cyvivan_ScreenJobList : cyvivan_ScreenJobListBase {
 
 		switch( btnname ) {
 		case "Button_Back":
-			cyvivan_Controller.root.screenController.SetScreen( cyvivan_DataCharacter.root._joblistBack );
+			vhs_Controller.root.screenController.SetScreen( vhs_DataCharacter.root._joblistBack );
 			break;
 		case "Button_Sort":
 			base.ButtonClicked( btnname );	// •œ‹A
@@ -45,14 +45,14 @@ public class cyvivan_ScreenJobList : cyvivan_ScreenJobListBase {
 		default:
 			{
 				int id = int.Parse( btnname.Substring(_BUTTON_LABEL.Length) );
-				cyvivan_DataCharacter.root._jobPosition = _panelMenu.transform.localPosition;
-				cyvivan_DataCharacter.root._jobClipRange = _panelMenu.GetComponent< UIPanel >().clipRange;
-				cyvivan_DataCharacter.root._jobdetailScreen = cyvivan_ScreenController.SCREEN_ID.SCREEN_STATUS_JOB_MUSUME;
-				cyvivan_DataCharacter.root._jobdetailBack = cyvivan_ScreenController.SCREEN_ID.SCREEN_JOBLIST;
-				cyvivan_DataCharacter.root._musume = _jobdata[id]._param;
-				cyvivan_DataCharacter.root._musumejob = _jobdata[id]._data;
-				cyvivan_DataCharacter.root._playername = "";
-				cyvivan_Controller.root.screenController.SetScreen( cyvivan_ScreenController.SCREEN_ID.SCREEN_STATUS_JOB_MUSUME );
+				vhs_DataCharacter.root._jobPosition = _panelMenu.transform.localPosition;
+				vhs_DataCharacter.root._jobClipRange = _panelMenu.GetComponent< UIPanel >().clipRange;
+				vhs_DataCharacter.root._jobdetailScreen = vhs_ScreenController.SCREEN_ID.SCREEN_STATUS_JOB_MUSUME;
+				vhs_DataCharacter.root._jobdetailBack = vhs_ScreenController.SCREEN_ID.SCREEN_JOBLIST;
+				vhs_DataCharacter.root._musume = _jobdata[id]._param;
+				vhs_DataCharacter.root._musumejob = _jobdata[id]._data;
+				vhs_DataCharacter.root._playername = "";
+				vhs_Controller.root.screenController.SetScreen( vhs_ScreenController.SCREEN_ID.SCREEN_STATUS_JOB_MUSUME );
 			}
 			break;
 		}

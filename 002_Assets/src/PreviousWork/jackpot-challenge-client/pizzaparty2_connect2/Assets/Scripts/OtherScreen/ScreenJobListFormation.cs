@@ -4,7 +4,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class cyvivan_ScreenJobListFormation : cyvivan_ScreenJobListBase {
+public class vhs_ScreenJobListFormation : vhs_ScreenJobListBase {
 	private const int	_FORM_MAX	=  5;
 	private string[]	_select;
 	private int			_index;
@@ -12,11 +12,11 @@ public class cyvivan_ScreenJobListFormation : cyvivan_ScreenJobListBase {
 	private static Dictionary<string, int> ui;
 	/// @endcond
 
-	public cyvivan_ScreenJobListFormation() {}
+	public vhs_ScreenJobListFormation() {}
 
 	public override void CreateScreen() {
 
-		_index = (int)cyvivan_DataFormation.root.selectindex;
+		_index = (int)vhs_DataFormation.root.selectindex;
 		if( _index == 0 ) {
 			// ‰£‘jƒXƒƒbƒg‚Æ‚»‚êˆÈŠO‚Å”z’u‚ÌÝ’è‚ªˆÙ‚È‚é‚½‚ßABIndex‚ª0‚Ì‚Æ‚«ˆø‚©‚È‚¢‚Ü‚Ü‚É‚·‚é
 			transform.Find("Camera/Anchor/Panel_Menu/Button_Delete").gameObject.GetComponent< UIButton >().isEnabled = false;
@@ -27,7 +27,7 @@ public class cyvivan_ScreenJobListFormation : cyvivan_ScreenJobListBase {
 		for( int ii = 0; ii < _FORM_MAX; ii++ ) {
 			_select[ii] = "";
 		}
-		string[] formations = cyvivan_DataPool.root.GetFormation();
+		string[] formations = vhs_DataPool.root.GetFormation();
 		if( formations != null ) {
 			for( int ii = 0; ii < formations.Length; ii++ ) {
 				if( formations[ii] == null ) {
@@ -52,7 +52,7 @@ public class cyvivan_ScreenJobListFormation : cyvivan_ScreenJobListBase {
 			int num = NumberOf( _jobdata[ii]._param.musume_unique );
 			if( num != 0 ) {
 				if( --num == 0 ) {
-					num = cyvivan_DataBattleOfficial.root.eventEnumResult.eventTheme_found.theme_type;
+					num = vhs_DataBattleOfficial.root.eventEnumResult.eventTheme_found.theme_type;
 				}
 				_icon[ii].SetSelectNumber( num );
 				_icon[ii].SetMask();
@@ -67,12 +67,12 @@ public class cyvivan_ScreenJobListFormation : cyvivan_ScreenJobListBase {
 		return System.Array.IndexOf( _select, id ) + 1;
 	}
 
-	public void ButtonClicked( string btnname ) {
+	public override void ButtonClicked( string btnname ) {
 
-		int index = (int)cyvivan_DataFormation.root.selectindex;
+		int index = (int)vhs_DataFormation.root.selectindex;
 		switch( btnname ) {
 		case "Button_Back":
-			cyvivan_Controller.root.screenController.SetScreen( cyvivan_ScreenController.SCREEN_ID.SCREEN_BATTLE_OFFICIAL_FORMATION );
+			vhs_Controller.root.screenController.SetScreen( vhs_ScreenController.SCREEN_ID.SCREEN_BATTLE_OFFICIAL_FORMATION );
 			break;
 		case "Button_Sort":
 			base.ButtonClicked( btnname );			// •œ‹A
@@ -80,7 +80,7 @@ public class cyvivan_ScreenJobListFormation : cyvivan_ScreenJobListBase {
 		case "Button_Delete":
 			{
 				_select[index] = "";				//	”z’uíœ
-				cyvivan_Controller.root.networkController.SetFormation( _select, OnSetFormation );
+				vhs_Controller.root.networkController.SetFormation( _select, OnSetFormation );
 			}
 			break;
 		default:
@@ -91,14 +91,14 @@ public class cyvivan_ScreenJobListFormation : cyvivan_ScreenJobListBase {
 					return;
 				}
 				_select[_index] = unique;
-				cyvivan_Controller.root.networkController.SetFormation( _select, OnSetFormation );
+				vhs_Controller.root.networkController.SetFormation( _select, OnSetFormation );
 			}
 			break;
 		}
 	}
 
 	private void OnSetFormation( string result ) {
-		cyvivan_Controller.root.screenController.SetScreen( cyvivan_ScreenController.SCREEN_ID.SCREEN_BATTLE_OFFICIAL_FORMATION );
+		vhs_Controller.root.screenController.SetScreen( vhs_ScreenController.SCREEN_ID.SCREEN_BATTLE_OFFICIAL_FORMATION );
 	}
 
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using VGDownloader;
+using static VGDownloader;
 
 public class vhs_DebugAvatar : vhs_ScreenBase
 {

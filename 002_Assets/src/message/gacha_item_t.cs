@@ -1,0 +1,8 @@
+/// <summary>
+/// ガチャのおまけ
+/// </summary>
+public class gacha_item_t : IDataPool
+{
+	public int	id;
+	public int	num;
+}

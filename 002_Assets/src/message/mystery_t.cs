@@ -1,0 +1,6 @@
+/// <summary>
+/// 特訓中のミステリーイベント
+/// </summary>
+public class mystery_t : staticdata.mysteryGemEvent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 特訓終了(lesson/puzzle/end)のリクエスト
+/// </summary>
+public class puzzle_end_request_t : IDataPool
+{
+}

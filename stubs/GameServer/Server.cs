@@ -1,0 +1,238 @@
+// Stand-in for the game's server: the client's JSON-RPC protocol, app-info, asset lists and bundles on 127.0.0.1.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+	// one RPC call: params as sent, the data element (5th entry) and the player of the session
+	public class Call
+	{
+		public string Method;
+		public JArray Params;
+		public JToken Data;
+		public Session Session;
+		public JObject Player;
+		public JObject User { get { return (JObject)Player["userdata"]; } }
+	}
+
+	public class Session
+	{
+		public string Token;
+		public string SignIn;
+	}
+
+	public partial class Server
+	{
+		public JObject State;		// state.json: players by sign-in id, templates of a new player and girl
+		public JObject Master;		// master.json: tables, talk scripts, asset lists
+		public string Maintenance;	// when set, every call answers rc_maintenance with this message
+		public int Port;
+		public readonly Dictionary<string, Func<Call, JObject>> Methods = new Dictionary<string, Func<Call, JObject>>();
+		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
+		readonly protocol.crypt_AES_RJ256 cipher = new jsonStreamCrypting.vhscrypter();
+		HttpListener listener;
+
+		public Server()
+		{
+			RegisterBoot();
+		}
+
+		// state.json is read from stateFile, master.json from the same folder
+		public void Start(int port, string stateFile)
+		{
+			State = JObject.Parse(File.ReadAllText(stateFile));
+			Master = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(stateFile)), "master.json")));
+			Port = port;
+			listener = new HttpListener();
+			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			listener.Start();
+			new Thread(Loop) { IsBackground = true }.Start();
+			Console.WriteLine("GameServer listening on http://127.0.0.1:" + port + "/");
+		}
+
+		public void Stop()
+		{
+			listener.Close();
+		}
+
+		public static int FreePort()
+		{
+			var l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return port;
+		}
+
+		public JObject Player(string signIn)
+		{
+			return State["players"][signIn] as JObject;
+		}
+
+		public JObject PlayerByUid(string uid)
+		{
+			return ((JObject)State["players"]).Properties().Select(p => (JObject)p.Value).FirstOrDefault(p => (string)p["userdata"]["uid"] == uid);
+		}
+
+		void Loop()
+		{
+			while (listener.IsListening)
+			{
+				HttpListenerContext ctx;
+				try { ctx = listener.GetContext(); }
+				catch (Exception) { return; }
+				try { Serve(ctx); }
+				catch (Exception ex)
+				{
+					Console.WriteLine(ex);
+					ctx.Response.StatusCode = 500;
+				}
+				ctx.Response.Close();
+			}
+		}
+
+		void Serve(HttpListenerContext ctx)
+		{
+			string path = ctx.Request.Url.AbsolutePath;
+			string root = "http://" + ctx.Request.Url.Authority + "/";
+			string text = null;
+			byte[] bytes = null;
+			if (ctx.Request.HttpMethod == "POST")
+			{
+				using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
+					text = Rpc(reader.ReadToEnd());
+			}
+			else if (path.EndsWith("_AOS.json"))
+			{
+				text = new JObject { ["url"] = root + "rpc", ["aurl"] = root + "assets/", ["webviewurl"] = root + "web/", ["appreview"] = 0 }.ToString(Formatting.None);
+			}
+			else if (path.StartsWith("/assets/"))
+			{
+				string name = path.Substring(8);
+				JObject lists = (JObject)Master["assets"];
+				if (lists[name] != null)
+					text = lists[name].ToString(Formatting.None);
+				else if (name.EndsWith(".Android.unity3d") && lists.Values().Any(l => l["contents"].Any(c => (string)c["name"] + ".Android.unity3d" == name)))
+					bytes = Encoding.ASCII.GetBytes("UnityWeb placeholder " + name);
+			}
+			else if (path.StartsWith("/web/"))
+			{
+				text = "<html><body>" + WebUtility.HtmlEncode(path.Substring(5) + ctx.Request.Url.Query) + "</body></html>";
+			}
+			if (text != null)
+				bytes = Encoding.UTF8.GetBytes(text);
+			if (bytes == null)
+			{
+				Console.WriteLine("not found: " + ctx.Request.HttpMethod + " " + path);
+				ctx.Response.StatusCode = 404;
+				return;
+			}
+			ctx.Response.ContentLength64 = bytes.Length;
+			ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+		}
+
+		// body "appver,a,Base64(cipher(json))" -> Base64(cipher({"id":..,"result":{..}}))
+		string Rpc(string body)
+		{
+			string[] parts = body.Split(new[] { ',' }, 3);
+			JObject req = JObject.Parse(cipher.Decrypt(parts[2]).TrimEnd('\0'));
+			string method = (string)req["method"];
+			JObject result;
+			lock (State)
+				result = Dispatch(method, req["params"] as JArray ?? new JArray());
+			Console.WriteLine(method + " -> " + result["result_code"]["ID"]);
+			return cipher.Encrypt(new JObject { ["id"] = req["id"], ["result"] = result }.ToString(Formatting.None));
+		}
+
+		JObject Dispatch(string method, JArray prm)
+		{
+			Func<Call, JObject> handler;
+			if (!Methods.TryGetValue(method, out handler))
+			{
+				Console.WriteLine("unknown method: " + method);
+				return Error("rc_unknown_method", "unknown method " + method);
+			}
+			var call = new Call { Method = method, Params = prm, Data = prm.Count > 4 ? prm[4] : null };
+			if (!method.StartsWith("session/mobage/"))
+			{
+				if (Maintenance != null)
+					return Error("rc_maintenance", Maintenance);
+				string sid = prm.Count > 1 ? (string)prm[1] : null;
+				if (sid == null || !sessions.TryGetValue(sid, out call.Session) || call.Session.SignIn == null)
+					return Error("rc_not_login", "ログインしてください");
+				call.Player = Player(call.Session.SignIn);
+				if (call.Player == null && method != "session/createuserdata")
+					return Error("rc_not_login", "ユーザーデータがありません");
+			}
+			if (call.Player != null)
+				Touch(call.Player);
+			JObject result = handler(call);
+			if (result["result_code"] == null)
+				result["result_code"] = Code("rc_normal", "");
+			if (call.Player != null && result["userdata"] == null)
+				result["userdata"] = call.User.DeepClone();
+			return result;
+		}
+
+		public static JObject Code(string id, string message)
+		{
+			return new JObject { ["ID"] = id, ["message"] = message };
+		}
+
+		public static JObject Error(string id, string message)
+		{
+			return new JObject { ["result_code"] = Code(id, message) };
+		}
+
+		public static long Now()
+		{
+			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		}
+
+		// before each call: AP recovers one point per ap.interval seconds up to ap.maximum; ap.nowtime is the server's clock
+		void Touch(JObject player)
+		{
+			long now = Now();
+			JObject ap = (JObject)player["userdata"]["ap"];
+			long last = (long?)player["ap_stamp"] ?? now;
+			int current = (int)ap["current"], maximum = (int)ap["maximum"], interval = (int)ap["interval"];
+			long steps = interval > 0 ? (now - last) / interval : 0;
+			if (current + steps >= maximum)
+			{
+				if (current < maximum)
+					ap["current"] = maximum;
+				player["ap_stamp"] = now;
+			}
+			else
+			{
+				ap["current"] = current + steps;
+				player["ap_stamp"] = last + steps * interval;
+			}
+			ap["nowtime"] = now;
+			player["userdata"]["present_count"] = ((JArray)player["presents"]).Count;
+		}
+
+		public JArray Table(string name)
+		{
+			return Master["tables"][name] as JArray ?? new JArray();
+		}
+
+		public static void AddItem(JObject user, int itemId, int num)
+		{
+			JArray items = (JArray)user["item"];
+			JToken item = items.FirstOrDefault(i => (int)i["item_id"] == itemId);
+			if (item == null)
+				items.Add(new JObject { ["item_id"] = itemId, ["num"] = num });
+			else
+				item["num"] = (int)item["num"] + num;
+		}
+	}
+}

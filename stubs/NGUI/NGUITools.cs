@@ -1,0 +1,40 @@
+// Stand-in for NGUI 2.x (Tasharen): NGUITools helpers the game calls.
+using UnityEngine;
+
+static public class NGUITools
+{
+	static public GameObject AddChild (GameObject parent)
+	{
+		GameObject go = new GameObject();
+		if (parent != null)
+		{
+			Transform t = go.transform;
+			t.parent = parent.transform;
+			t.localPosition = Vector3.zero;
+			t.localScale = Vector3.one;
+			go.layer = parent.layer;
+		}
+		return go;
+	}
+
+	static public GameObject AddChild (GameObject parent, GameObject prefab)
+	{
+		GameObject go = Object.Instantiate(prefab) as GameObject;
+		if (go != null && parent != null)
+		{
+			Transform t = go.transform;
+			t.parent = parent.transform;
+			t.localPosition = Vector3.zero;
+			t.localScale = Vector3.one;
+			go.layer = parent.layer;
+		}
+		return go;
+	}
+
+	static public void SetLayer (GameObject go, int layer)
+	{
+		go.layer = layer;
+		Transform t = go.transform;
+		for (int i = 0; i < t.childCount; ++i) SetLayer(t.GetChild(i).gameObject, layer);
+	}
+}

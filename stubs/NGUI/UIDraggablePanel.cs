@@ -1,0 +1,6 @@
+// Stand-in for NGUI 2.x (Tasharen): UIDraggablePanel (the game only enables, disables or destroys it).
+using UnityEngine;
+
+public class UIDraggablePanel : MonoBehaviour
+{
+}
