@@ -7,6 +7,7 @@ namespace GameServer
 {
 	public partial class Server
 	{
+		// every reply also carries result_code and the player's whole userdata (Dispatch adds them)
 		void RegisterBoot()
 		{
 			Methods["session/mobage/oauth2pass1"] = OAuthPass1;

@@ -112,7 +112,7 @@ namespace GameServer
 			}
 			else if (path.EndsWith("_AOS.json"))
 			{
-				text = new JObject { ["url"] = root + "rpc", ["aurl"] = root + "assets/", ["webviewurl"] = root + "web/", ["appreview"] = 0 }.ToString(Formatting.None);
+				text = new JObject { ["url"] = root + "rpc", ["aurl"] = root + "assets/", ["webviewurl"] = root + "webview/", ["appreview"] = 0 }.ToString(Formatting.None);
 			}
 			else if (path.StartsWith("/assets/"))
 			{
@@ -123,9 +123,9 @@ namespace GameServer
 				else if (name.EndsWith(".Android.unity3d") && lists.Values().Any(l => l["contents"].Any(c => (string)c["name"] + ".Android.unity3d" == name)))
 					bytes = Encoding.ASCII.GetBytes("UnityWeb placeholder " + name);
 			}
-			else if (path.StartsWith("/web/"))
+			else if (path.StartsWith("/webview/"))
 			{
-				text = "<html><body>" + WebUtility.HtmlEncode(path.Substring(5) + ctx.Request.Url.Query) + "</body></html>";
+				text = "<html><body>" + WebUtility.HtmlEncode(path.Substring(9) + ctx.Request.Url.Query) + "</body></html>";
 			}
 			if (text != null)
 				bytes = Encoding.UTF8.GetBytes(text);

@@ -5,8 +5,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
 	public static class Application
 	{
 		internal static readonly List<string> s_openedUrls = new List<string>();
@@ -15,20 +13,12 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return true; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		public static string loadedLevelName { get; private set; } = "";
-		public static int loadedLevel { get { return SceneIndex.SceneNumber(loadedLevelName); } }
 		public static bool isQuitting { get; private set; }
-		public static string version { get { return "1.0"; } }
-		public static string bundleIdentifier { get { return "jp.vhs.client"; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static string persistentDataPath { get { return DataDir("persistent"); } }
 		public static string temporaryCachePath { get { return DataDir("cache"); } }
-		public static string dataPath { get { return Resources.Root; } }
-		public static string streamingAssetsPath { get { return Path.Combine(Resources.Root, "StreamingAssets"); } }
+		// beside the PlayerPrefs file
 		static string DataDir(string sub)
 		{
 			string d = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath)), "vhs_" + sub);
@@ -52,7 +42,6 @@ namespace UnityEngine
 			s_pendingLevel = name;
 			s_pendingOp = null;
 		}
-		public static void LoadLevel(int index) { LoadLevel(SceneIndex.SceneName(index)); }
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			AsyncOperation op = new AsyncOperation();
@@ -60,7 +49,6 @@ namespace UnityEngine
 			s_pendingOp = op;
 			return op;
 		}
-		public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(SceneIndex.SceneName(index)); }
 
 		// end of frame: a requested load happens (an async one once allowSceneActivation is set)
 		internal static void EndOfFrame()
@@ -93,9 +81,7 @@ namespace UnityEngine
 			foreach (GameObject g in Engine.Roots())
 				if (!g.m_dontDestroy) Engine.DestroyNow(g);
 			loadedLevelName = name;
-			Time.LevelLoaded();
 			SceneIndex.BuildScene(name);
-			foreach (GameObject g in Engine.Roots()) Messages.Send(g, "OnLevelWasLoaded", loadedLevel, true);
 		}
 	}
 

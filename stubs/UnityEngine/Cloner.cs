@@ -42,7 +42,6 @@ namespace UnityEngine
 			g.m_fromIndex = src.m_fromIndex;
 			g.m_placeholder = src.m_placeholder;
 			g.layer = src.layer;
-			g.tag = src.tag;
 			g.hideFlags = src.hideFlags;
 			map[src] = g;
 			map[src.transform] = g.transform;

@@ -12,8 +12,6 @@ namespace UnityEngine
 		internal readonly float m_seconds;
 		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -21,7 +19,6 @@ namespace UnityEngine
 		internal float m_progress;
 		public bool isDone { get { return m_done; } }
 		public float progress { get { return m_progress; } }
-		public int priority { get; set; }
 		public bool allowSceneActivation { get; set; } = true;
 	}
 
@@ -29,13 +26,11 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_owner;
 		internal string m_method;
-		internal IEnumerator m_root;
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_finished;
 		internal object m_wait;
 		internal float m_resumeAt;
 		internal int m_waitFrame;
-		internal bool IsFinished { get { return m_finished; } }
 
 		internal void Advance()
 		{
@@ -79,7 +74,7 @@ namespace UnityEngine
 
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator e, string method)
 		{
-			Coroutine c = new Coroutine { m_owner = owner, m_method = method, m_root = e };
+			Coroutine c = new Coroutine { m_owner = owner, m_method = method };
 			if (e == null) { c.m_finished = true; return c; }
 			if (!owner.gameObject.activeInHierarchy || owner.m_destroyed)
 			{
@@ -98,12 +93,6 @@ namespace UnityEngine
 			foreach (Coroutine c in s_list.ToArray())
 				if (c.m_owner == (object)owner && c.m_method == method) Finish(c);
 		}
-		internal static void Stop(MonoBehaviour owner, IEnumerator e)
-		{
-			foreach (Coroutine c in s_list.ToArray())
-				if (c.m_owner == (object)owner && c.m_root == e) Finish(c);
-		}
-		internal static void Stop(Coroutine c) { if (c != null) Finish(c); }
 		internal static void StopAll(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_list.ToArray())

@@ -9,7 +9,7 @@ namespace UnityEngine
 	internal static class Engine
 	{
 		static readonly List<GameObject> s_roots = new List<GameObject>();
-		static readonly List<KeyValuePair<Object, float>> s_pendingDestroy = new List<KeyValuePair<Object, float>>();
+		static readonly List<Object> s_pendingDestroy = new List<Object>();
 
 		internal static void AddRoot(GameObject g) { if (!s_roots.Contains(g)) s_roots.Add(g); }
 		internal static void RemoveRoot(GameObject g) { s_roots.Remove(g); }
@@ -82,11 +82,9 @@ namespace UnityEngine
 			if (b.m_enabled && !b.m_onEnableCalled && !b.m_destroyed && c.m_gameObject.activeInHierarchy) CallEnable(b);
 		}
 
-		internal static void ScheduleDestroy(Object obj) { ScheduleDestroy(obj, 0); }
-		internal static void ScheduleDestroy(Object obj, float delay)
+		internal static void ScheduleDestroy(Object obj)
 		{
-			if (ReferenceEquals(obj, null)) return;
-			s_pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+			if (!ReferenceEquals(obj, null)) s_pendingDestroy.Add(obj);
 		}
 		internal static void DestroyNow(Object obj)
 		{
@@ -139,7 +137,6 @@ namespace UnityEngine
 			}
 			List<Behaviour> list = AllBehaviours();
 			foreach (Behaviour b in list) if (b.m_started && Running(b)) Messages.Call(b, "Update");
-			Invokes.Step();
 			Coroutines.Step();
 			foreach (Behaviour b in list) if (b.m_started && Running(b)) Messages.Call(b, "LateUpdate");
 			foreach (Behaviour b in list) if (b.m_started && Running(b)) Messages.Call(b, "OnGUI");
@@ -154,16 +151,14 @@ namespace UnityEngine
 			s_roots.Clear();
 			s_pendingDestroy.Clear();
 			Coroutines.Clear();
-			Invokes.Clear();
 		}
 		internal static void EndOfFrameDestroys()
 		{
 			for (int guard = 0; guard < 10 && s_pendingDestroy.Count > 0; guard++)
 			{
-				List<KeyValuePair<Object, float>> due = s_pendingDestroy.FindAll(p => p.Value <= Time.time);
-				if (due.Count == 0) break;
-				s_pendingDestroy.RemoveAll(p => p.Value <= Time.time);
-				foreach (KeyValuePair<Object, float> p in due) DestroyNow(p.Key);
+				Object[] due = s_pendingDestroy.ToArray();
+				s_pendingDestroy.Clear();
+				foreach (Object o in due) DestroyNow(o);
 			}
 		}
 	}
@@ -245,29 +240,6 @@ namespace UnityEngine
 				Invoke(c, m, value);
 			}
 			return got;
-		}
-	}
-
-	internal static class Invokes
-	{
-		class Entry { public MonoBehaviour owner; public string name; public float at, repeat; }
-		static readonly List<Entry> s_list = new List<Entry>();
-		internal static void Add(MonoBehaviour o, string name, float t, float repeat)
-		{
-			s_list.Add(new Entry { owner = o, name = name, at = Time.time + t, repeat = repeat });
-		}
-		internal static void Cancel(MonoBehaviour o, string name) { s_list.RemoveAll(e => e.owner == (object)o && (name == null || e.name == name)); }
-		internal static void Clear() { s_list.Clear(); }
-		internal static bool IsInvoking(MonoBehaviour o, string name) { return s_list.Exists(e => e.owner == (object)o && e.name == name); }
-		internal static void Step()
-		{
-			foreach (Entry e in s_list.ToArray())
-			{
-				if (e.owner.m_destroyed) { s_list.Remove(e); continue; }
-				if (Time.time < e.at || !e.owner.gameObject.activeInHierarchy) continue;
-				if (e.repeat > 0) e.at += e.repeat; else s_list.Remove(e);
-				Messages.Call(e.owner, e.name);
-			}
 		}
 	}
 

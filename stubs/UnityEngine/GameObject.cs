@@ -12,15 +12,10 @@ namespace UnityEngine
 		internal bool m_template;      // prefab template: never live (no Awake/Update)
 		internal bool m_fromIndex;     // built from the scene/prefab index: stands for prefab art
 		internal bool m_placeholder;   // created on demand as a missing piece of prefab art
-		internal bool m_pendingDestroy;
 		Transform m_transform;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool template)
 		{
 			this.name = name;
@@ -34,8 +29,6 @@ namespace UnityEngine
 		public Transform transform { get { return m_transform; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
-		public bool isStatic { get; set; }
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
 		{
@@ -46,7 +39,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		internal bool IsLive { get { return !m_template && !m_destroyed; } }
 
 		public void SetActive(bool value)
@@ -58,27 +50,17 @@ namespace UnityEngine
 			if (value) Engine.Activate(this);
 			else Engine.Deactivate(this);
 		}
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform c in m_transform.m_children.ToArray()) c.gameObject.SetActiveRecursively(value);
-			SetActive(value);
-		}
 
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = this;
 			m_components.Add(c);
-			if (type == typeof(Transform) || c is Transform) return c;
+			if (c is Transform) return c;
 			if (IsLive) Engine.ComponentAdded(c);
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string className)
-		{
-			Type t = TypeFinder.Find(className);
-			return t == null ? null : AddComponent(t);
-		}
 
 		internal Component FindComponent(Type type)
 		{
@@ -99,12 +81,6 @@ namespace UnityEngine
 				&& type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (c.GetType().Name == type && !c.m_destroyed) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> r = new List<Component>();
@@ -134,7 +110,6 @@ namespace UnityEngine
 			Collect(type, includeInactive, r);
 			return r.ToArray();
 		}
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
 			return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
@@ -157,9 +132,6 @@ namespace UnityEngine
 			if (!got && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool got = Broadcast(methodName, value);
@@ -172,13 +144,6 @@ namespace UnityEngine
 			bool got = Messages.Send(this, methodName, value, true);
 			foreach (Transform ch in m_transform.m_children.ToArray()) got |= ch.gameObject.Broadcast(methodName, value);
 			return got;
-		}
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool got = false;
-			for (Transform t = m_transform; t != null; t = t.m_parent) got |= Messages.Send(t.gameObject, methodName, value, true);
-			if (!got && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver! (" + name + ")");
 		}
 
 		public static GameObject Find(string name)
@@ -235,13 +200,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject r in Engine.Roots())
-				foreach (Transform t in r.transform.AllBelow())
-					if (t.gameObject.tag == tag && t.gameObject.activeInHierarchy) return t.gameObject;
-			return null;
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 	}
 }

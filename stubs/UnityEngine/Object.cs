@@ -25,11 +25,8 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && IsNull(this)); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return GetHashCode(); }
 
 		public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj); }
-		public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
@@ -45,7 +42,6 @@ namespace UnityEngine
 			t.rotation = rotation;
 			return o;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 
 		public static Object FindObjectOfType(Type type)
 		{
@@ -54,16 +50,5 @@ namespace UnityEngine
 			return null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> r = new List<Object>();
-			foreach (Component c in Engine.AllLiveComponents())
-				if (type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy) r.Add(c);
-			return r.ToArray();
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
-		}
 	}
 }

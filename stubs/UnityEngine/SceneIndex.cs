@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine (Unity 4.x engine API): builds scenes and prefab templates from the plain-text index.
 //
 // Index format (UTF-8, one statement a line; blank lines and lines starting with '#' are ignored; leading spaces are ignored):
-//   scene NAME            starts a scene block (Application.LoadLevel(NAME)); scene numbers follow the order in the file
+//   scene NAME            starts a scene block (Application.LoadLevel(NAME))
 //   prefab PATH           starts a prefab block, loaded by Resources.Load(PATH), e.g. "prefab Prefabs/Screen/Screen_Title"
 //   object PATH           selects (creating when missing) the object at PATH, segments split by '/', e.g. "UI Root/Camera/Panel";
 //                         in a prefab block the first segment is the prefab's root object
@@ -79,13 +79,6 @@ namespace UnityEngine
 		static string FirstWord(string l) { int s = l.IndexOf(' '); return s < 0 ? l : l.Substring(0, s); }
 		static Block Find(string kind, string name) { return Blocks.Find(b => b.kind == kind && b.name == name); }
 
-		internal static int SceneNumber(string name) { return Blocks.FindAll(b => b.kind == "scene").FindIndex(b => b.name == name); }
-		internal static string SceneName(int n)
-		{
-			List<Block> scenes = Blocks.FindAll(b => b.kind == "scene");
-			return n >= 0 && n < scenes.Count ? scenes[n].name : null;
-		}
-		internal static bool HasPrefab(string path) { return Find("prefab", path) != null; }
 
 		internal static GameObject Prefab(string path)
 		{

@@ -10,31 +10,21 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 640;
 		public static int height { get; set; } = 960;
-		public static float dpi { get { return 320f; } }
-		public static int sleepTimeout { get; set; }
 	}
 
 	public static class Input
 	{
 		internal static readonly HashSet<int> s_buttonsDown = new HashSet<int>();
 		internal static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
-		internal static Vector3 s_mouse;
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static Vector3 mousePosition { get { return s_mouse; } }
-		public static int touchCount { get { return 0; } }
 		public static bool GetMouseButtonDown(int button) { return s_buttonsDown.Contains(button); }
-		public static bool GetMouseButton(int button) { return s_buttonsDown.Contains(button); }
-		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
 		internal static void EndFrame() { s_buttonsDown.Clear(); s_keys.Clear(); }
 	}
 
 	public static class QualitySettings
 	{
 		public static int vSyncCount { get; set; } = 1;
-		public static int antiAliasing { get; set; }
 	}
 
 	public static class GUI
@@ -138,7 +128,6 @@ namespace UnityEngine
 			return v != null && v.StartsWith("s:") ? v.Substring(2) : defaultValue;
 		}
 		public static bool HasKey(string key) { return Get(key) != null; }
-		public static void DeleteKey(string key) { lock (s_lock) { Values.Remove(key); Save(); } }
 		public static void DeleteAll() { lock (s_lock) { Values.Clear(); Save(); } }
 		public static void Save()
 		{
@@ -152,6 +141,5 @@ namespace UnityEngine
 				File.WriteAllText(path, b.ToString(), new UTF8Encoding(false));
 			}
 		}
-		internal static void Reload() { lock (s_lock) { s_values = null; } }
 	}
 }

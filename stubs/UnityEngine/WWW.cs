@@ -18,7 +18,6 @@ namespace UnityEngine
 		byte[] m_bytes = new byte[0];
 		string m_error;
 		float m_progress;
-		Dictionary<string, string> m_headers = new Dictionary<string, string>();
 		AssetBundle m_bundle;
 		int m_cacheVersion = -1;
 
@@ -82,10 +81,6 @@ namespace UnityEngine
 				using (resp)
 				{
 					byte[] body = ReadAll(resp);
-					Dictionary<string, string> hs = new Dictionary<string, string>();
-					foreach (string k in resp.Headers.AllKeys) hs[k.ToUpperInvariant()] = resp.Headers[k];
-					hs["STATUS"] = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.StatusDescription;
-					m_headers = hs;
 					m_bytes = body;
 					int code = (int)resp.StatusCode;
 					if (code >= 400) m_error = code + " " + resp.StatusDescription;
@@ -117,15 +112,9 @@ namespace UnityEngine
 		public string url { get { return m_url; } }
 		public bool isDone { get { return m_done; } }
 		public float progress { get { return m_progress; } }
-		public float uploadProgress { get { return m_done ? 1f : 0f; } }
 		public string error { get { return m_done ? m_error : null; } }
 		public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
 		public string text { get { return m_done ? Encoding.UTF8.GetString(m_bytes) : ""; } }
-		public Dictionary<string, string> responseHeaders { get { return m_headers; } }
-		public Texture2D texture
-		{
-			get { Texture2D t = new Texture2D(2, 2); t.name = Path.GetFileNameWithoutExtension(m_url); t.LoadImage(bytes); return t; }
-		}
 		public AssetBundle assetBundle
 		{
 			get
@@ -137,11 +126,10 @@ namespace UnityEngine
 		}
 		public void Dispose() { m_bundle = null; }
 
-		public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
-		public static string EscapeURL(string s, Encoding e)
+		public static string EscapeURL(string s)
 		{
 			StringBuilder b = new StringBuilder();
-			foreach (byte c in e.GetBytes(s))
+			foreach (byte c in Encoding.UTF8.GetBytes(s))
 			{
 				if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '-' || c == '_' || c == '.') b.Append((char)c);
 				else if (c == ' ') b.Append('+');
@@ -149,7 +137,6 @@ namespace UnityEngine
 			}
 			return b.ToString();
 		}
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace('+', ' ')); }
 	}
 
 	public static class Caching
@@ -168,11 +155,6 @@ namespace UnityEngine
 		}
 		public static bool IsVersionCached(string url, int version) { return Get(url, version) != null; }
 		public static bool CleanCache() { lock (s_lock) s_cache.Clear(); return true; }
-		public static bool enabled { get { return true; } }
-		public static long spaceOccupied
-		{
-			get { lock (s_lock) { long n = 0; foreach (KeyValuePair<int, byte[]> e in s_cache.Values) n += e.Value.Length; return n; } }
-		}
 	}
 
 	// A placeholder bundle: its bytes are UTF-8 text naming the assets it holds, one name a line ('#' starts a comment).
@@ -194,9 +176,7 @@ namespace UnityEngine
 			}
 			return b;
 		}
-		public Object mainAsset { get { return null; } }
 		public bool Contains(string name) { return !m_unloaded && m_names.Contains(name); }
-		public Object Load(string name) { return Load(name, typeof(Object)); }
 		public Object Load(string name, Type type)
 		{
 			if (!Contains(name)) return null;
@@ -207,31 +187,11 @@ namespace UnityEngine
 			if (o != null) m_loaded[key] = o;
 			return o;
 		}
-		public AssetBundleRequest LoadAsync(string name, Type type)
-		{
-			AssetBundleRequest r = new AssetBundleRequest();
-			r.m_asset = Load(name, type);
-			r.m_done = true;
-			r.m_progress = 1f;
-			return r;
-		}
-		public Object[] LoadAll()
-		{
-			List<Object> r = new List<Object>();
-			foreach (string n in m_names) r.Add(Load(n, typeof(Texture2D)));
-			return r.ToArray();
-		}
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			m_unloaded = true;
 			if (unloadAllLoadedObjects) foreach (Object o in m_loaded.Values) o.m_destroyed = true;
 			m_loaded.Clear();
 		}
-	}
-
-	public class AssetBundleRequest : AsyncOperation
-	{
-		internal Object m_asset;
-		public Object asset { get { return m_asset; } }
 	}
 }
