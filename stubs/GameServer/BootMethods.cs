@@ -21,7 +21,8 @@ namespace GameServer
 			Methods["staticdata/enumerate"] = StaticData;
 			Methods["rebirth/enum"] = c => new JObject { ["girl_id_enum_result"] = c.Player["girl_ids"].DeepClone() };
 			Methods["rebirth/setname"] = CreateMusume;
-			Methods["talkevent/getscript_without_musume"] = c => new JObject { ["raw_adventuredata"] = (Master["talk"][(string)c.Data[0]] ?? Master["talk"]["default"]).DeepClone() };
+			Methods["talkevent/getscript_without_musume"] = c => new JObject { ["raw_adventuredata"] = Talk((string)c.Data[0]) };
+			Methods["talkevent/bulkload"] = c => new JObject { ["talkdata_bulk"] = new JArray(c.Data.Select(id => new JObject { ["id"] = id, ["data"] = Talk((string)id) })) };
 			Methods["maintenance/status"] = c => new JObject();
 		}
 
@@ -81,11 +82,16 @@ namespace GameServer
 			string rc = "rc_normal";
 			if (string.IsNullOrEmpty((string)user["name"]))
 				rc = "rc_not_playername";
-			else if (!user["musume"].Any() && (int)user["tutorial_step"] >= vhs_TutorialController.PHASE_MUSUMENAME)
+			else if (!user["musume"].Any())
 				rc = "rc_not_musume";
 			else if (user["musume"].Any() && string.IsNullOrEmpty((string)user["musume"][0]["name"]))
 				rc = "rc_not_musume_name";
 			return new JObject { ["result_code"] = Code(rc, "") };
+		}
+
+		JToken Talk(string id)
+		{
+			return (Master["talk"][id] ?? Master["talk"]["default"]).DeepClone();
 		}
 
 		static DateTime Day(long stamp)

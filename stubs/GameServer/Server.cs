@@ -146,8 +146,16 @@ namespace GameServer
 			JObject req = JObject.Parse(cipher.Decrypt(parts[2]).TrimEnd('\0'));
 			string method = (string)req["method"];
 			JObject result;
-			lock (State)
-				result = Dispatch(method, req["params"] as JArray ?? new JArray());
+			try
+			{
+				lock (State)
+					result = Dispatch(method, req["params"] as JArray ?? new JArray());
+			}
+			catch (Exception ex)
+			{
+				Console.WriteLine(ex);
+				result = Error("rc_server_error", method + ": " + ex.Message);
+			}
 			Console.WriteLine(method + " -> " + result["result_code"]["ID"]);
 			return cipher.Encrypt(new JObject { ["id"] = req["id"], ["result"] = result }.ToString(Formatting.None));
 		}

@@ -5,21 +5,16 @@ static public class NGUITools
 {
 	static public GameObject AddChild (GameObject parent)
 	{
-		GameObject go = new GameObject();
-		if (parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
-		return go;
+		return Attach(new GameObject(), parent);
 	}
 
 	static public GameObject AddChild (GameObject parent, GameObject prefab)
 	{
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		return Attach(Object.Instantiate(prefab) as GameObject, parent);
+	}
+
+	static GameObject Attach (GameObject go, GameObject parent)
+	{
 		if (go != null && parent != null)
 		{
 			Transform t = go.transform;

@@ -10,6 +10,7 @@ public static class PlayerHost
 	// Loads the first scene of the index, as the phone does when the app starts.
 	public static void Start()
 	{
+		System.Reflection.Assembly.Load("Assembly-CSharp");
 		EngineHost.LoadScene("Title");
 		EngineHost.Frame();
 	}
@@ -50,7 +51,7 @@ public static class PlayerHost
 		return "unknown command: " + w[0];
 	}
 
-	// The current screen, the open dialogs and every active label, sprite, texture, input, button and web view.
+	// The current screen, the open dialogs and every active label, sprite, texture, input, button, web view and playing sound.
 	public static string Show()
 	{
 		StringBuilder b = new StringBuilder();
@@ -69,14 +70,16 @@ public static class PlayerHost
 	static void Widgets(StringBuilder b, GameObject g)
 	{
 		string path = EngineHost.PathOf(g);
+		UIButtonColor[] buttons = g.GetComponents<UIButtonColor>();
+		if (buttons.Length > 0 || g.GetComponents<vhs_MessageTransfar>().Length > 0)
+			b.Append("button ").Append(path).Append(buttons.Length == 0 || buttons[0].isEnabled ? " enabled\n" : " disabled\n");
 		foreach (Component c in g.GetComponents<Component>())
 		{
 			if (c is UILabel) b.Append("label ").Append(path).Append(" \"").Append(((UILabel)c).text).Append("\"\n");
 			else if (c is UISprite) b.Append("sprite ").Append(path).Append(' ').Append(((UISprite)c).spriteName).Append('\n');
 			else if (c is UITexture) b.Append("texture ").Append(path).Append(' ').Append(((UITexture)c).mainTexture == null ? "-" : ((UITexture)c).mainTexture.name).Append('\n');
 			else if (c is UIInput) b.Append("input ").Append(path).Append(" \"").Append(((UIInput)c).text).Append("\"\n");
-			else if (c is UIButtonColor) b.Append("button ").Append(path).Append(((UIButtonColor)c).isEnabled ? " enabled" : " disabled").Append('\n');
-			else if (c is vhs_MessageTransfar) b.Append("button ").Append(path).Append(" enabled\n");
+			else if (c is AudioSource && ((AudioSource)c).isPlaying) b.Append("sound ").Append(path).Append(' ').Append(((AudioSource)c).clip == null ? "-" : ((AudioSource)c).clip.name).Append(" volume ").Append(((AudioSource)c).volume).Append('\n');
 			else if (c is WebViewObject) b.Append("webview ").Append(path).Append(' ').Append(((WebViewObject)c).Url).Append(((WebViewObject)c).Visible ? " visible" : " hidden").Append('\n');
 		}
 		for (int i = 0; i < g.transform.childCount; i++)

@@ -41,6 +41,7 @@ namespace UnityEngine
 			g.m_activeSelf = src.m_activeSelf;
 			g.m_fromIndex = src.m_fromIndex;
 			g.m_placeholder = src.m_placeholder;
+			g.m_absent = src.m_absent;
 			g.layer = src.layer;
 			g.hideFlags = src.hideFlags;
 			map[src] = g;

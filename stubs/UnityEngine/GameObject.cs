@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal bool m_template;      // prefab template: never live (no Awake/Update)
 		internal bool m_fromIndex;     // built from the scene/prefab index: stands for prefab art
 		internal bool m_placeholder;   // created on demand as a missing piece of prefab art
+		internal HashSet<string> m_absent; // children the prefab art does not have: no placeholder is made for them
 		Transform m_transform;
 
 		public GameObject() : this("New Game Object") { }

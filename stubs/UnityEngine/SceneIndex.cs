@@ -7,6 +7,7 @@
 //                         in a prefab block the first segment is the prefab's root object
 //   inactive              the selected object starts inactive (SetActive(false))
 //   layer N               the selected object's layer
+//   absent NAME           the selected object has no child NAME: Transform.Find makes no placeholder for it
 //   component TYPE        adds a component to the selected object; TYPE is a class name (simple or namespace-qualified),
 //                         found by reflection over all loaded assemblies; "component TYPE disabled" adds it with enabled = false
 //   field NAME = VALUE    sets a field (any access, base classes included) or a settable property of the last component
@@ -128,6 +129,13 @@ namespace UnityEngine
 						break;
 					case "inactive":
 						Need(cur, where).m_activeSelf = false;
+						break;
+					case "absent":
+						{
+							GameObject o = Need(cur, where);
+							if (o.m_absent == null) o.m_absent = new HashSet<string>();
+							o.m_absent.Add(rest);
+						}
 						break;
 					case "layer":
 						Need(cur, where).layer = int.Parse(rest, CultureInfo.InvariantCulture);

@@ -57,7 +57,7 @@ namespace UnityEngine
 				Transform next = null;
 				foreach (Transform c in cur.m_children)
 					if (c.gameObject.name == part && !c.m_destroyed) { next = c; break; }
-				if (next == null && cur.gameObject.m_fromIndex && !cur.m_destroyed) next = cur.AddPlaceholder(part);
+				if (next == null && cur.gameObject.m_fromIndex && !cur.m_destroyed && (cur.gameObject.m_absent == null || !cur.gameObject.m_absent.Contains(part))) next = cur.AddPlaceholder(part);
 				if (next == null) return null;
 				cur = next;
 			}

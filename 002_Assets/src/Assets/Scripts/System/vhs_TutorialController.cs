@@ -147,6 +147,9 @@ public class vhs_TutorialController : MonoBehaviour
 	/// </summary>
 	public void UpdateScreen(SCREEN_ID screen, string dialogname)
 	{
+		if (screen == SCREEN_ID.SCREEN_DOWNLOADING) {
+			return;	// マスタデータを取得する前
+		}
 		int serverphase = vhs_DataPool.root.GetTutorialPhase();
 		if (_phase != PHASE_INITIALIZED && serverphase > _phase) {
 			Debug.Log("vhs_TutorialController.UpdateScreen( phase:" + _phase + " -> " + serverphase + " )");
