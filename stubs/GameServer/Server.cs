@@ -40,16 +40,28 @@ namespace GameServer
 		readonly protocol.crypt_AES_RJ256 cipher = new jsonStreamCrypting.vhscrypter();
 		HttpListener listener;
 
+		// each group of methods has its own Register* method (one file a group)
 		public Server()
 		{
-			RegisterBoot();
+			foreach (var m in GetType().GetMethods(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+				if (m.Name.StartsWith("Register") && m.GetParameters().Length == 0) m.Invoke(this, null);
 		}
 
-		// state.json is read from stateFile, master.json from the same folder
+		// state.json is read from stateFile, master.json from the same folder; each data/*.json beside them adds its
+		// "state" and "master" parts (objects merged, arrays appended)
 		public void Start(int port, string stateFile)
 		{
+			string dir = Path.GetDirectoryName(Path.GetFullPath(stateFile));
 			State = JObject.Parse(File.ReadAllText(stateFile));
-			Master = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(stateFile)), "master.json")));
+			Master = JObject.Parse(File.ReadAllText(Path.Combine(dir, "master.json")));
+			var merge = new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Concat };
+			if (Directory.Exists(Path.Combine(dir, "data")))
+				foreach (string f in Directory.GetFiles(Path.Combine(dir, "data"), "*.json").OrderBy(f => f))
+				{
+					JObject part = JObject.Parse(File.ReadAllText(f));
+					State.Merge(part["state"] ?? new JObject(), merge);
+					Master.Merge(part["master"] ?? new JObject(), merge);
+				}
 			Port = port;
 			listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
