@@ -1,7 +1,7 @@
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-// Jobs J1, J2, J32, J37: the start, a new player, logging out and in, pause and resume.
+// Jobs J1, J2, J3, J32, J37: the start, a new player, the login bonus, logging out and in, pause and resume.
 public class BootJobsTest
 {
 	const string Start = "wait 20\ntap ScreenTop\nwait 60";
@@ -53,12 +53,31 @@ public class BootJobsTest
 	}
 
 	[Fact]
+	public void J3_FirstStartOfTheDayShowsAndGrantsTheLoginBonus()
+	{
+		const string item = "tap Screen_LoginBonus(Clone)/Camera/Anchor/Panel_Button_Menu/Item_00";
+		using (Game game = new Game())
+		{
+			string output = game.Play("1000001", Start, "show", item, "wait 3", "show", item, "wait 20", "show");
+			string bonus = output.Substring(output.IndexOf("screen: SCREEN_LOGIN_BONUS"));
+			Assert.Contains("Panel_Fukidashi/Label \"ログイン1日目！\"", bonus);
+			Assert.Contains("Panel_Fukidashi/Label \"今日はお金をどうぞ\"", bonus);	// the second line after a tap
+			Assert.Contains("screen: SCREEN_MAP", Game.LastShow(output));
+			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
+			Assert.Equal(1, (int)user["loginbonus_count"]);
+			Assert.Equal(13000, (int)user["item"][0]["num"]);
+			Assert.Equal("13,000", Screen.Number(Game.LastShow(output), Status + "Panel_Money/Numbers_Money"));
+		}
+	}
+
+	[Fact]
 	public void J32_LogOutAndInAgain()
 	{
 		using (Game game = new Game())
 		{
 			game.Play("1000001", Start);
 			string output = game.Play("1000001", Start,
+				"tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back", "wait 15",	// the news of the day
 				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_SubMenu", "wait 10",
 				"tap Screen_SubMenu(Clone)/Camera/Anchor/Panel_Menu/Item_15", "wait 10", "show",
 				"tap Screen_Relogin(Clone)/Camera/Anchor/Button_Relogin", "wait 60", "show");

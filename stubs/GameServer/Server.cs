@@ -133,7 +133,7 @@ namespace GameServer
 				if (lists[name] != null)
 					text = lists[name].ToString(Formatting.None);
 				else if (name.EndsWith(".Android.unity3d") && lists.Values().Any(l => l["contents"].Any(c => (string)c["name"] + ".Android.unity3d" == name)))
-					bytes = Encoding.ASCII.GetBytes("UnityWeb placeholder " + name);
+					bytes = Encoding.UTF8.GetBytes("UnityWeb placeholder " + name + "\n" + string.Join("\n", (Master["bundle_assets"]?[name.Substring(0, name.Length - 16)] ?? new JArray()).Values<string>()));
 			}
 			else if (path.StartsWith("/webview/"))
 			{

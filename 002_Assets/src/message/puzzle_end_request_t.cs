@@ -3,4 +3,6 @@
 /// </summary>
 public class puzzle_end_request_t : IDataPool
 {
+	public int[]	del_param;
+	public int[]	use_item;
 }

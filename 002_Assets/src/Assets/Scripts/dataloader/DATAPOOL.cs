@@ -85,6 +85,7 @@ public class DATAPOOL : IDataPool
 	public presentbox_enum_result_t				presentbox_enum_result;
 	public presentbox_get_result_t				presentbox_get_result;
 	public puzzle_start_info_t					puzzle_start_info;
+	public puzzle_effect_info_t				puzzle_effect_info;
 	public questbattle_result_t					questbattle_result;
 	public adventuredata_t[]					raw_adventuredata;
 	public serial_enum_result_t					serial_enum_result;

@@ -1,0 +1,82 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+// Jobs J6, J22: a theme battle from the map, a mission reward from the map's mission board.
+public class BattleJobsTest
+{
+	const string Start = "wait 20\ntap ScreenTop\nwait 60";
+	const string CloseNews = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 30";
+
+	static int Num(JObject user, int id)
+	{
+		return user["item"].Where(i => (int)i["item_id"] == id).Select(i => (int)i["num"]).DefaultIfEmpty(0).First();
+	}
+
+	[Fact]
+	public void J6_ThemeBattleWonOnTheServersResult()
+	{
+		using (Game game = new Game())
+		{
+			game.Play("1000001", Start);
+			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
+			((JArray)user["talkevent"]).Add(new JObject { ["type"] = 12, ["talk_id"] = "0", ["turn"] = 0, ["life"] = 0 });	// today is a battle day
+			int money = Num(user, 999), drinks = Num(user, 10);
+			string output = game.Play("1000001", Start, CloseNews,
+				"tap Map/Camera/Anchor/Panel/Map/Button_Battle", "wait 20", "show",
+				"tap Screen_BattleSelect(Clone)/Camera/Anchor/Panel_Menu/Item_00", "wait 5", "show",
+				"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept", "wait 60", "show",
+				"tap DIALOG_BATTLE_RESULT/Anchor/Common_Button/Button_Ok", "wait 20", "show");
+			Assert.Contains("label Screen_BattleSelect(Clone)/Camera/Anchor/Panel_Menu/Item_00/Parts_Label/Label_Name \"体力勝負\"", output);
+			Assert.Contains("label DIALOG_BATTLE_PREPARE/Anchor/Panel_Label/Label_ContenderName \"サクラ\"", output);
+			string result = output.Substring(output.IndexOf("dialogs: DIALOG_BATTLE_RESULT"));
+			Assert.Contains("texture DIALOG_BATTLE_RESULT/Anchor/Panel_Board/Result_Board font_princessbattlewin", result);	// 20-10, 20-15, 20-30: two of three
+			Assert.Equal("500", Screen.Number(result, "DIALOG_BATTLE_RESULT/Anchor/Panel_Numbers/Numbers_Money"));
+			Assert.Contains("screen: SCREEN_MAP", Game.LastShow(output));
+			Assert.Equal(money + 500, Num(user, 999));
+			Assert.Equal(drinks + 1, Num(user, 10));
+			Assert.Equal(25, (int)user["musume"][0]["param_1"]);
+			Assert.Equal(1, (int)user["musume"][0]["days"]);
+		}
+	}
+
+	[Fact]
+	public void J22_MissionRewardGoesToThePresentBox()
+	{
+		const string mission = "Screen_Mission(Clone)/Camera/Anchor/Panel_Menu/";
+		using (Game game = new Game())
+		{
+			game.Play("1000001", Start);
+			string output = game.Play("1000001", Start, CloseNews,
+				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Mission", "wait 10", "show",
+				"tap " + mission + "Mission_01", "wait 5", "show",
+				"tap DIALOG_MISSION_DETAIL/Anchor/Common_Button/Button_Reward", "wait 5", "show",
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 10", "show");
+			string list = output.Substring(output.IndexOf("screen: SCREEN_MISSION"));
+			Assert.Contains("sprite " + mission + "Mission_01/Sprite_Complete mission_complete", list);
+			Assert.Contains("label " + mission + "Mission_03/Label_Name \"テーマバトルに勝とう\"", list);
+			Assert.Contains("label DIALOG_MISSION_DETAIL/Anchor/Panel_Item/Slot_01/Item_10/Num/Label \"×2\"", output);
+			Assert.Contains("報酬を獲得しました。", output);
+			string last = Game.LastShow(output);
+			Assert.Contains("screen: SCREEN_MISSION\ndialogs: \n", last);
+			Assert.DoesNotContain(mission + "Mission_01", last);	// received missions are hidden
+			JObject player = game.Server.Player("1000001");
+			Assert.Equal(2, (int)player["achievement"]["total_status"]["1"]);
+			Assert.Contains(player["presents"], p => (int)p["item_id"] == 10 && (int)p["num"] == 2 && (string)p["message"] == "はじめてのアルバイト");
+		}
+	}
+
+	[Fact]
+	public void MissionNotClearedGivesNoReward()
+	{
+		using (Game game = new Game())
+		{
+			JObject player = game.Server.Player("1000001");
+			int presents = ((JArray)player["presents"]).Count;
+			var call = new GameServer.Call { Player = player, Data = new JArray(3) };
+			JObject reply = game.Server.Methods["achievement/get"](call);
+			Assert.Equal("rc_server_error", (string)reply["result_code"]["ID"]);
+			Assert.Equal(presents, ((JArray)player["presents"]).Count);
+		}
+	}
+}
