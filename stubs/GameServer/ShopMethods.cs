@@ -12,7 +12,7 @@ namespace GameServer
 		void RegisterShop()
 		{
 			Methods["gacha/enum"] = c => new JObject { ["gacha_enum_result"] = new JObject { ["gacha_found"] = new JArray(Table("gacha").Where(r => (long)r["begin"] <= Now() && Now() <= (long)r["end"])) } };
-			Methods["themebattle/event/enum"] = c => new JObject { ["themebattle_event_enum_result"] = new JObject { ["eventTheme_found"] = Table("eventtheme").FirstOrDefault() } };
+			Methods["themebattle/event/enum"] = FestivalEnum;
 			Methods["gacha/exec"] = GachaExec;
 			Methods["shop/enum"] = ShopEnum;
 			Methods["shop/trade"] = ShopTrade;

@@ -144,8 +144,8 @@ public class vhs_ScreenApCampaignReward : vhs_ScreenBase
 		for(int i=0; i<_listRewardData.Count; i++)
 		{
 			UpdateRewards( _button[i], _listRewardData[i]);
-			// d.ID が rewardData.ID を超えていたら受け取ったと表示する
-			UpdateGetIcon(_button[i], (rewardData.ID<_listRewardData[i].ID ? true : false));
+			// d.ID が rewardData.ID より前なら受け取ったと表示する
+			UpdateGetIcon(_button[i], (_listRewardData[i].ID<rewardData.ID ? true : false));
 			
 			// アイテムアイコンを決める
 			GameObject add		= _button[i].transform.Find("Parts_Item").gameObject;

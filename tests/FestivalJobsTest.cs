@@ -1,0 +1,74 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+// Jobs J7, J18: a goddess-war battle from the footer, the goddess-war formation saved on the server.
+public class FestivalJobsTest
+{
+	const string Start = "wait 20\ntap ScreenTop\nwait 60";
+	const string CloseNews = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 15";
+	const string Top = "Screen_BattleOfficialTop(Clone)/Camera/Anchor/";
+	const string Formation = "Screen_BattleOfficialFormation(Clone)/Camera/Anchor/";
+	const string ToFormation = "tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Battle\nwait 20\nshow\ntap " + Top + "Panel_Button/Button_Battle\nwait 10";
+
+	static int Num(JObject user, int id)
+	{
+		return user["item"].Where(i => (int)i["item_id"] == id).Select(i => (int)i["num"]).DefaultIfEmpty(0).First();
+	}
+
+	[Fact]
+	public void J7_FestivalBattleGivesPointsRankAndRewards()
+	{
+		using (Game game = new Game())
+		{
+			game.Play("1000001", Start);
+			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
+			int money = Num(user, 999), tickets = Num(user, 1);
+			string output = game.Play("1000001", Start, CloseNews, ToFormation,
+				"tap " + Formation + "Panel_Button/Button_Next", "wait 10", "show",
+				"tap Screen_BattleOfficialSelectContender(Clone)/Camera/Anchor/Panel_Menu/Item_00", "wait 10",
+				"tap Screen_BattleOfficialConfirm(Clone)/Camera/Anchor/Panel_Button/Button_BattleStart", "wait 60", "show",
+				"tap DIALOG_BATTLE_OFFICIAL_SCORE_RESULT/Anchor/Common_Button/Button_Ok", "wait 30", "show",
+				"tap DIALOG_BATTLE_OFFICIAL_RESULT/Anchor/Common_Button/Button_Ok", "wait 20", "show");
+			int at = output.IndexOf("screen: SCREEN_BATTLE_OFFICIAL_TOP");
+			string top = output.Substring(at, output.IndexOf("screen: ", at + 1) - at);
+			Assert.Equal("0", Screen.Number(top, Top + "Panel_Numbers/Numbers_WinPoint"));
+			Assert.Contains("label Screen_BattleOfficialSelectContender(Clone)/Camera/Anchor/Panel_Menu/Item_00/Parts_Label/Label_PlayerName \"カオル\"", output);
+			Assert.Contains("texture DIALOG_BATTLE_OFFICIAL_SCORE_RESULT/Anchor/Panel_Board/Result_Board font_festivalbattle_perfect", output);	// 12 against the vacancy npc's 12
+			string result = output.Substring(output.IndexOf("dialogs: DIALOG_BATTLE_OFFICIAL_RESULT"));
+			Assert.Equal("500", Screen.Number(result, "DIALOG_BATTLE_OFFICIAL_RESULT/Anchor/Panel_Numbers/Numbers_Money"));
+			string last = Game.LastShow(output);
+			Assert.Contains("screen: SCREEN_BATTLE_OFFICIAL_TOP", last);
+			Assert.Equal("100", Screen.Number(last, Top + "Panel_Numbers/Numbers_WinPoint"));
+			Assert.Equal("2", Screen.Number(last, Top + "Panel_Numbers/Numbers_Rank"));	// カオル has 150
+			Assert.Equal(100, (int)game.Server.Player("1000001")["festival"]["win_point"]);
+			Assert.Equal(money + 500, Num(user, 999));
+			Assert.Equal(tickets - 1, Num(user, 1));
+		}
+	}
+
+	[Fact]
+	public void J18_FormationSavedOnTheServer()
+	{
+		using (Game game = new Game())
+		{
+			game.Play("1000001", Start);
+			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
+			string output = game.Play("1000001", Start, CloseNews, ToFormation,
+				"tap " + Formation + "Panel_Button/Button_EditRecommend", "wait 10", "show",
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 5",
+				"tap " + Formation + "Panel_Plate/Item_00", "wait 10", "show",
+				"tap Screen_JobListFormation(Clone)/Camera/Anchor/Panel_Menu/MENU_001", "wait 10", "show",
+				"tap " + Formation + "Panel_Button/Button_EquipRecommend", "wait 10", "show");
+			Assert.Contains("label DIALOG_COMMON/Anchor/Panel_Window/Label \"おすすめ編成を設定しました\"", output);
+			Assert.Contains("screen: SCREEN_FORMATIONJOBLIST", output);
+			string last = Game.LastShow(output);
+			Assert.Contains("screen: SCREEN_BATTLE_OFFICIAL_FORMATION", last);
+			Assert.Contains("label DIALOG_COMMON/Anchor/Panel_Window/Label \"おすすめ装備を設定しました\"", last);	// equip/wear answered
+			JToken leader = user["job_musume"].First(m => (string)m["musume_unique"] == (string)user["formation"][0]);
+			Assert.Contains("texture " + Formation + "Panel_Plate/Item_00/Parts_JobIcon/Festival_JobImage(Clone)/Image icon_pc_" + leader["job_id"], last);
+			Assert.Equal(((int)leader["param_1"]).ToString(), Screen.Number(last, Formation + "Panel_Plate/Item_00/Parts_Numbers/Numbers_Param_1"));
+			Assert.Equal(new[] { "", "", "", "" }, user["formation"].Skip(1).Select(u => (string)u));
+		}
+	}
+}

@@ -1,0 +1,96 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+// Jobs J19 (job diagnosis and the job tree), J20 (graduation and a new girl), J21 (a talk event with a choice).
+public class StoryJobsTest
+{
+	const string Start = "wait 20\ntap ScreenTop\nwait 60";
+	// the first map of a start shows the news (closed by its back button) and then the new-day popup (closes itself)
+	const string Town = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 15";
+	const string Message = "tap DIALOG_ADVENTURE/Anchor/Button_Message";
+	const string Event = "tap Map/Camera/Anchor/Panel/Map/Button_Event_";
+
+	static JObject User(Game game) { return (JObject)game.Server.Player("1000001")["userdata"]; }
+	static int Item(JObject user, int id) { return user["item"].Where(i => (int)i["item_id"] == id).Select(i => (int)i["num"]).FirstOrDefault(); }
+
+	[Fact]
+	public void J21_TalkEventPlaysItsChoiceAndAppliesTheResult()
+	{
+		using (Game game = new Game())
+		{
+			game.Play("1000001", Start);
+			JObject user = User(game);
+			int wit = (int)user["musume"][0]["param_3"], items = Item(user, 10);
+			string output = game.Play("1000001", Start, "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back", "wait 1", "show", "wait 15",
+				Event + "0", "wait 10", Message, "wait 3", "show",
+				"tap DIALOG_ADVENTURE_SELECT/Anchor/Common_Button/Button_1", "wait 5", "show", Message, "wait 10", "show");
+			Assert.Contains("dialogs: DIALOG_EVENT_DAILY\n", output);	// the new day
+			string select = output.Substring(output.IndexOf("dialogs: DIALOG_ADVENTURE DIALOG_ADVENTURE_SELECT"));
+			Assert.Contains("DIALOG_ADVENTURE_SELECT/Anchor/Common_Button/Button_0/Label \"公園で走る\"", select);
+			Assert.Contains("DIALOG_ADVENTURE_SELECT/Anchor/Common_Button/Button_1/Label \"図書館で勉強\"", select);
+			Assert.Contains("DIALOG_ADVENTURE/Anchor/Panel_Label/Label_Message \"たくさん覚えたよ！\"", select);
+			string show = Game.LastShow(output);
+			Assert.Contains("dialogs: \n", show);
+			Assert.DoesNotContain("Button_Event_0", show);	// the event is over
+			Assert.Contains("button Map/Camera/Anchor/Panel/Map/Button_Event_2 enabled", show);
+			Assert.Equal(wit + 5, (int)user["musume"][0]["param_3"]);	// the library branch only
+			Assert.Equal(items + 1, Item(user, 10));
+			Assert.DoesNotContain(user["talkevent"], t => (string)t["talk_id"] == "5001");
+		}
+	}
+
+	[Fact]
+	public void J19_DiagnosisOpensTheJobTreeAndAJobsDetail()
+	{
+		const string tree = "Map_JobTree/Camera/Anchor/Panel_Menu/Button_Job/Button_JobTree_";
+		const string detail = "Screen_JobTree_Detail(Clone)/Camera/Anchor/Panel_Menu/Panel_Label/";
+		using (Game game = new Game())
+		{
+			game.Play("1000001", Start);
+			string output = game.Play("1000001", Start, Town, Event + "2", "wait 10", Message, "wait 15", "show",
+				"tap " + tree + "101", "wait 10", "show");
+			string map = output.Substring(output.IndexOf("screen: SCREEN_JOBTREE\n"));
+			Assert.Contains("button " + tree + "101 enabled", map);
+			Assert.DoesNotContain(tree + "101/Lock", map);	// her wit meets the nurse's need
+			Assert.Contains("texture " + tree + "102/Lock icon_lock_S", map);
+			string show = Game.LastShow(output);
+			Assert.Contains("screen: SCREEN_JOBTREE_DETAIL", show);
+			Assert.Contains("label " + detail + "Name \"ナース\"", show);
+			Assert.Contains("label " + detail + "CheckBox_00/Label \"知力15以上\"", show);
+			Assert.Contains("texture " + detail + "CheckBox_00/Check check_box_on", show);
+			Assert.DoesNotContain(User(game)["talkevent"], t => (string)t["talk_id"] == "5003");
+		}
+	}
+
+	[Fact]
+	public void J20_GraduationThenANewGirlIsNamed()
+	{
+		const string skip = "tap Screen_Graduation(Clone)/Camera/Anchor/Button_Skip";
+		const string name = "Screen_MusumeNameEntry(Clone)/Camera/Anchor/Panel_NameInput/";
+		using (Game game = new Game())
+		{
+			game.Play("1000001", Start);
+			JObject user = User(game);
+			user["musume"][0]["days"] = 21;	// past the last day
+			string output = game.Play("1000001", Start, "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back", "wait 20",
+				Message, "wait 8", skip, "wait 5", Message, "wait 5", skip, "wait 8", skip, "wait 3", skip, "wait 1", skip, "wait 5",
+				Message, "wait 10", skip, "wait 5", "show", "tap Screen_Graduation(Clone)/Camera/Anchor/Button_Next", "wait 5", Message, "wait 5", "show",
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 30", "show", Message, "wait 3",
+				"tap Screen_SelectChara(Clone)/Camera/Anchor/Button_Common/Button_Decide", "wait 10",
+				"type " + name + "Input_Area Sora", "tap " + name + "Button_Accept", "wait 5", "tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 60", "show");
+			string[] shows = output.Split(new[] { "screen: " }, System.StringSplitOptions.None).Skip(1).ToArray();
+			Assert.StartsWith("SCREEN_GRADUATION", shows[0]);
+			Assert.Contains("button JOB_MAP/Camera/Anchor/Panel_Menu/Button_Job/Button_JobTree_101 disabled", shows[0]);
+			Assert.Contains("マネー：5,000", shows[1]);
+			Assert.StartsWith("SCREEN_CHARA_SELECT", shows[2]);
+			Assert.StartsWith("SCREEN_MAP", shows[3]);
+			JToken graduate = user["job_musume"].Last;
+			Assert.Equal("ミライ", (string)graduate["name"]);
+			Assert.Equal(101, (int)graduate["job_id"]);	// the diagnosed job
+			Assert.Equal("Sora", (string)user["musume"][0]["name"]);
+			Assert.Equal(2, (int)user["musume"][0]["girl_id"]);
+			Assert.Equal(5000, Item(user, 999));
+		}
+	}
+}
