@@ -1,11 +1,11 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Jobs J4 (part-time job in a building, with the AP-full notification of J37) and J13 (recover AP with an item).
 public class ArbeitJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	// the first map of a start shows the news (closed by its back button) and then the new-day popup (closes itself)
 	const string Town = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 15";
 	const string Waitress = "tap Map/Camera/Anchor/Panel/Map/Button_Building_001\nwait 10\ntap Screen_Arbeit(Clone)/Camera/Anchor/Panel_Menu/MENU_00\nwait 5";

@@ -1,11 +1,11 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Jobs J6, J22: a theme battle from the map, a mission reward from the map's mission board.
 public class BattleJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	const string CloseNews = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 30";
 
 	static int Num(JObject user, int id)

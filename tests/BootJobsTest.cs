@@ -1,10 +1,10 @@
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Jobs J1, J2, J3, J32, J37: the start, a new player, the login bonus, logging out and in, pause and resume.
 public class BootJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	const string Status = "MainStatus/Camera/Anchor/";
 
 	[Fact]

@@ -1,11 +1,11 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Jobs J8, J9: cheering in the goddess war (footer Battle), the AP campaign (the map's campaign banner).
 public class CheerJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	const string CloseNews = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 30";
 
 	static int Num(JObject user, int id)

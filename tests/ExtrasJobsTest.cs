@@ -1,11 +1,11 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Open parts of jobs J27 (item list: sort and detail), J13 (recover AP by sharing), J30 (community).
 public class ExtrasJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	const string News = "DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back";
 	const string Menu = Start + "\ntap " + News + "\nwait 15\ntap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_SubMenu\nwait 10";
 	const string Item = "tap Screen_SubMenu(Clone)/Camera/Anchor/Panel_Menu/Item_";

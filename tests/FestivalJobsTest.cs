@@ -1,11 +1,11 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Jobs J7, J18: a goddess-war battle from the footer, the goddess-war formation saved on the server.
 public class FestivalJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	const string CloseNews = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 15";
 	const string Top = "Screen_BattleOfficialTop(Clone)/Camera/Anchor/";
 	const string Formation = "Screen_BattleOfficialFormation(Clone)/Camera/Anchor/";

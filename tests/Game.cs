@@ -8,6 +8,8 @@ using System.Text;
 // commands typed on its stdin; gives back what the Player printed.
 public sealed class Game : IDisposable
 {
+	// the start as a person does it: the title appears, a tap, the boot runs to the town
+	public const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	public readonly GameServer.Server Server = new GameServer.Server();
 	readonly string prefs = Path.GetTempFileName();
 	static readonly string dir = AppDomain.CurrentDomain.BaseDirectory;

@@ -1,11 +1,11 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Jobs J26-J31: collection, items and skill sale, profile, options and sound, help, news and maintenance.
 public class MenuJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	const string News = "DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back";
 	// each start shows the news first, then the new day; then the sub-menu
 	const string Menu = Start + "\ntap " + News + "\nwait 15\ntap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_SubMenu\nwait 10";

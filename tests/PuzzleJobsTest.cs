@@ -1,11 +1,11 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Job J5: a puzzle lesson from the map, left unfinished, resumed at the next start, played by taps and committed.
 public class PuzzleJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	const string Prepare = "tap Screen_PrepareTraining(Clone)/Camera/Anchor/";
 	const string Piece = "tap Screen_PuzzleMain(Clone)/Camera/Anchor/Panel_Puzzle/Piece_";
 

@@ -1,11 +1,11 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Jobs J23, J24, J25: the present box, friends, invite and serial codes, all from the SubMenu.
 public class SocialJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	const string Menu = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 5\n"
 		+ "tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_SubMenu\nwait 10\ntap Screen_SubMenu(Clone)/Camera/Anchor/Panel_Menu/Item_";
 	const string Ok = "tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok\nwait 5";

@@ -1,11 +1,11 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Game;
 
 // Jobs J19 (job diagnosis and the job tree), J20 (graduation and a new girl), J21 (a talk event with a choice).
 public class StoryJobsTest
 {
-	const string Start = "wait 20\ntap ScreenTop\nwait 60";
 	// the first map of a start shows the news (closed by its back button) and then the new-day popup (closes itself)
 	const string Town = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 15";
 	const string Message = "tap DIALOG_ADVENTURE/Anchor/Button_Message";
