@@ -95,9 +95,13 @@ public class MobageManager
 		return MobageError.CreateInternalError("unknown leaderboard: " + leaderboardId);
 	}
 
-	static MobageError NotLoggedIn()
+	// the board of the id, or the error to call back: an unknown board, or no signed-in player when one is needed
+	static MobageError Check(string leaderboardId, bool signedIn, out Dictionary<string, double> board)
 	{
-		return MobageError.CreateInternalError("not logged in");
+		board = Board(leaderboardId);
+		if (board == null)
+			return UnknownBoard(leaderboardId);
+		return signedIn && MobagePlatform.UserId == null ? MobageError.CreateInternalError("not logged in") : null;
 	}
 
 	static MobageLeaderboard Describe(string leaderboardId)
@@ -178,10 +182,11 @@ public class MobageManager
 	public static void getTopScoresList(string leaderboardId, List<string> fields, MobageOption opts,
 		LeaderboardGetTopScoresListCallBackLib.OnSuccess onSuccess, LeaderboardGetTopScoresListCallBackLib.OnError onError)
 	{
-		Dictionary<string, double> board = Board(leaderboardId);
-		if (board == null)
+		Dictionary<string, double> board;
+		MobageError error = Check(leaderboardId, false, out board);
+		if (error != null)
 		{
-			onError(UnknownBoard(leaderboardId));
+			onError(error);
 			return;
 		}
 		onSuccess(Page(Ranked(board, null), opts));
@@ -191,15 +196,11 @@ public class MobageManager
 	public static void getFriendsScoresList(string leaderboardId, List<string> fields, MobageOption opts,
 		LeaderboardGetFriendsScoresListCallBackLib.OnSuccess onSuccess, LeaderboardGetFriendsScoresListCallBackLib.OnError onError)
 	{
-		Dictionary<string, double> board = Board(leaderboardId);
-		if (board == null)
+		Dictionary<string, double> board;
+		MobageError error = Check(leaderboardId, true, out board);
+		if (error != null)
 		{
-			onError(UnknownBoard(leaderboardId));
-			return;
-		}
-		if (MobagePlatform.UserId == null)
-		{
-			onError(NotLoggedIn());
+			onError(error);
 			return;
 		}
 		onSuccess(Page(Ranked(board, new[] { MobagePlatform.UserId }), opts));
@@ -208,10 +209,11 @@ public class MobageManager
 	public static void getScore(string leaderboardId, string userId, List<string> fields,
 		LeaderboardGetScoreCallBackLib.OnSuccess onSuccess, LeaderboardGetScoreCallBackLib.OnError onError)
 	{
-		Dictionary<string, double> board = Board(leaderboardId);
-		if (board == null)
+		Dictionary<string, double> board;
+		MobageError error = Check(leaderboardId, false, out board);
+		if (error != null)
 		{
-			onError(UnknownBoard(leaderboardId));
+			onError(error);
 			return;
 		}
 		List<MobageLeaderboardUserScore> scores = Ranked(board, new[] { userId });
@@ -227,18 +229,14 @@ public class MobageManager
 	public static void updateCurrentUserScore(string leaderboardId, double value,
 		LeaderboardUpdateCurrentUserScoreCallBackLib.OnSuccess onSuccess, LeaderboardUpdateCurrentUserScoreCallBackLib.OnError onError)
 	{
-		Dictionary<string, double> board = Board(leaderboardId);
-		if (board == null)
+		Dictionary<string, double> board;
+		MobageError error = Check(leaderboardId, true, out board);
+		if (error != null)
 		{
-			onError(UnknownBoard(leaderboardId));
+			onError(error);
 			return;
 		}
 		string user = MobagePlatform.UserId;
-		if (user == null)
-		{
-			onError(NotLoggedIn());
-			return;
-		}
 		double old;
 		if (!board.TryGetValue(user, out old) || value > old)
 			board[user] = value;
@@ -248,15 +246,11 @@ public class MobageManager
 	public static void deleteCurrentUserScore(string leaderboardId,
 		LeaderboardDeleteCurrentUserScoreCallBackLib.OnSuccess onSuccess, LeaderboardDeleteCurrentUserScoreCallBackLib.OnError onError)
 	{
-		Dictionary<string, double> board = Board(leaderboardId);
-		if (board == null)
+		Dictionary<string, double> board;
+		MobageError error = Check(leaderboardId, true, out board);
+		if (error != null)
 		{
-			onError(UnknownBoard(leaderboardId));
-			return;
-		}
-		if (MobagePlatform.UserId == null)
-		{
-			onError(NotLoggedIn());
+			onError(error);
 			return;
 		}
 		board.Remove(MobagePlatform.UserId);

@@ -48,23 +48,11 @@ namespace UnityEngine
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
 
-		public Transform Find(string name)
-		{
-			Transform cur = this;
-			foreach (string part in name.Split('/'))
-			{
-				if (part.Length == 0) continue;
-				Transform next = null;
-				foreach (Transform c in cur.m_children)
-					if (c.gameObject.name == part && !c.m_destroyed) { next = c; break; }
-				if (next == null && cur.gameObject.m_fromIndex && !cur.m_destroyed && (cur.gameObject.m_absent == null || !cur.gameObject.m_absent.Contains(part))) next = cur.AddPlaceholder(part);
-				if (next == null) return null;
-				cur = next;
-			}
-			return cur;
-		}
-		public Transform FindChild(string name) { return Find(name); }
-		internal Transform FindExisting(string path)
+		public Transform Find(string name) { return Find(name, true); }
+		public Transform FindChild(string name) { return Find(name, true); }
+		internal Transform FindExisting(string path) { return Find(path, false); }
+		// placeholders: a missing child of an index-built object is made as prefab art, unless the index says it is absent
+		Transform Find(string path, bool placeholders)
 		{
 			Transform cur = this;
 			foreach (string part in path.Split('/'))
@@ -73,6 +61,7 @@ namespace UnityEngine
 				Transform next = null;
 				foreach (Transform c in cur.m_children)
 					if (c.gameObject.name == part && !c.m_destroyed) { next = c; break; }
+				if (next == null && placeholders && cur.gameObject.m_fromIndex && !cur.m_destroyed && (cur.gameObject.m_absent == null || !cur.gameObject.m_absent.Contains(part))) next = cur.AddPlaceholder(part);
 				if (next == null) return null;
 				cur = next;
 			}

@@ -409,9 +409,7 @@ public class vhs_NetworkController : MonoBehaviour, IServerResponseCallback, ISe
 	
 	public void DoRecreation(int recreationid, Action<string> listener)//娯楽施設（遊び）
 	{
-		SetNetworkMask(true);
-		_listener = listener;
-		protocol.turn.playground(recreationid, this);
+
 	}
 	// テーマバトルのターン情報リストを取得
 	public void GetThemeBattleList(Action<string> listener)

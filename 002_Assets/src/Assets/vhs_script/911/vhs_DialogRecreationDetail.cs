@@ -83,19 +83,6 @@ public class vhs_DialogRecreationDetail : vhs_DialogBase
 
 	private void OnNetworkResult(string result)
 	{
-		if (result != "rc_normal")
-		{
-			vhs_Controller.root.mainStatus.StartAutoUpdate(1f);
-			vhs_Controller.root.mainStatus.ReleaseMainMenuDisabled();
-			return;
-		}
-		vhs_DataRecreation.root.name = _data.playground_name;
-		vhs_DataRecreation.root.ap = -_data.consume_ap;
-		vhs_DataRecreation.root.stress = _data.change_num;
-		vhs_DataRecreation.root.money = _data.consume_num;
-		vhs_DataRecreation.root.eventid = "cc" + _data.gimmick_id;
-		vhs_DataRecreation.root.message = string.Empty;
-		SetNextScreen();
 	}
 
 	private void SetNextScreen()

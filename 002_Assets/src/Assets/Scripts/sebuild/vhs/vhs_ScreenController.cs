@@ -501,7 +501,7 @@ public class vhs_ScreenController : MonoBehaviour
 		};
 
 		//-------------------------------------------------------------------------------   
-		_ScreenMapping = new InvokeScreenMap[97]
+		_ScreenMapping = new InvokeScreenMap[95]
 		{
 			// Ver4.2 再ログイン遷移用.
 			new InvokeScreenMap(
@@ -708,28 +708,6 @@ public class vhs_ScreenController : MonoBehaviour
 				useMainMenu:MAINMENU_TRUE,
 				useTicketNum:TICKET_FALSE, 
 				useBuildingLv:BUILDING_LV_TRUE),
-			// レクリエーション(お散歩).
-			new InvokeScreenMap(
-				SCREEN_ID.SCREEN_RECREATION,
-				"Screen_Recreation",
-				BORAD_REFRESH,
-				bgm:BGM_TOWN, 
-				useSort:SORT_FALSE, 
-				useBack:BACK_TRUE, 
-				useMainStatus:MAINSTATUS_TRUE, 
-				useMainMenu:MAINMENU_TRUE,
-				useTicketNum:TICKET_FALSE),
-			// 外出(求人).
-			new InvokeScreenMap(
-				SCREEN_ID.SCREEN_SEARCH,
-				"Screen_Search",
-				BORAD_EXPLORATION,
-				bgm:BGM_TOWN, 
-				useSort:SORT_FALSE, 
-				useBack:BACK_TRUE, 
-				useMainStatus:MAINSTATUS_TRUE, 
-				useMainMenu:MAINMENU_TRUE,
-				useTicketNum:TICKET_FALSE),
 
 			// Ver4.2 男闘神選択画面.
 			new InvokeScreenMap(

@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 
 // Job J36: the Mobage social calls of 001_part against the SDK stand-in.
-public class ProtoJobsTest
+public class MobageJobsTest
 {
 	[Fact]
 	public void J36_MobageSocialCallsReachTheStandInAndCallBack()
