@@ -49,12 +49,17 @@ public class BattleJobsTest
 			game.Play("1000001", Start);
 			string output = game.Play("1000001", Start, CloseNews,
 				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Mission", "wait 10", "show",
+				"tap " + mission + "Mission_03", "wait 5", "show", "tap DIALOG_MISSION_DETAIL/Anchor/Common_Button/Button_Back", "wait 5",
 				"tap " + mission + "Mission_01", "wait 5", "show",
 				"tap DIALOG_MISSION_DETAIL/Anchor/Common_Button/Button_Reward", "wait 5", "show",
 				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 10", "show");
 			string list = output.Substring(output.IndexOf("screen: SCREEN_MISSION"));
 			Assert.Contains("sprite " + mission + "Mission_01/Sprite_Complete mission_complete", list);
 			Assert.Contains("label " + mission + "Mission_03/Label_Name \"テーマバトルに勝とう\"", list);
+			string notCleared = output.Substring(output.IndexOf("dialogs: DIALOG_MISSION_DETAIL"));
+			notCleared = notCleared.Substring(0, notCleared.IndexOf("screen: "));
+			Assert.Contains("Label_Name \"テーマバトルに勝とう\"", notCleared);
+			Assert.DoesNotContain("Button_Reward", notCleared);	// not cleared: no reward button
 			Assert.Contains("label DIALOG_MISSION_DETAIL/Anchor/Panel_Item/Slot_01/Item_10/Num/Label \"×2\"", output);
 			Assert.Contains("報酬を獲得しました。", output);
 			string last = Game.LastShow(output);
@@ -63,20 +68,6 @@ public class BattleJobsTest
 			JObject player = game.Server.Player("1000001");
 			Assert.Equal(2, (int)player["achievement"]["total_status"]["1"]);
 			Assert.Contains(player["presents"], p => (int)p["item_id"] == 10 && (int)p["num"] == 2 && (string)p["message"] == "はじめてのアルバイト");
-		}
-	}
-
-	[Fact]
-	public void MissionNotClearedGivesNoReward()
-	{
-		using (Game game = new Game())
-		{
-			JObject player = game.Server.Player("1000001");
-			int presents = ((JArray)player["presents"]).Count;
-			var call = new GameServer.Call { Player = player, Data = new JArray(3) };
-			JObject reply = game.Server.Methods["achievement/get"](call);
-			Assert.Equal("rc_server_error", (string)reply["result_code"]["ID"]);
-			Assert.Equal(presents, ((JArray)player["presents"]).Count);
 		}
 	}
 }

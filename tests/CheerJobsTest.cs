@@ -28,6 +28,8 @@ public class CheerJobsTest
 				"tap Screen_BattleOfficialCheerTop(Clone)/Camera/Anchor/Panel_Button/Button_Cheer", "wait 10", "show",
 				"tap " + help + "Panel_Menu/Item_00/Parts_Button/Button_Cheer_00", "wait 5", "show",
 				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 5",
+				"tap " + help + "Panel_Menu/Item_01/Parts_Button/Button_Cheer_01", "wait 5", "show",	// no ticket left
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 5",
 				"tap " + help + "Common_Button/Button_List", "wait 10", "show");
 			Assert.Contains("label Screen_BattleOfficialCheerTop(Clone)/Camera/Anchor/Panel_Label/Label_NextBonusText \"あと1人の応援で勝ち点5%アップ\"", output);
 			string list = output.Substring(output.IndexOf("screen: SCREEN_BATTLE_OFFICIAL_CHEER_HELP_LIST"));
@@ -39,12 +41,14 @@ public class CheerJobsTest
 			Assert.Contains("button " + help + "Panel_Menu/Item_01/Parts_Button/Button_Cheer_01 enabled", accepted);
 			Assert.Contains("label " + help + "Panel_Label/Label_ReplyHelpNum \"応援した人数：1人\"", accepted);
 			Assert.Contains("応援している人数合計：1人\n\nAPドリンク × 1", accepted);
+			Assert.Contains("救援チケットが足りません", accepted.Substring(accepted.IndexOf("screen: ")));
 			string last = Game.LastShow(output);
 			Assert.Contains("screen: SCREEN_BATTLE_OFFICIAL_CHEER_REPLY_LIST", last);
 			Assert.Contains("label " + reply + "Panel_Menu/Item_00/Parts_Label/Label_PlayerName \"カオル\"", last);
 			Assert.DoesNotContain("ユウキ", last);
 			Assert.Equal(1, (int)player["cheers"][0]["is_accept"]);
-			Assert.Equal(1, Num((JObject)player["userdata"], 501));
+			Assert.Equal(0, (int)player["cheers"][1]["is_accept"]);
+			Assert.Equal(0, Num((JObject)player["userdata"], 501));
 			Assert.Contains(player["presents"], p => (int)p["item_id"] == 10 && (int)p["num"] == 1 && (string)p["message"] == "応援報酬");
 		}
 	}
@@ -68,6 +72,9 @@ public class CheerJobsTest
 				"tap DIALOG_BATTLE_RESULT/Anchor/Common_Button/Button_Ok", "wait 5", "show",
 				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 20",
 				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Campaign", "wait 10", "show",
+				"tap " + top + "Panel_Menu/Button_Selection", "wait 5",	// the one event point is spent
+				"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept", "wait 5", "show",
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 5", "tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Back", "wait 5",
 				"tap " + top + "Panel_Menu/Button_Reward", "wait 10", "show",
 				"tap Screen_ApCampaignReward(Clone)/Camera/Anchor/Common_Button/Button_Back", "wait 10",
 				"tap " + top + "Panel_Banner/Button_Gacha", "wait 10", "show");
@@ -80,34 +87,18 @@ public class CheerJobsTest
 			Assert.Contains("イベント報酬獲得！\n\nAPドリンク×2\n", output);
 			string again = output.Substring(output.LastIndexOf("screen: SCREEN_AP_CAMPAIGN_TOP"));
 			Assert.Contains("label " + top + "Panel_Label/Label_WinCount_Num \"1勝\"", again);
-			Assert.Contains("label " + top + "Panel_Label/Label_Em_Num \"1\"", again);
+			Assert.Contains("label " + top + "Panel_Label/Label_Em_Num \"0\"", again);
 			Assert.Contains("label " + top + "Panel_Label/Label_Reward_Condition \"パーフェクト勝利あと1回\"", again);
+			Assert.Contains("イベントポイントが不足しています", again);
 			string rewards = output.Substring(output.IndexOf("screen: SCREEN_AP_CAMPAIGN_REWARD"));
 			Assert.Contains("label " + reward + "Item_02/Parts_Label/Label_RewardCondition \"条件：3勝\"", rewards);
 			Assert.Contains("sprite " + reward + "Item_00/Parts_Icon/Icon_ItemGet icon_itemget", rewards);
 			Assert.DoesNotContain(reward + "Item_01/Parts_Icon/Icon_ItemGet", rewards.Substring(0, rewards.IndexOf("screen: SCREEN_GACHALIST")));
 			Assert.Contains("screen: SCREEN_GACHALIST\ndialogs: DIALOG_GACHA_CHECK", Game.LastShow(output));
 			Assert.Equal(1, (int)player["apcampaign"]["1"]["win_cnt"]);
-			Assert.Equal(1, Num(user, 994));
+			Assert.Equal(0, Num(user, 994));
 			Assert.Equal(money + 300, Num(user, 999));
 			Assert.Contains(player["presents"], p => (int)p["item_id"] == 10 && (int)p["num"] == 2 && (string)p["message"] == "キャンペーン報酬");
-		}
-	}
-
-	[Fact]
-	public void CheerWithoutTicketAndCampaignBattleWithoutPointsAreRefused()
-	{
-		using (Game game = new Game())
-		{
-			JObject player = game.Server.Player("1000001"), user = (JObject)player["userdata"];
-			GameServer.Server.AddItem(user, 501, -Num(user, 501));
-			GameServer.Server.AddItem(user, 994, -Num(user, 994));
-			JObject reply = game.Server.Methods["cheer/accept"](new GameServer.Call { Player = player, Data = new JArray("1_100000002", "100000002") });
-			Assert.Equal("rc_item_shortage", (string)reply["result_code"]["ID"]);
-			Assert.Equal(0, (int)player["cheers"][0]["is_accept"]);
-			reply = game.Server.Methods["themebattle/quest/battle"](new GameServer.Call { Player = player, Data = new JArray(JValue.CreateNull()) });
-			Assert.Equal("rc_item_shortage", (string)reply["result_code"]["ID"]);
-			Assert.Null(player["apcampaign"]);
 		}
 	}
 }

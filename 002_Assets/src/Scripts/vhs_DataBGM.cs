@@ -23,4 +23,9 @@ public class vhs_DataBGM
 	/// バトル
 	/// </summary>
 	public const int BGM_BATTLE = 4;
+
+	/// <summary>
+	/// タイトル
+	/// </summary>
+	public const int BGM_TITLE = 5;
 }

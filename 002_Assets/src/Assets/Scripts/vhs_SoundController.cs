@@ -113,9 +113,6 @@ public class vhs_SoundController : MonoBehaviour
 	// 呼び出し側の効果音ID (PlaySE の番号 = _SE_NAME の添字). SE_ID/SEPlayId/SOUND_SE/DefineSoundID.ID は同じ一組
 	public class SEID { public const int A = vhs_DataSe.SE_OK, E = vhs_DataSe.SE_ERROR, DIALOGOPEN = vhs_DataSe.SE_WINDOW_IN, SE_REF_131107 = DIALOGOPEN, SE_REF_130828_2 = A, SYSTEM_19 = 19, SE_UP = 8, SE_ABILITY_UP = SE_UP, SE_DOWN = vhs_DataSe.SE_CANCEL, KAMOME = 9; }
 	public class SE_ID : SEID {} public class SEPlayId : SEID {} public class SOUND_SE : SEID {}
-	// BGM番号 (_BGM_NAME の添字, vhs_ScreenController.BGM_TOWN=0/BGM_BATTLE=4 と同じ). BGM_NO/BATTLE_BGM_ID は同じ一組
-	public class BGM_ID { public const int BGM_HOME = 0, BGM_BATTLE = 4, BGM_TITLE = 5; }
-	public class BGM_NO : BGM_ID {} public class BATTLE_BGM_ID : BGM_ID {}
 	public class JINGLE_ID { public const int JINGLE_EVENT_SUN = 1; }	// PlayJINGLE の番号 (JGLnn)
     
     public const float _BGM_VOLUME_MAX = 0.5f;// BGMのデフォルト音量値(MAXが1.0f)

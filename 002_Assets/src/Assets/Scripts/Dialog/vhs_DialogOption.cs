@@ -60,7 +60,7 @@ public class vhs_DialogOption : vhs_DialogBase {
 			
 			case "Button_Bgm_On":
 				vhs_LocalData.root.SetBGM(1 );
-				vhs_Controller.root.soundController.PlayBGM((int)vhs_SoundController.BATTLE_BGM_ID.BGM_HOME);
+				vhs_Controller.root.soundController.PlayBGM(vhs_DataBGM.BGM_TOWN);
 				break;
 			
 			case "Button_Bgm_Off":

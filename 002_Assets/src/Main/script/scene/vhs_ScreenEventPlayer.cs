@@ -442,7 +442,7 @@ public class vhs_ScreenEventPlayer : vhs_ScreenBase
 			}
 
 			_player.SetGachaRarity( rarirty );
-			if( vhs_GachaCheck.GetGachaEvent() == GashaBank.GachaType.event_charge ){
+			if( vhs_GachaCheck.GetGachaEvent() == vhs_GachaCheck._TYPE_EVENT.USE_MONEY ){
 				switch( _gachanum ){
 				case 1:	_id = GACHA_LWF_NAME[2][gradeMax];
 					switch( _id ){
@@ -564,7 +564,7 @@ public class vhs_ScreenEventPlayer : vhs_ScreenBase
 		case TYPE.GACHA:
 			break;
 		case TYPE.BATTLE:
-			vhs_Controller.root.soundController.PlayBGM(vhs_SoundController.BGM_ID.BGM_BATTLE);
+			vhs_Controller.root.soundController.PlayBGM(vhs_DataBGM.BGM_BATTLE);
 			break;
 		case TYPE.BATTLE_EVENT:
 			vhs_Controller.root.soundController.PlayBGMFromLabel(_bgmlabel);

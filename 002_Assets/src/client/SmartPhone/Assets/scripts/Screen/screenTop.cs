@@ -103,7 +103,7 @@ public class vhs_ScreenTop : MonoBehaviour
 		_logo.SetActive(false);
 		TweenAlpha.Begin(_mask, 0.5f, 0.0f);
 		yield return new WaitForSeconds(WAIT_WIPE);
-		GameObject.Find("/SoundController").GetComponent<vhs_SoundController>().PlayBGMFromResources(vhs_SoundController.BGM_NO.BGM_TITLE);
+		GameObject.Find("/SoundController").GetComponent<vhs_SoundController>().PlayBGMFromResources(vhs_DataBGM.BGM_TITLE);
 		this.LoginSequence();
 	}
 
