@@ -16,11 +16,10 @@ public class BattleJobsTest
 	[Fact]
 	public void J6_ThemeBattleWonOnTheServersResult()
 	{
-		using (Game game = new Game())
+		using (Game game = new Game("+4"))	// the girl's day 4, a battle day
 		{
 			game.Play("1000001", Start);
 			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
-			((JArray)user["talkevent"]).Add(new JObject { ["type"] = 12, ["talk_id"] = "0", ["turn"] = 0, ["life"] = 0 });	// today is a battle day
 			int money = Num(user, 999), drinks = Num(user, 10);
 			string output = game.Play("1000001", Start, CloseNews,
 				"tap Map/Camera/Anchor/Panel/Map/Button_Battle", "wait 20", "show",
@@ -30,13 +29,14 @@ public class BattleJobsTest
 			Assert.Contains("label Screen_BattleSelect(Clone)/Camera/Anchor/Panel_Menu/Item_00/Parts_Label/Label_Name \"体力勝負\"", output);
 			Assert.Contains("label DIALOG_BATTLE_PREPARE/Anchor/Panel_Label/Label_ContenderName \"サクラ\"", output);
 			string result = output.Substring(output.IndexOf("dialogs: DIALOG_BATTLE_RESULT"));
-			Assert.Contains("texture DIALOG_BATTLE_RESULT/Anchor/Panel_Board/Result_Board font_princessbattlewin", result);	// 20-10, 20-15, 20-30: two of three
+			Assert.Contains("texture DIALOG_BATTLE_RESULT/Anchor/Panel_Board/Result_Board font_princessbattlewin", result);	// 30-10 (the uniform's 10), 20-15, 20-30
 			Assert.Equal("500", Screen.Number(result, "DIALOG_BATTLE_RESULT/Anchor/Panel_Numbers/Numbers_Money"));
 			Assert.Contains("screen: SCREEN_MAP", Game.LastShow(output));
+			Assert.DoesNotContain("Map/Button_Battle", Game.LastShow(output));	// today's battle is over
 			Assert.Equal(money + 500, Num(user, 999));
 			Assert.Equal(drinks + 1, Num(user, 10));
 			Assert.Equal(25, (int)user["musume"][0]["param_1"]);
-			Assert.Equal(1, (int)user["musume"][0]["days"]);
+			Assert.Equal(4, (int)user["musume"][0]["days"]);
 		}
 	}
 

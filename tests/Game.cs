@@ -14,8 +14,10 @@ public sealed class Game : IDisposable
 	readonly string prefs = Path.GetTempFileName();
 	static readonly string dir = AppDomain.CurrentDomain.BaseDirectory;
 
-	public Game()
+	// today: the server's day setting, as GAMESERVER_TODAY gives it ("+N": N days after the real today)
+	public Game(string today = null)
 	{
+		Server.Today = today;
 		Server.Start(GameServer.Server.FreePort(), Path.Combine(dir, "state.json"));
 	}
 

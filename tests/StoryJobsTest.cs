@@ -34,6 +34,7 @@ public class StoryJobsTest
 			Assert.Contains("dialogs: \n", show);
 			Assert.DoesNotContain("Button_Event_0", show);	// the event is over
 			Assert.Contains("button Map/Camera/Anchor/Panel/Map/Button_Event_2 enabled", show);
+			Assert.Contains("sprite Map/Camera/Anchor/Panel/Map/Button_Battle/Icon/Numbers/Number(Clone) num_24090_4", show);	// the battle of day 4 announced
 			Assert.Equal(wit + 5, (int)user["musume"][0]["param_3"]);	// the library branch only
 			Assert.Equal(items + 1, Item(user, 10));
 			Assert.DoesNotContain(user["talkevent"], t => (string)t["talk_id"] == "5001");
@@ -68,23 +69,24 @@ public class StoryJobsTest
 	{
 		const string skip = "tap Screen_Graduation(Clone)/Camera/Anchor/Button_Skip";
 		const string name = "Screen_MusumeNameEntry(Clone)/Camera/Anchor/Panel_NameInput/";
-		using (Game game = new Game())
+		using (Game game = new Game("+21"))	// past the last day (20)
 		{
 			game.Play("1000001", Start);
 			JObject user = User(game);
-			user["musume"][0]["days"] = 21;	// past the last day
 			string output = game.Play("1000001", Start, "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back", "wait 20",
 				Message, "wait 8", skip, "wait 5", Message, "wait 5", skip, "wait 8", skip, "wait 3", skip, "wait 1", skip, "wait 5",
 				Message, "wait 10", skip, "wait 5", "show", "tap Screen_Graduation(Clone)/Camera/Anchor/Button_Next", "wait 5", Message, "wait 5", "show",
 				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 30", "show", Message, "wait 3",
 				"tap Screen_SelectChara(Clone)/Camera/Anchor/Button_Common/Button_Decide", "wait 10",
-				"type " + name + "Input_Area Sora", "tap " + name + "Button_Accept", "wait 5", "tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 60", "show");
+				"type " + name + "Input_Area Sora", "tap " + name + "Button_Accept", "wait 5", "tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 60", "show",
+				Town, "tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Job", "wait 5", "tap Screen_JobMenu(Clone)/Camera/Anchor/Panel_Menu/Button_01", "wait 5", "show");
 			string[] shows = output.Split(new[] { "screen: " }, System.StringSplitOptions.None).Skip(1).ToArray();
 			Assert.StartsWith("SCREEN_GRADUATION", shows[0]);
 			Assert.Contains("button JOB_MAP/Camera/Anchor/Panel_Menu/Button_Job/Button_JobTree_101 disabled", shows[0]);
 			Assert.Contains("マネー：5,000", shows[1]);
 			Assert.StartsWith("SCREEN_CHARA_SELECT", shows[2]);
 			Assert.StartsWith("SCREEN_MAP", shows[3]);
+			Assert.Contains("Screen_JobList(Clone)/Camera/Anchor/Panel_Menu/MENU_000", shows[4]);	// the graduate, newest first
 			JToken graduate = user["job_musume"].Last;
 			Assert.Equal("ミライ", (string)graduate["name"]);
 			Assert.Equal(101, (int)graduate["job_id"]);	// the diagnosed job

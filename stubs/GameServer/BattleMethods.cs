@@ -15,6 +15,29 @@ namespace GameServer
 			Methods["achievement/get"] = AchievementGet;
 		}
 
+		// a new day of the server: the girl's day goes on by the days passed (after day 20 she graduates) with the day's notice
+		void PassDays(JObject user, int days)
+		{
+			foreach (JToken musume in user["musume"])
+				musume["days"] = (int)musume["days"] + days;
+			Announce(user);
+		}
+
+		// the theme battle of the girl's day (after the tutorial): master battle_days are the days of a battle; on one of them
+		// a talk event of type 12 (the battle today), before it one of type 11 whose life is that day (life - turn days to go)
+		void Announce(JObject user)
+		{
+			JArray talk = (JArray)user["talkevent"];
+			foreach (JToken t in talk.Where(t => (int)t["type"] == 11 || (int)t["type"] == 12).ToList())
+				t.Remove();
+			if ((int)user["tutorial_step"] < CONSTPARAM.DEF_TUTORIAL.END_STEP || !user["musume"].Any())
+				return;
+			int day = (int)user["musume"][0]["days"];
+			int next = Master["battle_days"].Values<int>().Where(d => d >= day).DefaultIfEmpty(-1).Min();
+			if (next >= 0)
+				talk.Add(new JObject { ["type"] = next == day ? 12 : 11, ["talk_id"] = "0", ["turn"] = day, ["life"] = next });
+		}
+
 		// the rival of a theme: the first npc of its npc_type (name from npcList, params from npc)
 		JObject Rival(JToken theme)
 		{
@@ -32,8 +55,8 @@ namespace GameServer
 		}
 
 		// data [theme_id(, step)]: each compared param of the girl against the rival's; two of three won is a win
-		// (all three a perfect win); a win adds the theme's money, equipment points, rewards and param change,
-		// a loss its lose reward; the battle takes the day (the girl's day goes on, the battle event is gone)
+		// (all three a perfect win) with the params as the client shows them (equipment worn); a win adds the theme's money,
+		// equipment points, rewards and param change, a loss its lose reward; today's battle is over
 		JObject TurnBattle(Call c)
 		{
 			JToken theme = Table("growthTheme").FirstOrDefault(t => (int)t["ID"] == (int)c.Data[0]);
@@ -43,11 +66,12 @@ namespace GameServer
 				c.User["tutorial_step"] = (int)c.Data[1];
 			JObject musume = (JObject)c.User["musume"][0], rival = Rival(theme);
 			string unique = (string)musume["musume_unique"], rivalUnique = "npc" + rival["jobid"];
+			int[] worn = GirlParams(musume);
 			var detail = new JArray();
 			int won = 0;
 			foreach (int p in theme["compare_param"].Values<int>())
 			{
-				int user = (int)musume["param_" + p], other = (int)rival["param"][p - 1];
+				int user = worn[p - 1], other = (int)rival["param"][p - 1];
 				int result = user >= other ? 1 : 0;
 				won += result;
 				detail.Add(new JObject { ["param_id"] = p, ["user"] = user, ["rival"] = other, ["result"] = result, ["user_npc"] = 0, ["rival_npc"] = 1,
@@ -71,7 +95,6 @@ namespace GameServer
 			JArray talk = (JArray)c.User["talkevent"];
 			foreach (JToken t in talk.Where(t => (int)t["type"] == 12 && (int)t["turn"] == (int)musume["days"]).ToList())
 				t.Remove();
-			musume["days"] = (int)musume["days"] + 1;
 			int[] users = detail.Select(d => (int)d["user"]).ToArray(), rivals = detail.Select(d => (int)d["rival"]).ToArray();
 			var battle = new JObject { ["tid"] = theme["ID"], ["result"] = outcome, ["win_point"] = won, ["cheer_cnt"] = 0, ["rival_name"] = rival["name"],
 				["param"] = new JArray(users), ["rival_param"] = new JArray(rivals), ["ability_boost"] = new JArray(users), ["rival_ability_boost"] = new JArray(rivals),

@@ -108,7 +108,7 @@ namespace GameServer
 			return result;
 		}
 
-		// data [name] or [name, girl_id]: the player's girl, on the character's first job
+		// data [name] or [name, girl_id]: the player's girl, on the character's first job, on her day 0
 		JObject CreateMusume(Call c)
 		{
 			JObject user = c.User;
@@ -126,6 +126,7 @@ namespace GameServer
 			musume["job_id"] = chara["jobid"];
 			user["musume"] = new JArray(musume);
 			user["new_selection"]["character"] = new JArray();
+			Announce(user);
 			return new JObject();
 		}
 	}

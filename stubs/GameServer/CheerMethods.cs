@@ -83,9 +83,9 @@ namespace GameServer
 				["ap_achievement"] = new JObject { ["ID"] = campaign["ID"], ["clear_point"] = record["rewarded"].Count() } } };
 		}
 
-		// data [null]: the theme's em tickets (994) are spent; each compared param of the girl against the rival's, two of
-		// three won is a win (all a perfect win); a win adds the theme's money and counts for the campaign, whose rewards
-		// reached go to the present box
+		// data [null]: the theme's em tickets (994) are spent; each compared param of the girl (equipment worn) against the
+		// rival's, two of three won is a win (all a perfect win); a win adds the theme's money and counts for the campaign,
+		// whose rewards reached go to the present box
 		JObject QuestBattle(Call c)
 		{
 			JToken theme = QuestTheme();
@@ -95,7 +95,7 @@ namespace GameServer
 			JObject musume = (JObject)c.User["musume"][0], rival = Rival(theme);
 			string unique = (string)musume["musume_unique"], rivalUnique = "npc" + rival["jobid"];
 			int[] ps = theme["compare_param"].Values<int>().ToArray();
-			int[] users = ps.Select(p => (int)musume["param_" + p]).ToArray(), rivals = ps.Select(p => (int)rival["param"][p - 1]).ToArray();
+			int[] worn = GirlParams(musume), users = ps.Select(p => worn[p - 1]).ToArray(), rivals = ps.Select(p => (int)rival["param"][p - 1]).ToArray();
 			var detail = new JArray(ps.Select((p, i) => new JObject { ["param_id"] = p, ["user"] = users[i], ["rival"] = rivals[i], ["result"] = users[i] >= rivals[i] ? 1 : 0,
 				["user_npc"] = 0, ["rival_npc"] = 1, ["user_musume_unique"] = unique, ["rival_musume_unique"] = rivalUnique }));
 			int won = users.Where((u, i) => u >= rivals[i]).Count();

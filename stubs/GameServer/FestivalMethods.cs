@@ -65,12 +65,18 @@ namespace GameServer
 			return (int?)SlotGirl((JObject)player["userdata"], 0)?["job_id"] ?? (int)Master["festival"]["vacancy_npc"]["jobid"];
 		}
 
-		// params of a slot as the client shows them: base params plus the worn equipment (add × level rate × 1.2 on a recommended job)
+		// params of a slot: its girl's, or the vacancy npc's
 		int[] SlotParams(JObject user, int index)
 		{
 			JToken girl = SlotGirl(user, index);
 			if (girl == null)
 				return Master["festival"]["vacancy_npc"]["param"].Values<int>().ToArray();
+			return GirlParams(girl);
+		}
+
+		// params of a girl as the client shows them: base params plus the worn equipment (add × level rate × 1.2 on a recommended job)
+		int[] GirlParams(JToken girl)
+		{
 			int[] p = Enumerable.Range(1, 5).Select(i => (int)girl["param_" + i]).ToArray();
 			int jobType = (int?)Table("job").FirstOrDefault(j => (int)j["ID"] == (int)girl["job_id"])?["job_type"] ?? -1;
 			foreach (JToken worn in girl["avatar_costume"].Where(a => (int)a["item_id"] != 0))

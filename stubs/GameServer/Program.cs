@@ -1,4 +1,5 @@
-// Stand-in for the game's server: `mono GameServer.exe [port]` serves the client on http://127.0.0.1:<port>/ (default 18080).
+// Stand-in for the game's server: `mono GameServer.exe [port [--today yyyy-MM-dd|+N]]` serves the client on
+// http://127.0.0.1:<port>/ (default 18080); the server's today is the option's day, else GAMESERVER_TODAY's, else the real one.
 using System;
 using System.IO;
 using System.Threading;
@@ -10,7 +11,9 @@ namespace GameServer
 		public static void Main(string[] args)
 		{
 			int port = args.Length > 0 ? int.Parse(args[0]) : 18080;
-			new Server().Start(port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "state.json"));
+			int today = Array.IndexOf(args, "--today");
+			var server = new Server { Today = today >= 0 && today + 1 < args.Length ? args[today + 1] : Environment.GetEnvironmentVariable("GAMESERVER_TODAY") };
+			server.Start(port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "state.json"));
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}

@@ -34,11 +34,14 @@ namespace GameServer
 		public JObject State;		// state.json: players by sign-in id, templates of a new player and girl
 		public JObject Master;		// master.json: tables, talk scripts, asset lists
 		public string Maintenance;	// when set, every call answers rc_maintenance with this message
+		public string Today;		// the day setting: "yyyy-MM-dd" or "+N" (days after the real today); unset, the real clock
 		public int Port;
 		public readonly Dictionary<string, Func<Call, JObject>> Methods = new Dictionary<string, Func<Call, JObject>>();
 		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
 		readonly protocol.crypt_AES_RJ256 cipher = new jsonStreamCrypting.vhscrypter();
 		HttpListener listener;
+		long shift;					// seconds from the real clock to the server's, whole days by the Today setting
+		[ThreadStatic] static long threadShift;	// the shift of the server whose calls this thread answers
 
 		// each group of methods has its own Register* method (one file a group)
 		public Server()
@@ -62,6 +65,15 @@ namespace GameServer
 					State.Merge(part["state"] ?? new JObject(), merge);
 					Master.Merge(part["master"] ?? new JObject(), merge);
 				}
+			long real = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			if (!string.IsNullOrEmpty(Today))
+				shift = 86400L * (Today.StartsWith("+") ? int.Parse(Today.Substring(1)) : (DateTime.Parse(Today).Date - Day(real)).Days);
+			// the seeded players are as of the real today: their day goes on from it
+			foreach (JObject player in ((JObject)State["players"]).Values())
+			{
+				player["day_stamp"] = real;
+				Announce((JObject)player["userdata"]);
+			}
 			Port = port;
 			listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -96,6 +108,7 @@ namespace GameServer
 
 		void Loop()
 		{
+			threadShift = shift;
 			while (listener.IsListening)
 			{
 				HttpListenerContext ctx;
@@ -212,15 +225,21 @@ namespace GameServer
 			return new JObject { ["result_code"] = Code(id, message) };
 		}
 
+		// the server's clock: the real one moved by the Today setting
 		public static long Now()
 		{
-			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			return DateTimeOffset.UtcNow.ToUnixTimeSeconds() + threadShift;
 		}
 
-		// before each call: AP recovers one point per ap.interval seconds up to ap.maximum; ap.nowtime is the server's clock
+		// before each call: AP recovers one point per ap.interval seconds up to ap.maximum; ap.nowtime is the server's clock;
+		// the girl's days go on with the server's days (from 4:00)
 		void Touch(JObject player)
 		{
 			long now = Now();
+			int days = (Day(now) - Day((long?)player["day_stamp"] ?? now)).Days;
+			player["day_stamp"] = now;
+			if (days > 0)
+				PassDays((JObject)player["userdata"], days);
 			JObject ap = (JObject)player["userdata"]["ap"];
 			long last = (long?)player["ap_stamp"] ?? now;
 			int current = (int)ap["current"], maximum = (int)ap["maximum"], interval = (int)ap["interval"];
