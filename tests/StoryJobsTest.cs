@@ -79,14 +79,15 @@ public class StoryJobsTest
 				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 30", "show", Message, "wait 3",
 				"tap Screen_SelectChara(Clone)/Camera/Anchor/Button_Common/Button_Decide", "wait 10",
 				"type " + name + "Input_Area Sora", "tap " + name + "Button_Accept", "wait 5", "tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 60", "show",
-				Town, "tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Job", "wait 5", "tap Screen_JobMenu(Clone)/Camera/Anchor/Panel_Menu/Button_01", "wait 5", "show");
+				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Job", "wait 5", "tap Screen_JobMenu(Clone)/Camera/Anchor/Panel_Menu/Button_01", "wait 5", "show");
 			string[] shows = output.Split(new[] { "screen: " }, System.StringSplitOptions.None).Skip(1).ToArray();
 			Assert.StartsWith("SCREEN_GRADUATION", shows[0]);
 			Assert.Contains("button JOB_MAP/Camera/Anchor/Panel_Menu/Button_Job/Button_JobTree_101 disabled", shows[0]);
 			Assert.Contains("マネー：5,000", shows[1]);
 			Assert.StartsWith("SCREEN_CHARA_SELECT", shows[2]);
 			Assert.StartsWith("SCREEN_MAP", shows[3]);
-			Assert.Contains("Screen_JobList(Clone)/Camera/Anchor/Panel_Menu/MENU_000", shows[4]);	// the graduate, newest first
+			Assert.StartsWith("SCREEN_JOBLIST", shows[4]);	// the graduates with her among them
+			Assert.Equal(user["job_musume"].Count().ToString(), Screen.Number(shows[4], "Screen_JobList(Clone)/Camera/Anchor/Panel_Numbers/Numbers_Now"));
 			JToken graduate = user["job_musume"].Last;
 			Assert.Equal("ミライ", (string)graduate["name"]);
 			Assert.Equal(101, (int)graduate["job_id"]);	// the diagnosed job
