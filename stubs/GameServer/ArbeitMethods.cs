@@ -13,7 +13,7 @@ namespace GameServer
 		{
 			Methods["parttimejob/enum"] = c => new JObject { ["parttimejob_enum_result"] = new JObject {
 				["parttimejob_found"] = new JArray(Table("parttimejob").Where(r => (int)r["building_id"] == (int)c.Data[0]).Select(r => r.DeepClone())),
-				["buildinglevel"] = ArbeitBonus(ArbeitLevel(c, (int)c.Data[0])) } };
+				["next_achievement"] = NextAchievement(c.Player, (int)c.Data[0]), ["buildinglevel"] = ArbeitBonus(ArbeitLevel(c, (int)c.Data[0])) } };
 			Methods["parttimejob/exec"] = ExecArbeit;
 			Methods["item/consume"] = UseApItem;
 		}
@@ -40,7 +40,8 @@ namespace GameServer
 
 		// data [parttimejob_id, building_id]: spends the job's AP; success when the girl's params reach the desired ones
 		// (one in ten a great success); rewards bysucceed[rank] (money raised by the building level's bonus) and the random
-		// drops; applies the param changes; the building gains one exp
+		// drops, and evsucceed[rank] (event points) while an AP campaign runs on the building; applies the param changes;
+		// the building gains one exp; the missions of part-time jobs and building levels advance
 		JObject ExecArbeit(Call c)
 		{
 			JObject user = c.User;
@@ -74,6 +75,10 @@ namespace GameServer
 			for (int i = 0; i < drops.Length; i++)
 				if ((int)drops[i]["item"] != 0 && arbeitRandom.Next(10000) < (int)job["byrandom_permyriad"][i] + (int)bonus["dropbonus"])
 					items.Add(new JObject { ["item"] = drops[i]["item"], ["num"] = drops[i]["num"] });
+			bool campaign = Table("apcampaign").Any(r => (long)r["begin"] <= Now() && Now() <= (long)r["end"] && (int)r["building_id"] == buildingId);
+			JToken ev = campaign ? (job["evsucceed"] ?? new JArray()).ElementAtOrDefault(rank) : null;
+			if (ev != null && (int)ev["item"] != 0)
+				items.Add(new JObject { ["item"] = ev["item"], ["num"] = ev["num"] });
 			foreach (JToken item in items)
 				AddItem(user, (int)item["item"], (int)item["num"]);
 			foreach (JToken change in job["change"] ?? new JArray())
@@ -86,6 +91,8 @@ namespace GameServer
 			if (top == null || (int)top["ID"] < (int)master["maxlv"])
 				building["exp"] = (int)building["exp"] + 1;
 			building["level"] = ArbeitLevel(c, buildingId)["ID"];
+			AdvanceMissions(c.Player, CONSTPARAM.DEF_mission.category_parttimejob, 1);
+			AdvanceMissions(c.Player, CONSTPARAM.DEF_mission.category_buildinglevel, (int)building["level"], buildingId);
 			return new JObject {
 				["parttimejob_exec_result"] = new JObject { ["parttimejob_found"] = job.DeepClone(), ["item"] = items, ["parttimejob_ability"] = new JArray(),
 					["is_burst"] = burst, ["burst_count"] = burst, ["rank"] = rank, ["splesson_id"] = 0 },

@@ -57,6 +57,7 @@ namespace GameServer
 			var reward = new JArray();
 			if (outcome > 0)
 			{
+				AdvanceMissions(c.Player, CONSTPARAM.DEF_mission.category_theme, 1);
 				reward.Add(new JObject { ["item_id"] = 999, ["num"] = theme["money"] });
 				reward.Add(new JObject { ["item_id"] = 998, ["num"] = theme["equip_point"] });
 				foreach (JToken r in theme["reward"].Where(r => (int)r["id"] != 0 && new System.Random().Next(10000) < (int)r["rate"]))
@@ -120,14 +121,41 @@ namespace GameServer
 			for (int i = 0; i < ids.Length; i++)
 			{
 				if ((int)mission["reward_type"][0] == 1)
-					((JArray)c.Player["presents"]).Add(new JObject { ["present_unique"] = "p" + c.User["uid"] + "_m" + mission["ID"] + "_" + Now() + "_" + i,
-						["message"] = (string)mission["mission_title"], ["item_id"] = ids[i], ["num"] = mission["reward_count"][i], ["stamp"] = Now() });
+					AddPresent(c.Player, ids[i], (int)mission["reward_count"][i], (string)mission["mission_title"]);
 				else if ((int)mission["reward_type"][0] == 2 && !c.Player["buildings"].Any(b => (int)b["building_id"] == ids[i]))
 					((JArray)c.Player["buildings"]).Add(new JObject { ["building_id"] = ids[i], ["exp"] = 0 });
 			}
-			c.User["present_count"] = ((JArray)c.Player["presents"]).Count;
 			return new JObject { ["achievement_get_result"] = new JObject { ["achievement_reward"] = new JArray(ids.Select(i => new JObject { ["rewardID"] = i })), ["adventure"] = mission["adventure"] },
 				["achievement_enum_result"] = Achievements(c.Player) };
+		}
+
+		// the player did what missions of a category count (DEF_mission.category_*; link_id: the building of a building-level
+		// mission): count_type 2 adds n to the mission's count, 1 sets it (the level reached); a running mission whose count
+		// reaches clear_point[0] is cleared and new
+		void AdvanceMissions(JObject player, int category, int n, int link = 0)
+		{
+			Achievements(player);
+			JObject counts = (JObject)(player["mission_count"] ?? (player["mission_count"] = new JObject()));
+			foreach (JToken m in Table("mission").Where(m => (int)m["clear_category"] == category && (int)m["link_id"] == link))
+			{
+				string id = (string)m["ID"];
+				JObject status = (JObject)player["achievement"][(int)m["mission_type"] == 1 ? "daily_status" : "total_status"];
+				counts[id] = (int)m["count_type"] == CONSTPARAM.DEF_mission.count_type_total ? n : ((int?)counts[id] ?? 0) + n;
+				if ((int)status[id] != CONSTPARAM.DEF_mission.status_running || (int)counts[id] < (int)m["clear_point"][0])
+					continue;
+				status[id] = CONSTPARAM.DEF_mission.status_cleared;
+				if (!player["new_mission"].Any(x => (string)x == id))
+					((JArray)player["new_mission"]).Add(id);
+			}
+		}
+
+		// parttimejob/enum's next_achievement: the building's level mission not yet received {ID, clear_buildinglevel} (ID 0: none)
+		JObject NextAchievement(JObject player, int building)
+		{
+			Achievements(player);
+			JToken m = Table("mission").FirstOrDefault(r => (int)r["clear_category"] == CONSTPARAM.DEF_mission.category_buildinglevel && (int)r["link_id"] == building
+				&& (int)player["achievement"]["total_status"][(string)r["ID"]] != CONSTPARAM.DEF_mission.status_received);
+			return new JObject { ["ID"] = m?["ID"] ?? 0, ["clear_buildinglevel"] = m?["clear_point"][0] ?? 0 };
 		}
 	}
 }

@@ -36,7 +36,7 @@ namespace GameServer
 			if (equips.Any(e => e != "" && Costume(c.User, e) == null))
 				return Error("rc_not_costume", "装備がありません");
 			foreach (JToken costume in c.User["costume"].Where(x => (string)x["musume_unique"] == (string)musume["musume_unique"]))
-				costume["musume_unique"] = "";
+				costume["musume_unique"] = JValue.CreateNull();
 			var worn = new JArray();
 			foreach (string e in equips)
 			{

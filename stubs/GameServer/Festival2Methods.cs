@@ -42,7 +42,8 @@ namespace GameServer
 		}
 
 		// data [theme_id]: the player's rank and points in that festival (the last ended one, or the running one) and the
-		// group-ranking rewards of the theme's phase for that rank, given into the items the first time
+		// group-ranking rewards of the theme's phase for that rank, given into the items the first time; the points rewards
+		// its points reached (given by the battles) are listed
 		JObject RankingReward(Call c)
 		{
 			int id = (int)c.Data[0];
@@ -61,7 +62,15 @@ namespace GameServer
 					AddItem(c.User, (int)r["item_id"], (int)r["num"]);
 				given[id.ToString()] = 1;
 			}
-			return new JObject { ["themebattle_ranking_reward_result"] = new JObject { ["rewards"] = rewards, ["eventpoint_rewards"] = new JArray(), ["rank"] = rank, ["win_point"] = point } };
+			return new JObject { ["themebattle_ranking_reward_result"] = new JObject { ["rewards"] = rewards, ["eventpoint_rewards"] = PointRewards(theme, 0, point), ["rank"] = rank, ["win_point"] = point } };
+		}
+
+		// the points rewards (eventpointreward of the theme's phase) whose needpoint lies in (from, to]: one entry an item
+		JArray PointRewards(JToken theme, int from, int to)
+		{
+			return new JArray(Table("eventpointreward").Where(r => (int)r["phase"] == (int)theme["phase"] && from < (int)r["needpoint"] && (int)r["needpoint"] <= to)
+				.OrderBy(r => (int)r["needpoint"]).SelectMany(r => r["itemid"].Select((id, i) => new JObject {
+					["needpoint"] = r["needpoint"], ["item_id"] = id, ["num"] = r["itemcnt"][i], ["message"] = r["needpoint"] + "Pt達成報酬" })));
 		}
 	}
 }

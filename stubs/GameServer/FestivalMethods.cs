@@ -133,7 +133,8 @@ namespace GameServer
 
 		// data [theme_id, rival_uid]: one ticket (item 1) is spent; slot i of the day compares its param (-1: the sum) of the
 		// formation girl at i+1 (the last slot: the leader, 0) with the rival's; the player's param at least the rival's wins it.
-		// Each won slot earns its share of the theme's points; a win (half the slots or more) also gives the theme's win items
+		// Each won slot earns its share of the theme's points; a win (half the slots or more) also gives the theme's win items;
+		// the points rewards the new points reach are given
 		JObject FestivalBattle(Call c)
 		{
 			JToken theme = Festival();
@@ -177,14 +178,18 @@ namespace GameServer
 				}
 			if (c.Player["festival"] == null)
 				c.Player["festival"] = new JObject { ["win_point"] = 0 };
-			c.Player["festival"]["win_point"] = WinPoint(c.Player) + add;
+			int before = WinPoint(c.Player);
+			c.Player["festival"]["win_point"] = before + add;
+			JArray pointRewards = PointRewards(theme, before, before + add);
+			foreach (JToken r in pointRewards)
+				AddItem(c.User, (int)r["item_id"], (int)r["num"]);
 			var battle = new JObject { ["tid"] = theme["ID"], ["result"] = outcome, ["win_point"] = WinPoint(c.Player), ["cheer_cnt"] = 0, ["rival_name"] = ru["name"],
 				["param"] = users, ["rival_param"] = rivals, ["ability_boost"] = users, ["rival_ability_boost"] = rivals, ["cheer_boost"] = users,
 				["image"] = new JArray(), ["result_detail"] = detail, ["job"] = job, ["rival_job"] = rivalJob, ["equip"] = new JArray(), ["rival_equip"] = new JArray() };
 			return new JObject { ["eventbattle_result"] = new JObject { ["battle_result"] = battle, ["ability_result"] = new JArray(detail.Select(d => new JObject { ["effect"] = new JArray(new JObject { ["user"] = 0, ["ability_id"] = 0, ["ability_position"] = 0,
 				["user_current_param"] = d["user"], ["rival_current_param"] = d["rival"], ["user_result_status"] = new JArray(0, 0, 0, 0), ["rival_result_status"] = new JArray(0, 0, 0, 0) }) })), ["battle_ability"] = new JArray(),
 				["other_ability"] = new JArray(), ["rival_battle_ability"] = new JArray(), ["rival_other_ability"] = new JArray(), ["battle_rewards"] = rewards,
-				["eventpoint_rewards"] = new JArray(), ["add_win_point"] = add, ["bonus_win_point"] = 0, ["bonus_money"] = 0 } };
+				["eventpoint_rewards"] = pointRewards, ["add_win_point"] = add, ["bonus_win_point"] = 0, ["bonus_money"] = 0 } };
 		}
 
 		// data [5 uniques ("" = none)]: the goddess-war formation; each one a job girl of the player, none twice
@@ -211,7 +216,7 @@ namespace GameServer
 				if (equips.Any(e => e != "" && Costume(c.User, e) == null))
 					return Error("rc_not_costume", "装備がありません");
 				foreach (JToken costume in c.User["costume"].Where(x => (string)x["musume_unique"] == data[i]))
-					costume["musume_unique"] = "";
+					costume["musume_unique"] = JValue.CreateNull();
 				var worn = new JArray();
 				foreach (string e in equips)
 				{

@@ -15,8 +15,23 @@ namespace GameServer
 				growth_total_win = 0, growth_total_lose = 0, event_total_win = 0, event_total_lose = 0, max_score = 0,
 				max_rank = new { theme_name = "", rank = 0 }, max_win_point = new { theme_name = "", win_point = 0 } }) };
 			Methods["library/enum"] = c => new JObject { ["library_enum_result"] = new JObject {
-				["register_job"] = new JArray(c.User["job_musume"].Select(j => (int)j["job_id"]).Distinct().Select(id => new JObject { ["id"] = id })),
-				["register_costume"] = new JArray(c.User["costume"].Select(e => (int)e["item_id"]).Distinct().Select(id => new JObject { ["id"] = id })) } };
+				["register_job"] = new JArray(Register(c.Player)["job"].Select(id => new JObject { ["id"] = id })),
+				["register_costume"] = new JArray(Register(c.Player)["costume"].Select(id => new JObject { ["id"] = id })) } };
+		}
+
+		// the collection's register: every job (of the graduates) and costume the player has held, noted before each call
+		static JObject Register(JObject player)
+		{
+			JObject register = (JObject)(player["register"] ?? (player["register"] = new JObject { ["job"] = new JArray(), ["costume"] = new JArray() }));
+			Note((JArray)register["job"], player["userdata"]["job_musume"].Select(j => (int)j["job_id"]));
+			Note((JArray)register["costume"], player["userdata"]["costume"].Select(e => (int)e["item_id"]));
+			return register;
+		}
+
+		static void Note(JArray register, System.Collections.Generic.IEnumerable<int> held)
+		{
+			foreach (int id in held.Distinct().Except(register.Values<int>()).ToList())
+				register.Add(id);
 		}
 
 		// data [item ids as strings], one a skill: each leaves the player's skills (userdata.puzzle) for money by its rarity

@@ -35,7 +35,8 @@ namespace GameServer
 			return new JObject { ["puzzle_start_info"] = user["puzzle_state"].DeepClone() };
 		}
 
-		// data [lesson_id, {del_param, use_item}]: the gems cleared raise the girl's params, the lesson's bonus when a clear line is reached
+		// data [lesson_id, {del_param, use_item}]: the gems cleared raise the girl's params, the lesson's bonus when a clear line is reached;
+		// the lesson's change (stress) is applied
 		JObject CommitLesson(Call c)
 		{
 			JObject user = c.User;
@@ -57,6 +58,9 @@ namespace GameServer
 				if (skill != null && (int)skill["num"] > 1) skill["num"] = (int)skill["num"] - 1;
 				else skill?.Remove();
 			}
+			foreach (JToken change in lesson["change"] ?? new JArray())
+				musume["param_" + change["param"]] = ((int?)musume["param_" + change["param"]] ?? 0) + (int)change["num"];
+			AdvanceMissions(c.Player, CONSTPARAM.DEF_mission.category_lesson, 1);
 			user["puzzle_state"] = new JObject { ["lesson_id"] = 0 };
 			return new JObject { ["puzzle_effect_info"] = info };
 		}

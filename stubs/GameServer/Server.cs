@@ -62,6 +62,9 @@ namespace GameServer
 					State.Merge(part["state"] ?? new JObject(), merge);
 					Master.Merge(part["master"] ?? new JObject(), merge);
 				}
+			// a seeded present's stamp of 0 or less counts the seconds before the server's today
+			foreach (JToken present in State["players"].Values().SelectMany(p => p["presents"]).Where(p => (long)p["stamp"] <= 0))
+				present["stamp"] = Now() + (long)present["stamp"];
 			Port = port;
 			listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -217,7 +220,8 @@ namespace GameServer
 			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 
-		// before each call: AP recovers one point per ap.interval seconds up to ap.maximum; ap.nowtime is the server's clock
+		// before each call: AP recovers one point per ap.interval seconds up to ap.maximum; ap.nowtime is the server's clock;
+		// the collection's register notes what the player holds
 		void Touch(JObject player)
 		{
 			long now = Now();
@@ -238,6 +242,7 @@ namespace GameServer
 			}
 			ap["nowtime"] = now;
 			player["userdata"]["present_count"] = ((JArray)player["presents"]).Count;
+			Register(player);
 		}
 
 		public JArray Table(string name)

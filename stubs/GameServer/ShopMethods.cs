@@ -50,7 +50,7 @@ namespace GameServer
 				{
 					int k = ((int?)c.Player["costume_count"] ?? user["costume"].Count()) + 1;
 					c.Player["costume_count"] = k;
-					((JArray)user["costume"]).Add(new JObject { ["costume_unique"] = "c" + user["uid"] + "_" + k, ["musume_unique"] = "", ["item_id"] = itemId, ["level"] = 1, ["exp"] = 0, ["limit_num"] = 0, ["stamp"] = Now() });
+					((JArray)user["costume"]).Add(new JObject { ["costume_unique"] = "c" + user["uid"] + "_" + k, ["musume_unique"] = JValue.CreateNull(), ["item_id"] = itemId, ["level"] = 1, ["exp"] = 0, ["limit_num"] = 0, ["stamp"] = Now() });
 				}
 				else
 					AddItem(user, itemId, 1);

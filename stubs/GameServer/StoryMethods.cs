@@ -108,7 +108,7 @@ namespace GameServer
 			girl["avatar_costume"] = new JArray();
 			((JArray)user["job_musume"]).Add(girl.DeepClone());
 			foreach (JToken costume in user["costume"].Where(e => (string)e["musume_unique"] == (string)girl["musume_unique"]))
-				costume["musume_unique"] = "";
+				costume["musume_unique"] = JValue.CreateNull();
 			user["musume"] = new JArray();
 			user["talkevent"] = new JArray();
 			JToken money = user["item"].FirstOrDefault(i => (int)i["item_id"] == CONSTPARAM.DEF_item.id_money);
