@@ -33,7 +33,11 @@ public class ArbeitJobsTest
 			int ap = (int)user["ap"]["current"], money = Item(user, 999), stress = (int)user["musume"][0]["param_1003"];
 			string output = game.Play("1000001", Start, Town, Waitress, "show", Accept, "wait 30", "show",
 				"tap DIALOG_ARBEIT_RESULT/Anchor/Common_Button/Button_Ok", "wait 10", "show",
-				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 10", "show");
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 10", "show",
+				"tap Map/Camera/Anchor/Panel/Map/Button_Building_001", "wait 10", "show", "tap Screen_Arbeit(Clone)/Camera/Anchor/Common_Button/Button_Detail", "wait 5",
+				"tap DIALOG_MISSION_DETAIL/Anchor/Common_Button/Button_Reward", "wait 5", "tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 5", "show");
+			const string mission = "label Screen_Arbeit(Clone)/Camera/Anchor/Panel_Label/Label_";
+			Assert.Contains(mission + "NextMissionText \"あと1レベルでミッション達成\"", output);	// the cafe's level mission (J22)
 			string detail = output.Substring(output.IndexOf("dialogs: DIALOG_ARBEIT_DETAIL"));
 			Assert.Contains("label DIALOG_ARBEIT_DETAIL/Anchor/Panel_Label/Label_Name \"ウェイトレス\"", detail);
 			Assert.Equal("-10", Screen.Number(detail, "DIALOG_ARBEIT_DETAIL/Anchor/Panel_Numbers/Numbers_Ap").Replace("m", "-"));
@@ -51,8 +55,13 @@ public class ArbeitJobsTest
 			Assert.Equal(gained.ToString("#,0"), Screen.Number(result, "DIALOG_ARBEIT_RESULT/Anchor/Panel_Numbers/Numbers_Money"));
 			Assert.Contains("dialogs: DIALOG_ARBEIT_RESULT DIALOG_COMMON\n", levelup);
 			Assert.Contains("label DIALOG_COMMON/Anchor/Panel_Window/Label \"喫茶店の建物レベルがアップしました", levelup);
-			string show = Game.LastShow(output);
-			Assert.Contains("screen: SCREEN_MAP", show);
+			string show = levelup.Substring(levelup.IndexOf("screen: SCREEN_MAP"));
+			show = show.Substring(0, show.IndexOf("screen: ", 1));
+			Assert.Contains(mission + "CompleteMissionText \"建物レベル3のミッション達成！\"", output);
+			Assert.Contains("screen: SCREEN_MISSION", Game.LastShow(output));
+			JObject player = game.Server.Player("1000001");
+			Assert.Equal(2, (int)player["achievement"]["total_status"]["4"]);	// reached by the arbeit, then received
+			Assert.Contains(player["presents"], p => (int)p["item_id"] == 5 && (int)p["num"] == 3 && (string)p["message"] == "喫茶店を育てよう");
 			Assert.Equal(Item(user, 999).ToString("#,0"), Screen.Number(show, Status + "Panel_Money/Numbers_Money"));
 			Assert.Equal((ap - 10).ToString(), Screen.Number(show, Status + "MainStatus/Panel_Numbers/Numbers_Ap_Now"));
 		}

@@ -51,13 +51,18 @@ public class BattleJobsTest
 				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Mission", "wait 10", "show",
 				"tap " + mission + "Mission_01", "wait 5", "show",
 				"tap DIALOG_MISSION_DETAIL/Anchor/Common_Button/Button_Reward", "wait 5", "show",
-				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 10", "show");
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 10", "show",
+				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_SubMenu", "wait 10", "tap Screen_SubMenu(Clone)/Camera/Anchor/Panel_Menu/Item_00", "wait 10", "show");
 			string list = output.Substring(output.IndexOf("screen: SCREEN_MISSION"));
 			Assert.Contains("sprite " + mission + "Mission_01/Sprite_Complete mission_complete", list);
 			Assert.Contains("label " + mission + "Mission_03/Label_Name \"テーマバトルに勝とう\"", list);
 			Assert.Contains("label DIALOG_MISSION_DETAIL/Anchor/Panel_Item/Slot_01/Item_10/Num/Label \"×2\"", output);
 			Assert.Contains("報酬を獲得しました。", output);
-			string last = Game.LastShow(output);
+			string box = Game.LastShow(output);	// the reward listed with the two seeded presents, newest first
+			Assert.Contains("label Screen_Present(Clone)/Camera/Anchor/Panel_Menu/Item_00/Label_Name \"APドリンク×2\"", box);
+			Assert.Contains("label Screen_Present(Clone)/Camera/Anchor/Panel_Menu/Item_02/Label_Name \"お金×3000\"", box);
+			string last = output.Substring(0, output.LastIndexOf("screen: "));
+			last = last.Substring(last.LastIndexOf("screen: "));
 			Assert.Contains("screen: SCREEN_MISSION\ndialogs: \n", last);
 			Assert.DoesNotContain(mission + "Mission_01", last);	// received missions are hidden
 			JObject player = game.Server.Player("1000001");

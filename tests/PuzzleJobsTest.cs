@@ -17,7 +17,7 @@ public class PuzzleJobsTest
 			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
 			user["talkevent"] = new JArray();	// not a battle day: the map shows the lesson button
 			game.Play("1000001", Start);
-			int ap = (int)user["ap"]["current"], money = (int)user["item"][0]["num"];
+			int ap = (int)user["ap"]["current"], money = (int)user["item"][0]["num"], stress = (int)user["musume"][0]["param_1003"];
 			int[] before = Enumerable.Range(1, 5).Select(i => (int)user["musume"][0]["param_" + i]).ToArray();
 
 			string show = Game.LastShow(game.Play("1000001", Start,
@@ -52,6 +52,7 @@ public class PuzzleJobsTest
 			Assert.Equal(points + 5 * 2, after.Sum() - before.Sum());	// the gems cleared and the lesson's +2 for each param
 			Assert.Equal(1, (int)user["puzzle"].Single(p => (int)p["item_id"] == 201)["num"]);	// the skill used is gone
 			Assert.All(Enumerable.Range(0, 5), i => Assert.True(after[i] >= before[i] + 2));
+			Assert.Equal(stress + 5, (int)user["musume"][0]["param_1003"]);	// the lesson's change
 		}
 	}
 }

@@ -29,8 +29,11 @@ public class SocialJobsTest
 				"tap " + box + "Panel_Menu/Item_00/Item_00", "wait 10", "show", HelpOk,
 				"tap " + box + "Panel_Bottom/Button_All", "wait 5", HelpOk, "show", HelpOk, "show");
 			string first = output.Substring(output.IndexOf("screen: SCREEN_PRESENT"));
+			first = first.Substring(0, first.IndexOf("screen: ", 1));
 			Assert.Contains("label " + box + "Panel_Menu/Item_00/Label_Name \"APドリンク×2\"", first);
 			Assert.Contains("label " + box + "Panel_Menu/Item_01/Label_Name \"お金×3000\"", first);
+			Assert.Equal("29", Screen.Number(first, box + "Panel_Menu/Item_00/Numbers_Term"));	// days left: seeded today and yesterday
+			Assert.Equal("28", Screen.Number(first, box + "Panel_Menu/Item_01/Numbers_Term"));
 			Assert.Contains("label DIALOG_HELP/Anchor/Panel_Window/Label \"APドリンク×2\nを受け取りました\"", output);
 			Assert.Contains("label DIALOG_HELP/Anchor/Panel_Window/Label \"1件のアイテムを受け取りました\"", output);
 			Assert.Contains("screen: SCREEN_MAP", Game.LastShow(output));
