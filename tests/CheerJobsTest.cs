@@ -62,7 +62,9 @@ public class CheerJobsTest
 			string output = game.Play("1000001", Start, CloseNews,
 				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Campaign", "wait 10",
 				"tap " + top + "Panel_Menu/Button_Arbeit", "wait 5", "show",
-				"tap DIALOG_ARBEIT_DETAIL/Anchor/Common_Button/Button_Back", "wait 5",
+				"tap DIALOG_ARBEIT_DETAIL/Anchor/Common_Button/Button_Accept", "wait 30", "show",
+				"tap DIALOG_ARBEIT_RESULT/Anchor/Common_Button/Button_Ok", "wait 10",
+				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Campaign", "wait 10",
 				"tap " + top + "Panel_Menu/Button_Selection", "wait 5", "show",
 				"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept", "wait 60",
 				"tap DIALOG_BATTLE_RESULT/Anchor/Common_Button/Button_Ok", "wait 5", "show",
@@ -80,7 +82,11 @@ public class CheerJobsTest
 			Assert.Contains("イベント報酬獲得！\n\nAPドリンク×2\n", output);
 			string again = output.Substring(output.LastIndexOf("screen: SCREEN_AP_CAMPAIGN_TOP"));
 			Assert.Contains("label " + top + "Panel_Label/Label_WinCount_Num \"1勝\"", again);
-			Assert.Contains("label " + top + "Panel_Label/Label_Em_Num \"1\"", again);
+			int points = Num(user, 994) - 1;	// the campaign's job: 1 point, 2 on a great success; the battle spent one
+			Assert.True(points == 1 || points == 2);
+			string result = output.Substring(output.IndexOf("dialogs: DIALOG_ARBEIT_RESULT"));
+			Assert.Equal("p" + points, Screen.Number(result.Substring(0, result.IndexOf("screen: ")), "DIALOG_ARBEIT_RESULT/Anchor/Panel_Numbers/Numbers_Em"));
+			Assert.Contains("label " + top + "Panel_Label/Label_Em_Num \"" + (1 + points) + "\"", again);
 			Assert.Contains("label " + top + "Panel_Label/Label_Reward_Condition \"パーフェクト勝利あと1回\"", again);
 			string rewards = output.Substring(output.IndexOf("screen: SCREEN_AP_CAMPAIGN_REWARD"));
 			Assert.Contains("label " + reward + "Item_02/Parts_Label/Label_RewardCondition \"条件：3勝\"", rewards);
@@ -88,8 +94,7 @@ public class CheerJobsTest
 			Assert.DoesNotContain(reward + "Item_01/Parts_Icon/Icon_ItemGet", rewards.Substring(0, rewards.IndexOf("screen: SCREEN_GACHALIST")));
 			Assert.Contains("screen: SCREEN_GACHALIST\ndialogs: DIALOG_GACHA_CHECK", Game.LastShow(output));
 			Assert.Equal(1, (int)player["apcampaign"]["1"]["win_cnt"]);
-			Assert.Equal(1, Num(user, 994));
-			Assert.Equal(money + 300, Num(user, 999));
+			Assert.Equal(money + 300 + (points == 2 ? 1100 : 550), Num(user, 999));	// the battle's and the job's pay
 			Assert.Contains(player["presents"], p => (int)p["item_id"] == 10 && (int)p["num"] == 2 && (string)p["message"] == "キャンペーン報酬");
 		}
 	}
