@@ -24,20 +24,24 @@ public class ShopJobsTest
 		{
 			game.Play("1000001", Start);
 			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
-			int costumes = user["costume"].Count(), points = Num(user, 996), drinks = Num(user, 10);
-			string output = game.Play("1000001", Start, Gacha, List + "5", "wait 5", Check + "One", "wait 10", "show", Skip, "show",
+			int costumes = user["costume"].Count(), points = Num(user, 996), drinks = Num(user, 10), tickets = Num(user, 500);
+			string output = game.Play("1000001", Start, Gacha, List + "1", "wait 5", "show", Check + "One", "wait 10", "show", Skip, "show",
 				"tap DIALOG_GACHA_RESULT/Anchor/Panel_Menu/Button/Button_OK/Button_Ok", "wait 10",
 				"tap DIALOG_GACHA_CHECK/Anchor_Bottom/Button_Common/Button_Back", "wait 5",
 				List + "7", "wait 5", Check + "StepUp", "wait 10", Skip,
 				"tap DIALOG_GACHA_RESULT/Anchor/Panel_Menu/Button/Button_OK/Button_Ok", "wait 10", "show");
+			string normal = output.Substring(output.IndexOf("dialogs: DIALOG_GACHA_CHECK"));	// the normal gacha asks for a ticket
+			Assert.Equal("1", Screen.Number(normal.Substring(0, normal.IndexOf("screen: ")), "DIALOG_GACHA_CHECK/Anchor/Panel_Number/Numbers_Price_One"));
 			Assert.Contains("screen: SCREEN_EVENTPLAYER", output);
 			string result = output.Substring(output.IndexOf("screen: SCREEN_GACHA_RESULT"));
 			Assert.Contains("dialogs: DIALOG_GACHA_RESULT", result);
 			Assert.Matches("label DIALOG_GACHA_RESULT/Anchor/Panel_Menu/Panel_Item/Item_00/Label/Name \"ガチャの(制服|リボン)\"", result);
 			Assert.Contains("dialogs: DIALOG_GACHA_RESULT DIALOG_GACHA_OMAKE", Game.LastShow(output));
 			Assert.Contains("label DIALOG_GACHA_OMAKE/Anchor/Panel_Menu/Item_00/Parts_Label/Label_ItemName \"APドリンク\"", Game.LastShow(output));
+			Assert.Contains("label DIALOG_GACHA_OMAKE/Anchor/Panel_Menu/Item_00/Parts_Label/Label_ItemNum \"×1\"", Game.LastShow(output));
 			Assert.Equal(costumes + 1 + 3, user["costume"].Count());	// one draw, then a step-up of three
-			Assert.Equal(points - 10 - 30, Num(user, 996));
+			Assert.Equal(tickets - 1, Num(user, 500));
+			Assert.Equal(points - 30, Num(user, 996));
 			Assert.Equal(drinks + 1, Num(user, 10));
 		}
 	}
@@ -50,7 +54,11 @@ public class ShopJobsTest
 			game.Play("1000001", Start);
 			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
 			int costumes = user["costume"].Count();
-			string show = Game.LastShow(game.Play("1000001", Start, Gacha, List + "2", "wait 5", Check + "One", "wait 5", "show"));
+			string output = game.Play("1000001", Start, Gacha, List + "2", "wait 5", "show", Check + "One", "wait 5", "show");
+			string check = output.Substring(output.IndexOf("screen: "));	// coins: the price and the law's button
+			Assert.Equal("300", Screen.Number(check.Substring(0, check.IndexOf("screen: ", 1)), "DIALOG_GACHA_CHECK/Anchor/Panel_Number/Numbers_Price_One"));
+			Assert.Contains("button DIALOG_GACHA_CHECK/Anchor_Bottom/Button_Common/Button_Law enabled", check);
+			string show = Game.LastShow(output);
 			Assert.Contains("dialogs: DIALOG_GACHA_CHECK DIALOG_COMMON", show);
 			Assert.Contains("モバコインが足りない", show);
 			Assert.Equal(costumes, user["costume"].Count());
