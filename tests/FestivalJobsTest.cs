@@ -29,14 +29,18 @@ public class FestivalJobsTest
 				"tap Screen_BattleOfficialSelectContender(Clone)/Camera/Anchor/Panel_Menu/Item_00", "wait 10",
 				"tap Screen_BattleOfficialConfirm(Clone)/Camera/Anchor/Panel_Button/Button_BattleStart", "wait 60", "show",
 				"tap DIALOG_BATTLE_OFFICIAL_SCORE_RESULT/Anchor/Common_Button/Button_Ok", "wait 30", "show",
-				"tap DIALOG_BATTLE_OFFICIAL_RESULT/Anchor/Common_Button/Button_Ok", "wait 20", "show");
+				"tap DIALOG_BATTLE_OFFICIAL_RESULT/Anchor/Common_Button/Button_Ok", "wait 5", "show",
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 20", "show");
 			int at = output.IndexOf("screen: SCREEN_BATTLE_OFFICIAL_TOP");
 			string top = output.Substring(at, output.IndexOf("screen: ", at + 1) - at);
 			Assert.Equal("0", Screen.Number(top, Top + "Panel_Numbers/Numbers_WinPoint"));
 			Assert.Contains("label Screen_BattleOfficialSelectContender(Clone)/Camera/Anchor/Panel_Menu/Item_00/Parts_Label/Label_PlayerName \"カオル\"", output);
 			Assert.Contains("texture DIALOG_BATTLE_OFFICIAL_SCORE_RESULT/Anchor/Panel_Board/Result_Board font_festivalbattle_perfect", output);	// 12 against the vacancy npc's 12
 			string result = output.Substring(output.IndexOf("dialogs: DIALOG_BATTLE_OFFICIAL_RESULT"));
+			result = result.Substring(0, result.IndexOf("screen: "));
 			Assert.Equal("500", Screen.Number(result, "DIALOG_BATTLE_OFFICIAL_RESULT/Anchor/Panel_Numbers/Numbers_Money"));
+			Assert.Contains("label DIALOG_COMMON/Anchor/Panel_Window/Label \"勝利ポイント 100 達成！\n\n祭りチケット × 1\n", output);	// the 100Pt reward
+			Assert.Contains(game.Server.Player("1000001")["presents"], p => (int)p["item_id"] == 1 && (int)p["num"] == 1);
 			string last = Game.LastShow(output);
 			Assert.Contains("screen: SCREEN_BATTLE_OFFICIAL_TOP", last);
 			Assert.Equal("100", Screen.Number(last, Top + "Panel_Numbers/Numbers_WinPoint"));
@@ -67,7 +71,8 @@ public class FestivalJobsTest
 			Assert.Contains("label DIALOG_COMMON/Anchor/Panel_Window/Label \"おすすめ装備を設定しました\"", last);	// equip/wear answered
 			JToken leader = user["job_musume"].First(m => (string)m["musume_unique"] == (string)user["formation"][0]);
 			Assert.Contains("texture " + Formation + "Panel_Plate/Item_00/Parts_JobIcon/Festival_JobImage(Clone)/Image icon_pc_" + leader["job_id"], last);
-			Assert.Equal(((int)leader["param_1"]).ToString(), Screen.Number(last, Formation + "Panel_Plate/Item_00/Parts_Numbers/Numbers_Param_1"));
+			Assert.Contains(leader["avatar_costume"], a => (int)a["item_id"] != 0);	// the recommended equipment worn raises the params
+			Assert.True(int.Parse(Screen.Number(last, Formation + "Panel_Plate/Item_00/Parts_Numbers/Numbers_Param_1")) > (int)leader["param_1"]);
 			Assert.Equal(new[] { "", "", "", "" }, user["formation"].Skip(1).Select(u => (string)u));
 		}
 	}

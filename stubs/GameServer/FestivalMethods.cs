@@ -134,7 +134,7 @@ namespace GameServer
 		// data [theme_id, rival_uid]: one ticket (item 1) is spent; slot i of the day compares its param (-1: the sum) of the
 		// formation girl at i+1 (the last slot: the leader, 0) with the rival's; the player's param at least the rival's wins it.
 		// Each won slot earns its share of the theme's points; a win (half the slots or more) also gives the theme's win items;
-		// the points rewards the new points reach are given
+		// the points rewards the new points reach go to the present box
 		JObject FestivalBattle(Call c)
 		{
 			JToken theme = Festival();
@@ -182,7 +182,7 @@ namespace GameServer
 			c.Player["festival"]["win_point"] = before + add;
 			JArray pointRewards = PointRewards(theme, before, before + add);
 			foreach (JToken r in pointRewards)
-				AddItem(c.User, (int)r["item_id"], (int)r["num"]);
+				AddPresent(c.Player, (int)r["item_id"], (int)r["num"], (string)r["message"]);
 			var battle = new JObject { ["tid"] = theme["ID"], ["result"] = outcome, ["win_point"] = WinPoint(c.Player), ["cheer_cnt"] = 0, ["rival_name"] = ru["name"],
 				["param"] = users, ["rival_param"] = rivals, ["ability_boost"] = users, ["rival_ability_boost"] = rivals, ["cheer_boost"] = users,
 				["image"] = new JArray(), ["result_detail"] = detail, ["job"] = job, ["rival_job"] = rivalJob, ["equip"] = new JArray(), ["rival_equip"] = new JArray() };
