@@ -36,6 +36,8 @@ public class EquipJobsTest
 			Assert.Equal("40", Screen.Number(change, "DIALOG_CHANGE_EQUIP/Anchor/Panel_Numbers/new/Numbers_Param0"));
 			string status = output.Substring(output.IndexOf("screen: SCREEN_STATUS_MUSUME"));
 			Assert.Equal("40", Screen.Number(status, "Screen_StatusMusume(Clone)/Camera/Anchor/Panel_Menu/Go_Status/Panel_Numbers/Numbers_Param0"));
+			Assert.Contains("texture MainStatus/Camera/Anchor/Panel_Place/Texture place_equip\n", status);	// the girl in training's board and picture
+			Assert.Contains("texture Screen_StatusMusume(Clone)/Camera/AnchorC/Panel_Image/Texture st_001_01\n", status);
 			Assert.Contains("label DIALOG_EQUIP_DETAIL/Anchor/Panel_Label/Label_Name \"ドレス\"", output);
 			string show = Game.LastShow(output);
 			Assert.Contains("dialogs: DIALOG_SELL_FINISH", show);
