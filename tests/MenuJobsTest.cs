@@ -24,9 +24,16 @@ public class MenuJobsTest
 			var jobs = user["job_musume"].Select(j => (int)j["job_id"]).ToList();
 			var all = game.Server.Table("job").Where(j => (int)j["jobnumber"] != 0).Select(j => (int)j["ID"]).ToList();
 			int owned = all.First(jobs.Contains), unowned = all.First(id => !jobs.Contains(id));
+			var accessories = game.Server.Table("equip").Where(e => (int)e["equiptype"] == 3 && (int)e["sortid"] != 0).Select(e => (int)e["ID"]).ToList();
 			game.Play("1000001", Start);
-			string output = game.Play("1000001", Menu, Item + "11", "wait 5", menu + "0", "wait 10",
+			const string sell = "Screen_EquipSell(Clone)/Camera/";	// first the only リボン is sold: the collection keeps it
+			string output = game.Play("1000001", Start, "tap " + News, "wait 15", "tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Character", "wait 10",
+				"tap Screen_CharacterTop(Clone)/Camera/Anchor/Panel_Menu/Button_05", "wait 10", "tap " + sell + "Anchor/Panel_Menu/Item_005", "wait 2",
+				"tap " + sell + "Anchor_Bottom/Panel_Bottom/Button_Decide", "wait 10", "tap DIALOG_SELL/Anchor/Panel_Button/Button_Yes", "wait 10",
+				"tap DIALOG_SELL_FINISH/Anchor/Panel_Button/Button_Sell_Finish", "wait 5",
+				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_SubMenu", "wait 10", Item + "11", "wait 5", menu + "0", "wait 10",
 				"tap MainStatus/Camera/Anchor/Panel_Sort/Button_Sort", "wait 10", "show",	// weapons
+				"tap MainStatus/Camera/Anchor/Panel_Sort/Button_Sort", "wait 10", "show",	// accessories
 				"tap MainStatus/Camera/Anchor/Panel_Place/Button_Back", "wait 5", menu + "1", "wait 10", "show",
 				"tap " + job + "Panel_Menu/MENU_" + unowned.ToString("D8") + "0", "wait 5", "show",
 				"tap " + job + "Panel_Menu/MENU_" + owned.ToString("D8") + "0", "wait 10", "show");
@@ -36,6 +43,9 @@ public class MenuJobsTest
 			Assert.Equal(weapons.Count.ToString(), Screen.Number(shows[0], equip + "Panel_Numbers/Numbers_Max"));
 			Assert.Contains(weapons, id => !costumes.Contains(id));
 			Assert.Contains("button " + equip + "Panel_Menu/MENU_0" + (weapons.Count - 1) + " enabled", shows[0]);
+			Assert.Null(user["costume"].FirstOrDefault(c => (int)c["item_id"] == 3003));
+			Assert.Equal(accessories.Count(costumes.Contains).ToString(), Screen.Number(shows[1], equip + "Panel_Numbers/Numbers_Now"));
+			shows = shows.Skip(1).ToArray();
 			Assert.StartsWith("SCREEN_COLLECTION_JOB", shows[1]);
 			Assert.Equal(all.Count(jobs.Contains).ToString(), Screen.Number(shows[1], job + "Panel_Numbers/Numbers_Now"));
 			Assert.Equal(all.Count.ToString(), Screen.Number(shows[1], job + "Panel_Numbers/Numbers_Max"));
