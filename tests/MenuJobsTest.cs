@@ -176,7 +176,10 @@ public class MenuJobsTest
 			Assert.StartsWith("SCREEN_MAP\ndialogs: \n", shows[3]);
 			Assert.DoesNotContain("\nwebview ", shows[3]);
 
+			// the server restarted in maintenance, as VHS_MAINTENANCE=<message> does it (GameServer.exe sets Maintenance before Start)
+			game.Server.Stop();
 			game.Server.Maintenance = "ただいまメンテナンス中です";
+			game.Server.Start(game.Server.Port, System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "state.json"));
 			output = game.Play("1000001", Start, "show", "tap DIALOG_MAINTENANCE/Anchor/Panel_Button/Button_Ok", "wait 10", "show");
 			string maintenance = output.Substring(output.IndexOf("screen: "));
 			Assert.Contains("dialogs: DIALOG_MAINTENANCE", maintenance);
