@@ -37,6 +37,7 @@ public class BattleJobsTest
 			Assert.Equal(drinks + 1, Num(user, 10));
 			Assert.Equal(25, (int)user["musume"][0]["param_1"]);
 			Assert.Equal(1, (int)user["musume"][0]["days"]);
+			Assert.Equal(1, (int)game.Server.Player("1000001")["achievement"]["total_status"]["3"]);	// the mission "win a theme battle" cleared
 		}
 	}
 

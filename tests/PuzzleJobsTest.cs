@@ -53,6 +53,7 @@ public class PuzzleJobsTest
 			Assert.Equal(1, (int)user["puzzle"].Single(p => (int)p["item_id"] == 201)["num"]);	// the skill used is gone
 			Assert.All(Enumerable.Range(0, 5), i => Assert.True(after[i] >= before[i] + 2));
 			Assert.Equal(stress + 5, (int)user["musume"][0]["param_1003"]);	// the lesson's change
+			Assert.Equal(1, (int)game.Server.Player("1000001")["achievement"]["daily_status"]["2"]);	// today's lesson mission cleared
 		}
 	}
 }
