@@ -65,19 +65,22 @@ public class CheerJobsTest
 			int money = Num(user, 999);
 			string output = game.Play("1000001", Start, CloseNews,
 				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Campaign", "wait 10",
+				"tap " + top + "Panel_Menu/Button_Selection", "wait 5",	// no event point yet
+				"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept", "wait 5", "show",
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 5", "tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Back", "wait 5",
 				"tap " + top + "Panel_Menu/Button_Arbeit", "wait 5", "show",
-				"tap DIALOG_ARBEIT_DETAIL/Anchor/Common_Button/Button_Back", "wait 5",
+				"tap DIALOG_ARBEIT_DETAIL/Anchor/Common_Button/Button_Accept", "wait 30", "show",
+				"tap DIALOG_ARBEIT_RESULT/Anchor/Common_Button/Button_Ok", "wait 10",
+				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Campaign", "wait 10",
 				"tap " + top + "Panel_Menu/Button_Selection", "wait 5", "show",
 				"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept", "wait 60",
 				"tap DIALOG_BATTLE_RESULT/Anchor/Common_Button/Button_Ok", "wait 5", "show",
 				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 20",
 				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Campaign", "wait 10", "show",
-				"tap " + top + "Panel_Menu/Button_Selection", "wait 5",	// the one event point is spent
-				"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept", "wait 5", "show",
-				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 5", "tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Back", "wait 5",
 				"tap " + top + "Panel_Menu/Button_Reward", "wait 10", "show",
 				"tap Screen_ApCampaignReward(Clone)/Camera/Anchor/Common_Button/Button_Back", "wait 10",
 				"tap " + top + "Panel_Banner/Button_Gacha", "wait 10", "show");
+			Assert.Contains("イベントポイントが不足しています", output.Substring(0, output.IndexOf("dialogs: DIALOG_ARBEIT_DETAIL")));
 			string first = output.Substring(output.IndexOf("dialogs: DIALOG_ARBEIT_DETAIL"));
 			Assert.Contains("label " + top + "Panel_Label/Label_WinCount_Num \"0勝\"", first);
 			Assert.Contains("label " + top + "Panel_Label/Label_Reward_Name \"APドリンク\"", first);
@@ -87,17 +90,19 @@ public class CheerJobsTest
 			Assert.Contains("イベント報酬獲得！\n\nAPドリンク×2\n", output);
 			string again = output.Substring(output.LastIndexOf("screen: SCREEN_AP_CAMPAIGN_TOP"));
 			Assert.Contains("label " + top + "Panel_Label/Label_WinCount_Num \"1勝\"", again);
-			Assert.Contains("label " + top + "Panel_Label/Label_Em_Num \"0\"", again);
+			int points = Num(user, 994) + 1;	// the campaign's job: 1 point, 2 on a great success; the battle spent one
+			Assert.True(points == 1 || points == 2);
+			string result = output.Substring(output.IndexOf("dialogs: DIALOG_ARBEIT_RESULT"));
+			Assert.Equal("p" + points, Screen.Number(result.Substring(0, result.IndexOf("screen: ")), "DIALOG_ARBEIT_RESULT/Anchor/Panel_Numbers/Numbers_Em"));
+			Assert.Contains("label " + top + "Panel_Label/Label_Em_Num \"" + (points - 1) + "\"", again);
 			Assert.Contains("label " + top + "Panel_Label/Label_Reward_Condition \"パーフェクト勝利あと1回\"", again);
-			Assert.Contains("イベントポイントが不足しています", again);
 			string rewards = output.Substring(output.IndexOf("screen: SCREEN_AP_CAMPAIGN_REWARD"));
 			Assert.Contains("label " + reward + "Item_02/Parts_Label/Label_RewardCondition \"条件：3勝\"", rewards);
 			Assert.Contains("sprite " + reward + "Item_00/Parts_Icon/Icon_ItemGet icon_itemget", rewards);
 			Assert.DoesNotContain(reward + "Item_01/Parts_Icon/Icon_ItemGet", rewards.Substring(0, rewards.IndexOf("screen: SCREEN_GACHALIST")));
 			Assert.Contains("screen: SCREEN_GACHALIST\ndialogs: DIALOG_GACHA_CHECK", Game.LastShow(output));
 			Assert.Equal(1, (int)player["apcampaign"]["1"]["win_cnt"]);
-			Assert.Equal(0, Num(user, 994));
-			Assert.Equal(money + 300, Num(user, 999));
+			Assert.Equal(money + 300 + (points == 2 ? 1100 : 550), Num(user, 999));	// the battle's and the job's pay
 			Assert.Contains(player["presents"], p => (int)p["item_id"] == 10 && (int)p["num"] == 2 && (string)p["message"] == "キャンペーン報酬");
 		}
 	}

@@ -74,6 +74,9 @@ namespace GameServer
 				player["day_stamp"] = real;
 				Announce((JObject)player["userdata"]);
 			}
+			// a seeded present's stamp of 0 or less counts the seconds before the server's today
+			foreach (JToken present in State["players"].Values().SelectMany(p => p["presents"]).Where(p => (long)p["stamp"] <= 0))
+				present["stamp"] = real + shift + (long)present["stamp"];
 			Port = port;
 			listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -232,7 +235,7 @@ namespace GameServer
 		}
 
 		// before each call: AP recovers one point per ap.interval seconds up to ap.maximum; ap.nowtime is the server's clock;
-		// the girl's days go on with the server's days (from 4:00)
+		// the girl's days go on with the server's days (from 4:00); the collection's register notes what the player holds
 		void Touch(JObject player)
 		{
 			long now = Now();
@@ -257,6 +260,7 @@ namespace GameServer
 			}
 			ap["nowtime"] = now;
 			player["userdata"]["present_count"] = ((JArray)player["presents"]).Count;
+			Register(player);
 		}
 
 		public JArray Table(string name)
