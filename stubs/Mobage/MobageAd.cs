@@ -1,4 +1,4 @@
-// Stand-in for the Mobage SDK (DeNA), namespace Mobage.Ad: offerwall (no ad server here, so loading fails) and event reporter.
+// Stand-in for the Mobage SDK (DeNA), namespace Mobage.Ad: offerwall (loads, shows, and the person closes it at once) and event reporter.
 using System;
 
 namespace Mobage.Ad
@@ -43,8 +43,8 @@ namespace Mobage.Ad
 
 		public void LoadAd()
 		{
-			if (FailedToReceiveAd != null)
-				FailedToReceiveAd(this, new Error(ErrorCode.ServerError));
+			if (ReceiveAd != null)
+				ReceiveAd(this, EventArgs.Empty);
 		}
 
 		public void Show()
@@ -54,6 +54,7 @@ namespace Mobage.Ad
 			IsShown = true;
 			if (PresentScreen != null)
 				PresentScreen(this, EventArgs.Empty);
+			Hide();	// closed at once, as the other SDK screens here
 		}
 
 		public void Hide()

@@ -98,10 +98,32 @@ public class MobagePlatform
 			onLoginComplete(UserId);
 	}
 
+	// once nobody is signed in, the SDK asks the login listener for a new sign-in (see LoginRequest)
 	public static void showLogoutDialog(Action onComplete, Action onCancel)
 	{
 		UserId = null;
 		onComplete();
+		UnityEngine.Object.DontDestroyOnLoad(new UnityEngine.GameObject("MobageLoginRequest").AddComponent<LoginRequest>().gameObject);
+	}
+
+	// the SDK's request for a sign-in after a logout: it reaches the game a moment after the logout screen closed,
+	// as the phone's SDK screens take their time (the game's own screens are up by then)
+	class LoginRequest : UnityEngine.MonoBehaviour
+	{
+		float at;
+
+		void Start()
+		{
+			at = UnityEngine.Time.time + 1f;
+		}
+
+		void Update()
+		{
+			if (UnityEngine.Time.time < at)
+				return;
+			Destroy(gameObject);
+			CheckLoginStatus();
+		}
 	}
 
 	public static void openUpgradeDialog(MBG_TargetUserGrade grade, Action onDismiss)

@@ -26,6 +26,14 @@ static public class NGUITools
 		return go;
 	}
 
+	// taken out of its parent at once (a new child may take its name), destroyed at the end of the frame
+	static public void Destroy (Object obj)
+	{
+		if (obj == null) return;
+		if (obj is GameObject) (obj as GameObject).transform.parent = null;
+		Object.Destroy(obj);
+	}
+
 	static public void SetLayer (GameObject go, int layer)
 	{
 		go.layer = layer;

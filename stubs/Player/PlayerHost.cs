@@ -27,6 +27,8 @@ public static class PlayerHost
 			if (go == null || !go.activeInHierarchy) return "no active object " + (w.Length > 1 ? w[1] : "");
 			foreach (UIButtonColor b in go.GetComponents<UIButtonColor>())
 				if (!b.isEnabled) return "button disabled: " + w[1];
+			string mask = Mask();
+			if (mask != null) return mask + " mask up: " + w[1];
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			EngineHost.Frame();
 			return "";
@@ -49,6 +51,19 @@ public static class PlayerHost
 			return Show();
 		}
 		return "unknown command: " + w[0];
+	}
+
+	// The mask that is up (screen, dialog or network), or null: on the phone it catches every touch.
+	static string Mask()
+	{
+		GameObject sc = EngineHost.Find("/ScreenController"), dc = EngineHost.Find("/DialogController"), nc = EngineHost.Find("/NetworkController");
+		foreach (vhs_ScreenController c in sc == null ? new vhs_ScreenController[0] : sc.GetComponents<vhs_ScreenController>())
+			if (c.CheckScreenMask()) return "screen";
+		foreach (vhs_DialogController c in dc == null ? new vhs_DialogController[0] : dc.GetComponents<vhs_DialogController>())
+			if (c.CheckDialogMask()) return "dialog";
+		foreach (vhs_NetworkController c in nc == null ? new vhs_NetworkController[0] : nc.GetComponents<vhs_NetworkController>())
+			if (c.CheckNetworkMask()) return "network";
+		return null;
 	}
 
 	// The current screen, the open dialogs and every active label, sprite, texture, input, button, web view and playing sound.

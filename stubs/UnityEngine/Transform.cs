@@ -52,8 +52,14 @@ namespace UnityEngine
 		public Transform FindChild(string name) { return Find(name, true); }
 		internal Transform FindExisting(string path) { return Find(path, false); }
 		// placeholders: a missing child of an index-built object is made as prefab art, unless the index says it is absent
+		// a leading '/' looks from the scene's roots, as GameObject.Find does
 		Transform Find(string path, bool placeholders)
 		{
+			if (path.StartsWith("/"))
+			{
+				GameObject g = GameObject.Find(path);
+				return g == null ? null : g.transform;
+			}
 			Transform cur = this;
 			foreach (string part in path.Split('/'))
 			{

@@ -192,7 +192,7 @@ public class vhs_ScreenPuzzle : vhs_ScreenBase
 		}
 		_del_param[type - 1] += _trace.Count;
 		_point += _trace.Count;
-		vhs_Controller.root.screenEffect.UpdateParam(type, _trace.Count, last);
+		vhs_Controller.root.screenEffect.UpdateParam(type - 1, _trace.Count, last);
 		vhs_Controller.root.screenLineEffect.RefleshLine();
 		vhs_Controller.root.soundController.PlaySE(21, false, 1.0f);
 		_puzzleEvent.UpdateCombo(_trace.Count);

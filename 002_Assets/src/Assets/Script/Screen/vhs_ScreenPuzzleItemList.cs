@@ -41,7 +41,7 @@ public class vhs_ScreenPuzzleItemList : vhs_ScreenBase {
 		_itemicon = new List<vhs_IconImage>();
 		int icon = 0;
 		for (int i = 0; i < datacount; i++) {
-			int num = vhs_DataPool.root.GetItemNumFromID(_data[i].ID);
+			int num = vhs_DataPool.root.GetSkillItemNumFromID(_data[i].ID);
 			for (int n = 0; n < num; n++) {
 				// アイテムボタン
 				GameObject itembutton = NGUITools.AddChild(parent, _prefabButton);

@@ -27,10 +27,25 @@ public class vhs_ScreenItemList : vhs_ScreenBase
 	//***********************************************************
 	public override void CreateScreen()
 	{
-		_data = DATAPOOL.root.sd_item;
+		_data = (staticdata.item[])DATAPOOL.root.sd_item.Clone();
 		_param = vhs_DataPool.root.GetItem();
 
 		parent = transform.Find(_ITEM_PASS).gameObject;
+		CreateButtons();
+		UpdateItems();
+		base.CreateScreen();
+	}
+
+	//***********************************************************
+	// 今の並びでアイテムのボタンを作ります
+	//***********************************************************
+	private void CreateButtons()
+	{
+		if( _button != null )
+		{
+			foreach( GameObject button in _button )
+			{	NGUITools.Destroy(button);	}
+		}
 		_button = new GameObject[_data.Length];
 		for(int i = 0; i < _data.Length; i++)
 		{
@@ -43,9 +58,6 @@ public class vhs_ScreenItemList : vhs_ScreenBase
 			_button[i] = NGUITools.AddChild(parent, _prefabButton);
 			_button[i].name = _ITEM_LABEL + i.ToString("D2");
 		}
-
-		UpdateItems();
-		base.CreateScreen();
 	}
 
 	//***********************************************************
@@ -118,11 +130,11 @@ public class vhs_ScreenItemList : vhs_ScreenBase
 		switch(type)
 		{
 			// 取得順に並べ替えるソート
-			case "取得順":
+			case vhs_DefineSort.SORT_ACQUISITION:
 				SortAscID();
 				break;
 			// ID降順で並べ替えるソート
-			case "戦闘":
+			case vhs_DefineSort.SORT_FIGHTING:
 				SortDescID();
 				break;
 		}
@@ -131,6 +143,7 @@ public class vhs_ScreenItemList : vhs_ScreenBase
 		UIScrollBar scrollBar = transform.Find(_SCROLL_PASS).gameObject.GetComponent<UIScrollBar>();
 		scrollBar.scrollValue = 0;
 
+		CreateButtons();
 		UpdateItems();
 	}
 

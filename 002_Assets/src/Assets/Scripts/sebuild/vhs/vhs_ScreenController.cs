@@ -501,7 +501,7 @@ public class vhs_ScreenController : MonoBehaviour
 		};
 
 		//-------------------------------------------------------------------------------   
-		_ScreenMapping = new InvokeScreenMap[95]
+		_ScreenMapping = new InvokeScreenMap[96]
 		{
 			// Ver4.2 再ログイン遷移用.
 			new InvokeScreenMap(
@@ -1302,6 +1302,16 @@ public class vhs_ScreenController : MonoBehaviour
 				SCREEN_ID.SCREEN_PUZZLEITEMSELL,	
 				"Screen_PuzzleItemSell",
 				"place_sale",
+				useSort:SORT_TRUE, 
+				useBack:BACK_TRUE, 
+				useMainStatus:MAINSTATUS_TRUE, 
+				useMainMenu:MAINMENU_TRUE),
+
+			// パズルの所有アイテム一覧
+			new InvokeScreenMap(
+				SCREEN_ID.SCREEN_PUZZLEITEMLIST,	
+				"Screen_PuzzleItemList",
+				"place_item_list",
 				useSort:SORT_TRUE, 
 				useBack:BACK_TRUE, 
 				useMainStatus:MAINSTATUS_TRUE, 
