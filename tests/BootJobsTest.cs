@@ -82,7 +82,10 @@ public class BootJobsTest
 				"tap Screen_SubMenu(Clone)/Camera/Anchor/Panel_Menu/Item_15", "wait 10", "show",
 				"tap Screen_Relogin(Clone)/Camera/Anchor/Button_Relogin", "wait 60", "show");
 			Assert.Contains("screen: SCREEN_RELOGIN", output);
-			Assert.Contains("vhs_ScreenDownloading.Login()", output.Substring(output.IndexOf("screen: SCREEN_RELOGIN")));
+			string relogin = output.Substring(output.IndexOf("SetScreen = SCREEN_RELOGIN"));	// signed in again: a new oauth2pass1/2 before the button
+			int pass1 = relogin.IndexOf("VGMobageConnection.LOGINSEQUENCE_2()"), pass2 = relogin.IndexOf("VGMobageConnection.LOGINSEQUENCE_3()");
+			Assert.True(0 <= pass1 && pass1 < pass2 && pass2 < relogin.IndexOf("BUTTON:Button_Relogin"));
+			Assert.Contains("vhs_ScreenDownloading.Login()", relogin.Substring(relogin.IndexOf("BUTTON:Button_Relogin")));
 			Assert.Contains("screen: SCREEN_MAP", Game.LastShow(output));
 		}
 	}

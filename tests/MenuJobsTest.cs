@@ -58,15 +58,20 @@ public class MenuJobsTest
 			string output = game.Play("1000001", Menu, Item + "01", "wait 10", "show",
 				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_SubMenu", "wait 10", Item + "10", "wait 10",
 				"tap " + sell + "Anchor/Panel_Menu/Item_00", "wait 2", "tap " + sell + "Anchor_Bottom/Panel_Bottom/Button_Decide", "wait 5",
-				"tap DIALOG_SELL/Anchor/Panel_Button/Button_Yes", "wait 10", "show");
+				"tap DIALOG_SELL/Anchor/Panel_Button/Button_Yes", "wait 10", "show", "tap DIALOG_SELL_FINISH/Anchor/Panel_Button/Button_Sell_Finish", "wait 5",
+				"tap " + sell + "Anchor/Panel_Bottom/Button_PuzzleItemList", "wait 10", "show", "tap MainStatus/Camera/Anchor/Panel_Place/Button_Back", "wait 10", "show");
 			string items = output.Substring(output.IndexOf("screen: SCREEN_ITEMLIST"));
 			Assert.Matches("label Screen_ItemList\\(Clone\\)/Camera/Anchor/Panel_Menu/Item_\\d+/Label_Name \"お守り\"", items);
 			Assert.Matches("label Screen_ItemList\\(Clone\\)/Camera/Anchor/Panel_Menu/Item_\\d+/Label_Name \"招き猫\"", items);
 			Assert.DoesNotContain("Label_Name \"APドリンク\"", items);	// only items of type 1 and 2
-			string sold = Game.LastShow(output);
-			Assert.Contains("dialogs: DIALOG_SELL_FINISH", sold);
+			string sold = output.Substring(output.IndexOf("dialogs: DIALOG_SELL_FINISH"));
 			Assert.Contains("button " + sell + "Anchor/Panel_Menu/Item_" + (skills - 2).ToString("D2"), sold);
 			Assert.DoesNotContain("button " + sell + "Anchor/Panel_Menu/Item_" + (skills - 1).ToString("D2"), sold);
+			string list = sold.Substring(sold.IndexOf("screen: SCREEN_PUZZLEITEMLIST"));	// the skill list: the ones left, then Back
+			list = list.Substring(0, list.IndexOf("BUTTON:Button_Back"));
+			Assert.Contains("button Screen_PuzzleItemList(Clone)/Camera/Anchor/Panel_Menu/Item_" + (skills - 2).ToString("D2"), list);
+			Assert.DoesNotContain("Screen_PuzzleItemList(Clone)/Camera/Anchor/Panel_Menu/Item_" + (skills - 1).ToString("D2"), list);
+			Assert.Contains("screen: SCREEN_SELECTDIFFICULTY", Game.LastShow(output));
 			Assert.Equal(skills - 1, user["puzzle"].Sum(p => (int)p["num"]));
 			Assert.Equal(money + 100, (int)user["item"][0]["num"]);	// a skill of rarity 1 sells for 100
 		}
@@ -130,13 +135,14 @@ public class MenuJobsTest
 		{
 			game.Play("1000001", Start);
 			string output = game.Play("1000001", Menu, Item + "08", "wait 10", "show", "tap " + parent + "Item_00", "wait 10",
-				"tap " + child + "Item_01", "wait 5", "show", "tap DIALOG_HELP/Anchor/Panel_Button/Button_Ok", "wait 5",
+				"tap " + child + "Item_01", "tap DIALOG_HELP/Anchor/Panel_Button/Button_Ok", "wait 5", "show", "tap DIALOG_HELP/Anchor/Panel_Button/Button_Ok", "wait 5",
 				"tap MainStatus/Camera/Anchor/Panel_Place/Button_Back", "wait 5", "tap MainStatus/Camera/Anchor/Panel_Place/Button_Back", "wait 5",
 				Item + "12", "wait 5", "show");
 			string sections = output.Substring(output.IndexOf("screen: SCREEN_HELP_MENU_PARENT"));
 			Assert.Contains("label " + parent + "Item_00/Label \"あそびかた\"", sections);
 			Assert.Contains("label " + parent + "Item_02/Label \"アカウント\"", sections);
 			string help = output.Substring(output.IndexOf("screen: SCREEN_HELP_MENU_CHILD"));
+			Assert.Contains("dialog mask up: DIALOG_HELP/Anchor/Panel_Button/Button_Ok", output);	// a tap while it opens is refused
 			Assert.Contains("dialogs: DIALOG_HELP", help);
 			Assert.Contains("label " + child + "Item_00/Label \"授業について\"", help);
 			Assert.DoesNotContain(child + "Item_02", help.Substring(0, help.IndexOf("\nPlaySE")));	// only the first section's titles

@@ -38,12 +38,15 @@ public class PuzzleJobsTest
 			// the next start resumes the lesson: the skill clears its gems, three turns of one gem each: at least the first clear line (3)
 			const string Board = "Screen_PuzzleMain(Clone)/Camera/Anchor/";
 			string output = game.Play("1000001", Start, "show", "tap " + Board + "Panel_ItemList/item_00", "wait 3",
-				"tap DIALOG_ITEM_USE/Anchor/Common_Button/Button_Ok", "wait 3", Piece + "00", Piece + "00", "wait 2",
+				"tap DIALOG_ITEM_USE/Anchor/Common_Button/Button_Ok", "wait 3", "show", Piece + "00", Piece + "00", "wait 2",
 				Piece + "07", Piece + "07", "wait 2", "show", Piece + "14", Piece + "14", "wait 20", "show",
 				"tap DIALOG_TRAINING_RESULT/Anchor/Common_Button/Button_Ok", "wait 10", "show");
 			int at = output.IndexOf("screen: ", output.IndexOf("BUTTON:Piece_07"));	// the show before the last turn
 			int points = int.Parse(Screen.Number(output.Substring(at, output.IndexOf("screen: ", at + 1) - at), Board + "Panel_Numbers/Numbers_Point")) + 1;
 			Assert.Contains("screen: SCREEN_PUZZLE\n", output);
+			string board = output.Substring(0, output.IndexOf("BUTTON:Piece_00")), piece = "Panel_Puzzle/Piece_00 gem_0";
+			int gem = board[board.LastIndexOf(piece) + piece.Length] - '0';	// the first gem cleared raises its param, never the money (5)
+			Assert.Contains("UpdateParamValue:" + (gem - 1) + " value:1", output.Substring(board.Length));
 			Assert.Contains("dialogs: DIALOG_TRAINING_RESULT", output);
 			Assert.Contains("texture DIALOG_TRAINING_RESULT/Anchor/Panel_Board/Result_Board " + (points >= 10 ? "font_perfectlesson" : "font_lesson_success"), output);
 			Assert.Contains("screen: SCREEN_MAP", Game.LastShow(output));

@@ -45,20 +45,26 @@ public class StoryJobsTest
 	{
 		const string tree = "Map_JobTree/Camera/Anchor/Panel_Menu/Button_Job/Button_JobTree_";
 		const string detail = "Screen_JobTree_Detail(Clone)/Camera/Anchor/Panel_Menu/Panel_Label/";
+		const string Back = "tap MainStatus/Camera/Anchor/Panel_Place/Button_Back", Change = "tap Map_JobTree/Camera/Anchor_Top/Panel/Button_Change";
 		using (Game game = new Game())
 		{
 			game.Play("1000001", Start);
 			string output = game.Play("1000001", Start, Town, Event + "2", "wait 10", Message, "wait 15", "show",
-				"tap " + tree + "101", "wait 10", "show");
-			string map = output.Substring(output.IndexOf("screen: SCREEN_JOBTREE\n"));
-			Assert.Contains("button " + tree + "101 enabled", map);
-			Assert.DoesNotContain(tree + "101/Lock", map);	// her wit meets the nurse's need
-			Assert.Contains("texture " + tree + "102/Lock icon_lock_S", map);
-			string show = Game.LastShow(output);
-			Assert.Contains("screen: SCREEN_JOBTREE_DETAIL", show);
-			Assert.Contains("label " + detail + "Name \"ナース\"", show);
-			Assert.Contains("label " + detail + "CheckBox_00/Label \"知力15以上\"", show);
-			Assert.Contains("texture " + detail + "CheckBox_00/Check check_box_on", show);
+				"tap " + tree + "101", "wait 10", "show", Back, "wait 10", Change, "wait 10", "show", Change, "wait 10", "show", Back, "wait 10", "show");
+			string[] shows = output.Split(new[] { "screen: " }, System.StringSplitOptions.None).Skip(1).ToArray();
+			Assert.StartsWith("SCREEN_JOBTREE\n", shows[0]);
+			Assert.Contains("button " + tree + "101 enabled", shows[0]);
+			Assert.DoesNotContain(tree + "101/Lock", shows[0]);	// her wit meets the nurse's need
+			Assert.Contains("texture " + tree + "102/Lock icon_lock_S", shows[0]);
+			Assert.StartsWith("SCREEN_JOBTREE_DETAIL", shows[1]);
+			Assert.Contains("label " + detail + "Name \"ナース\"", shows[1]);
+			Assert.Contains("label " + detail + "CheckBox_00/Label \"知力15以上\"", shows[1]);
+			Assert.Contains("texture " + detail + "CheckBox_00/Check check_box_on", shows[1]);
+			Assert.StartsWith("SCREEN_JOBTREE\n", shows[2]);	// Back from the detail, then the second girl's tree: none of the first's jobs
+			Assert.DoesNotContain(tree + "101", shows[2]);
+			Assert.Contains("button " + tree + "101 enabled", shows[3]);	// and the first girl's again
+			Assert.StartsWith("SCREEN_MAP\n", shows[4]);	// Back leaves the tree
+			Assert.DoesNotContain("Map_JobTree", shows[4]);
 			Assert.DoesNotContain(User(game)["talkevent"], t => (string)t["talk_id"] == "5003");
 		}
 	}
