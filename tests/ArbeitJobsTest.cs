@@ -12,12 +12,9 @@ public class ArbeitJobsTest
 	const string Accept = "tap DIALOG_ARBEIT_DETAIL/Anchor/Common_Button/Button_Accept";
 	const string Status = "MainStatus/Camera/Anchor/";
 
-	// a school day: no goddess-war talk event (types 11, 12), so the town shows its buildings
 	static JObject User(Game game)
 	{
-		JObject user = (JObject)game.Server.Player("1000001")["userdata"];
-		foreach (JToken t in user["talkevent"].Where(t => (int)t["type"] == 11 || (int)t["type"] == 12).ToArray()) t.Remove();
-		return user;
+		return (JObject)game.Server.Player("1000001")["userdata"];
 	}
 	static int Item(JObject user, int id) { return user["item"].Where(i => (int)i["item_id"] == id).Select(i => (int)i["num"]).FirstOrDefault(); }
 

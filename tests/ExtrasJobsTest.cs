@@ -51,7 +51,6 @@ public class ExtrasJobsTest
 		{
 			game.Play("1000001", Start);
 			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
-			foreach (JToken t in user["talkevent"].Where(t => (int)t["type"] == 11 || (int)t["type"] == 12).ToArray()) t.Remove();	// a school day
 			user["ap"]["current"] = 5;
 			game.Server.Player("1000001")["ap_stamp"] = GameServer.Server.Now();
 			string output = game.Play("1000001", Start, "tap " + News, "wait 15", town, "show",

@@ -15,7 +15,6 @@ public class PuzzleJobsTest
 		using (Game game = new Game())
 		{
 			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
-			user["talkevent"] = new JArray();	// not a battle day: the map shows the lesson button
 			game.Play("1000001", Start);
 			int ap = (int)user["ap"]["current"], money = (int)user["item"][0]["num"], stress = (int)user["musume"][0]["param_1003"];
 			int[] before = Enumerable.Range(1, 5).Select(i => (int)user["musume"][0]["param_" + i]).ToArray();
