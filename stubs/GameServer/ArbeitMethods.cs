@@ -86,6 +86,7 @@ namespace GameServer
 			if (top == null || (int)top["ID"] < (int)master["maxlv"])
 				building["exp"] = (int)building["exp"] + 1;
 			building["level"] = ArbeitLevel(c, buildingId)["ID"];
+			TutorialStep(c, 2);
 			return new JObject {
 				["parttimejob_exec_result"] = new JObject { ["parttimejob_found"] = job.DeepClone(), ["item"] = items, ["parttimejob_ability"] = new JArray(),
 					["is_burst"] = burst, ["burst_count"] = burst, ["rank"] = rank, ["splesson_id"] = 0 },

@@ -8,7 +8,7 @@ namespace GameServer
 	{
 		void RegisterPuzzle()
 		{
-			Methods["lesson/enum"] = c => new JObject { ["sd_training"] = Table("training").DeepClone() };
+			Methods["lesson/enum"] = c => new JObject { ["sd_training"] = new JArray(Table("training").Where(r => !TutorialRow(r) || InTutorial(c.User)).Select(r => r.DeepClone())) };
 			Methods["lesson/puzzle/start"] = StartLesson;
 			Methods["lesson/puzzle/commit"] = CommitLesson;
 			Methods["lesson/puzzle/snap"] = c => { c.User["puzzle_state"]["snap"] = c.Data[2]; return new JObject(); };
@@ -26,6 +26,7 @@ namespace GameServer
 			ap["current"] = (int)ap["current"] - (int)lesson["consume_ap"];
 			money["num"] = (int)money["num"] - (int)lesson["consume_num"];
 			JToken musume = user["musume"][0];
+			TutorialStep(c, 2);
 			user["puzzle_state"] = new JObject
 			{
 				["lesson_id"] = lesson["ID"], ["turns"] = lesson["turn_limit"], ["setskill"] = c.Data[1]["setskill"],
@@ -58,6 +59,7 @@ namespace GameServer
 				else skill?.Remove();
 			}
 			user["puzzle_state"] = new JObject { ["lesson_id"] = 0 };
+			TutorialStep(c, 2);
 			return new JObject { ["puzzle_effect_info"] = info };
 		}
 	}
