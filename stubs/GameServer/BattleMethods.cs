@@ -25,7 +25,7 @@ namespace GameServer
 
 		JObject TurnEnum(Call c)
 		{
-			JArray themes = Table("growthTheme");
+			JArray themes = new JArray(Table("growthTheme").Where(t => !TutorialRow(t)));
 			return new JObject { ["themebattle_turn_enum_result"] = new JObject {
 				["growthTheme_found"] = themes.DeepClone(),
 				["growth_npc_data"] = new JArray(themes.Select(t => Rival(t))) } };

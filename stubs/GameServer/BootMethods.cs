@@ -15,8 +15,8 @@ namespace GameServer
 			Methods["session/createuserdata"] = CreateUserData;
 			Methods["user/login"] = Login;
 			Methods["user/setname"] = c => { c.User["name"] = (string)c.Data[0]; return new JObject(); };
-			Methods["user/tutorialstep"] = c => { c.User["tutorial_step"] = (int)c.Data[0]; return new JObject(); };
-			Methods["user/loaddata"] = c => new JObject { ["building_enum_result"] = new JObject { ["info"] = c.Player["buildings"].DeepClone() } };
+			Methods["user/tutorialstep"] = c => { TutorialStep(c, 0); return new JObject(); };
+			Methods["user/loaddata"] = c => TutorialTables(c, new JObject { ["building_enum_result"] = new JObject { ["info"] = c.Player["buildings"].DeepClone() } });
 			Methods["job/musume/enum"] = c => new JObject();
 			Methods["staticdata/enumerate"] = StaticData;
 			Methods["rebirth/enum"] = c => new JObject { ["girl_id_enum_result"] = c.Player["girl_ids"].DeepClone() };

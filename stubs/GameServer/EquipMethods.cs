@@ -46,8 +46,7 @@ namespace GameServer
 				worn.Add(AvatarCostume(costume));
 			}
 			musume["avatar_costume"] = worn;
-			if ((int)data[0] > 0)
-				c.User["tutorial_step"] = (int)data[0];
+			TutorialStep(c, 0);
 			return new JObject();
 		}
 

@@ -225,11 +225,6 @@ public class vhs_DialogBattlePrepare : vhs_DialogBase
 				//	一番最初の育成大会だった場合
 				vhs_Controller.root.mainStatus.StopAutoUpdate();
 				vhs_Controller.root.mainStatus.SetMainMenuDisabled(vhs_MainStatus.MENU.MAP);
-				if (vhs_Controller.root.tutorialController.CheckTutorial()) {
-					SetNextScreen();
-					return;
-				}
-
 				//	対決
 				int themeid = vhs_DataBattle.root.themeData.ID;
 				vhs_Controller.root.networkController.DoThemeBattle(themeid, OnNetworkResult);

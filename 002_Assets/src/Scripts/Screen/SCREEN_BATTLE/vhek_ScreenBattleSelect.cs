@@ -74,6 +74,7 @@ public class vhs_ScreenBattleSelect : vhs_ScreenBase
 			
 			//	親クラス呼出し
 			base.CreateScreen();
+			return;
 		}
 
 		_requestType = _REQUEST_TYPE_GET_LIST;

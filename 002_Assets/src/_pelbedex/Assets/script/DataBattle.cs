@@ -3,6 +3,7 @@ public class vhs_DataBattle
 	public vhs_DataBattle () {
 		battleResult = new themebattle_t ();
 		themeData = null;
+		npcData = new themebattle_npc_data_t ();
 	}
 
 	public static readonly vhs_DataBattle root = new vhs_DataBattle();
