@@ -39,8 +39,7 @@ namespace GameServer
 			JToken theme = Table("growthTheme").FirstOrDefault(t => (int)t["ID"] == (int)c.Data[0]);
 			if (theme == null)
 				return Error("rc_end_themebattle", "大会がありません");
-			if (c.Data.Count() > 1)
-				c.User["tutorial_step"] = (int)c.Data[1];
+			TutorialStep(c, 1);
 			JObject musume = (JObject)c.User["musume"][0], rival = Rival(theme);
 			string unique = (string)musume["musume_unique"], rivalUnique = "npc" + rival["jobid"];
 			var detail = new JArray();

@@ -20,8 +20,9 @@ namespace GameServer
 		}
 
 		// the data element at `index` is the next tutorial step (0 or missing: not a tutorial call); the tutorial's
-		// theme battles (steps 7 and 23) take place on a battle day of their own, over with the step after them
-		static void TutorialStep(Call c, int index)
+		// theme battles (steps 7 and 23) take place on a battle day of their own (the battle ends it), and some steps
+		// bring a talk event of their own to the town (tutorialtalk rows)
+		void TutorialStep(Call c, int index)
 		{
 			JToken[] data = c.Data?.ToArray() ?? new JToken[0];
 			if (data.Length <= index || data[index].Type != JTokenType.Integer || (int)data[index] <= 0)
@@ -29,11 +30,10 @@ namespace GameServer
 			int step = (int)data[index];
 			c.User["tutorial_step"] = step;
 			JArray talk = (JArray)c.User["talkevent"];
-			if (step == 8 || step == 24)
-				foreach (JToken t in talk.Where(t => (int)t["type"] == 12).ToList())
-					t.Remove();
 			if ((step == 7 || step == 23) && c.User["musume"].Any() && !talk.Any(t => (int)t["type"] == 12))
 				talk.Add(new JObject { ["type"] = 12, ["talk_id"] = "0", ["turn"] = c.User["musume"][0]["days"], ["life"] = 0 });
+			foreach (JToken row in Table("tutorialtalk").Where(r => (int)r["step"] == step))
+				talk.Add(new JObject { ["type"] = row["type"], ["talk_id"] = row["talk_id"], ["turn"] = 0, ["life"] = 0 });
 		}
 
 		// the tutorial's battle list is read from master rows of its own (growthTheme 901-), sent with the player's data
