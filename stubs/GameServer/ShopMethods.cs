@@ -59,6 +59,7 @@ namespace GameServer
 			JArray bonus = new JArray(g["bonus_items"].Select((id, i) => new JObject { ["id"] = id, ["num"] = g["bonus_item_num"][i] }));
 			foreach (JToken b in bonus)
 				AddItem(user, (int)b["id"], (int)b["num"]);
+			TutorialStep(c, 1);
 			return new JObject { ["gacha_exec_result"] = new JObject { ["gacha_id"] = g["ID"], ["lottery"] = drawn, ["bonus"] = bonus } };
 		}
 

@@ -21,7 +21,7 @@ namespace GameServer
 
 		// the data element at `index` is the next tutorial step (0 or missing: not a tutorial call); the tutorial's
 		// theme battles (steps 7 and 23) take place on a battle day of their own (the battle ends it), and some steps
-		// bring a talk event of their own to the town (tutorialtalk rows)
+		// bring a talk event of their own to the town or an item (tutorialstep rows)
 		void TutorialStep(Call c, int index)
 		{
 			JToken[] data = c.Data?.ToArray() ?? new JToken[0];
@@ -32,8 +32,13 @@ namespace GameServer
 			JArray talk = (JArray)c.User["talkevent"];
 			if ((step == 7 || step == 23) && c.User["musume"].Any() && !talk.Any(t => (int)t["type"] == 12))
 				talk.Add(new JObject { ["type"] = 12, ["talk_id"] = "0", ["turn"] = c.User["musume"][0]["days"], ["life"] = 0 });
-			foreach (JToken row in Table("tutorialtalk").Where(r => (int)r["step"] == step))
-				talk.Add(new JObject { ["type"] = row["type"], ["talk_id"] = row["talk_id"], ["turn"] = 0, ["life"] = 0 });
+			foreach (JToken row in Table("tutorialstep").Where(r => (int)r["step"] == step))
+			{
+				if ((int)row["talk_type"] != 0)
+					talk.Add(new JObject { ["type"] = row["talk_type"], ["talk_id"] = row["talk_id"], ["turn"] = 0, ["life"] = 0 });
+				if ((int)row["item_id"] != 0)
+					AddItem(c.User, (int)row["item_id"], (int)row["num"]);
+			}
 		}
 
 		// the tutorial's battle list is read from master rows of its own (growthTheme 901-), sent with the player's data

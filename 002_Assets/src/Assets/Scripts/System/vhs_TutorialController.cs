@@ -32,6 +32,9 @@ public class vhs_TutorialController : MonoBehaviour
 	// チュートリアル娘の立ち絵（アドベンチャーで今の娘の立ち絵に差し替える）
 	private const string _TUTORIAL_MUSUME_IMAGE = "st_3100011";
 
+	// メインメニューのボタン名
+	private const string _MAIN_MENU_BUTTON = "MainMenuButton_";
+
 	// ガイド：{ 段階, 表示する画面, アドベンチャーID(0:なし), NextTutorialで進む段階(同じ段階:次のガイド / 0:サーバの処理で進む) }
 	private static readonly int[,] _GUIDE = {
 		{ PHASE_UPDATETUTORIAL, (int)SCREEN_ID.SCREEN_NAME_ENTRY, 0, PHASE_UPDATETUTORIAL },									// オープニング（ボタン待ち）
@@ -233,6 +236,14 @@ public class vhs_TutorialController : MonoBehaviour
 	/// </summary>
 	public bool CheckButton(string buttonname, bool longpress, string rootname)
 	{
+		// チュートリアル中のメインメニューは閉じていて（vhs_MainStatus.SetMainMenuDisabled）、開いているボタンはガイドの画面へ
+		if (!_loading && !_playing && CheckTutorial() && _step >= 0 && buttonname.StartsWith(_MAIN_MENU_BUTTON) && !vhs_Controller.root.mainStatus.GetMainMenuEnabled()) {
+			SCREEN_ID screen = (SCREEN_ID)_GUIDE[_step, 1];
+			if (screen != vhs_Controller.root.screenController.GetCurrentScreen()) {
+				vhs_Controller.root.screenController.SetScreen(screen);
+			}
+			return false;
+		}
 		if (!_loading && !_playing) {
 			return true;
 		}
