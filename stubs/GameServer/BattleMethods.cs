@@ -39,7 +39,6 @@ namespace GameServer
 			JToken theme = Table("growthTheme").FirstOrDefault(t => (int)t["ID"] == (int)c.Data[0]);
 			if (theme == null)
 				return Error("rc_end_themebattle", "大会がありません");
-			TutorialStep(c, 1);
 			JObject musume = (JObject)c.User["musume"][0], rival = Rival(theme);
 			string unique = (string)musume["musume_unique"], rivalUnique = "npc" + rival["jobid"];
 			var detail = new JArray();
@@ -71,6 +70,7 @@ namespace GameServer
 			foreach (JToken t in talk.Where(t => (int)t["type"] == 12 && (int)t["turn"] == (int)musume["days"]).ToList())
 				t.Remove();
 			musume["days"] = (int)musume["days"] + 1;
+			TutorialStep(c, 1);
 			int[] users = detail.Select(d => (int)d["user"]).ToArray(), rivals = detail.Select(d => (int)d["rival"]).ToArray();
 			var battle = new JObject { ["tid"] = theme["ID"], ["result"] = outcome, ["win_point"] = won, ["cheer_cnt"] = 0, ["rival_name"] = rival["name"],
 				["param"] = new JArray(users), ["rival_param"] = new JArray(rivals), ["ability_boost"] = new JArray(users), ["rival_ability_boost"] = new JArray(rivals),

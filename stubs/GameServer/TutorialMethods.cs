@@ -13,15 +13,14 @@ namespace GameServer
 			return (int)user["tutorial_step"] < CONSTPARAM.DEF_TUTORIAL.END_STEP;
 		}
 
-		// the tutorial's own rows (part-time jobs, lessons, gacha): ids 901-999, as the client names them (DEF_TUTORIAL)
+		// the tutorial's own rows (part-time jobs, lessons, theme battles): ids 901-999, as the client names them (DEF_TUTORIAL)
 		static bool TutorialRow(JToken row)
 		{
 			return (int)row["ID"] > 900 && (int)row["ID"] < 1000;
 		}
 
-		// the data element at `index` is the next tutorial step (0 or missing: not a tutorial call); the tutorial's
-		// theme battles (steps 7 and 23) take place on a battle day of their own (the battle ends it), and some steps
-		// bring a talk event of their own to the town or an item (tutorialstep rows)
+		// the data element at `index` is the next tutorial step (0 or missing: not a tutorial call); some steps bring a
+		// talk event of the girl's day (the battle day of the tutorial's theme battles, a talk in town) or an item (tutorialstep rows)
 		void TutorialStep(Call c, int index)
 		{
 			JToken[] data = c.Data?.ToArray() ?? new JToken[0];
@@ -30,12 +29,11 @@ namespace GameServer
 			int step = (int)data[index];
 			c.User["tutorial_step"] = step;
 			JArray talk = (JArray)c.User["talkevent"];
-			if ((step == 7 || step == 23) && c.User["musume"].Any() && !talk.Any(t => (int)t["type"] == 12))
-				talk.Add(new JObject { ["type"] = 12, ["talk_id"] = "0", ["turn"] = c.User["musume"][0]["days"], ["life"] = 0 });
+			int today = c.User["musume"].Any() ? (int)c.User["musume"][0]["days"] : 0;
 			foreach (JToken row in Table("tutorialstep").Where(r => (int)r["step"] == step))
 			{
 				if ((int)row["talk_type"] != 0)
-					talk.Add(new JObject { ["type"] = row["talk_type"], ["talk_id"] = row["talk_id"], ["turn"] = 0, ["life"] = 0 });
+					talk.Add(new JObject { ["type"] = row["talk_type"], ["talk_id"] = row["talk_id"], ["turn"] = today, ["life"] = 0 });
 				if ((int)row["item_id"] != 0)
 					AddItem(c.User, (int)row["item_id"], (int)row["num"]);
 			}
