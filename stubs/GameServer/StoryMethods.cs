@@ -97,7 +97,8 @@ namespace GameServer
 		}
 
 		// data [null] or [tutorial step]: the girl graduates on her diagnosed job and joins the graduates; the next girl
-		// inherits money up to 5,000 and the skill items of 3 stars or more
+		// inherits money up to 5,000 and the skill items of 3 stars or more; the rank counts the girls raised (the profile's
+		// 人, the festival opens at 2)
 		JObject Graduate(Call c)
 		{
 			JObject user = c.User;
@@ -115,8 +116,8 @@ namespace GameServer
 			if (money != null)
 				money["num"] = Math.Min((int)money["num"], 5000);
 			user["puzzle"] = new JArray(user["puzzle"].Where(p => ((int?)Table("item").FirstOrDefault(i => (int)i["ID"] == (int)p["item_id"])?["puzzlerare"] ?? 0) >= 3));
-			if (c.Data != null && c.Data.Any() && c.Data[0].Type == JTokenType.Integer)
-				user["tutorial_step"] = (int)c.Data[0];
+			user["rank"] = (int)user["rank"] + 1;
+			TutorialStep(c, 0);
 			return new JObject();
 		}
 	}

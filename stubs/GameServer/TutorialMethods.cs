@@ -7,6 +7,24 @@ namespace GameServer
 {
 	public partial class Server
 	{
+		// the festival's tutorial (phase 26) asks the running festival's data under methods of its own
+		void RegisterTutorial()
+		{
+			Methods["tutorial/themebattle/event/enum"] = FestivalEnum;
+			Methods["tutorial/themebattle/event/matching"] = FestivalMatching;
+			Methods["tutorial/themebattle/event/battle"] = TutorialFestivalBattle;
+		}
+
+		// data [rival_uid]: the festival's first battle (on the ticket the step gave); the festival's tutorial step (27) follows it
+		JObject TutorialFestivalBattle(Call c)
+		{
+			c.Data = new JArray(Festival()["ID"], c.Data[0]);
+			JObject result = FestivalBattle(c);
+			if (result["result_code"] == null)
+				c.User["tutorial_step"] = (int)vhs_ScreenController.TUTORIAL_ID.TUTORIAL_26_FESTIVAL_MUSUME_MEET + 1;
+			return result;
+		}
+
 		// the player is in the tutorial (before the festival's phase, as the client's CheckTutorial)
 		static bool InTutorial(JObject user)
 		{
