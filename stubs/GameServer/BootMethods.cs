@@ -125,6 +125,11 @@ namespace GameServer
 			musume["girl_id"] = girl;
 			musume["job_id"] = chara["jobid"];
 			user["musume"] = new JArray(musume);
+			if (string.IsNullOrEmpty((string)user["formation"][0]))	// the first girl leads the goddess-war formation
+			{
+				user["formation"][0] = musume["musume_unique"];
+				user["formation_slot"][(int)user["formation_current"]]["musume_unique"][0] = musume["musume_unique"];
+			}
 			user["new_selection"]["character"] = new JArray();
 			return new JObject();
 		}
