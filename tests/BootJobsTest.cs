@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static Game;
@@ -24,6 +25,44 @@ public class BootJobsTest
 		}
 	}
 
+	// the opening tutorial after the names, phase by phase (3 ... 27, then 9999), as its guides lead a new player;
+	// a new start goes on from the phase the server holds
+	const string Guide = "tap DIALOG_ADVENTURE/Anchor/Button_Message\nwait 5\ntap DIALOG_ADVENTURE/Anchor/Button_Message\nwait 5";
+	const string Arbeit = "tap Map/Camera/Anchor/Panel/Map/Button_Building_003\nwait 20\ntap Screen_Arbeit(Clone)/Camera/Anchor/Panel_Menu/MENU_00\nwait 5\n" +
+		"tap DIALOG_ARBEIT_DETAIL/Anchor/Common_Button/Button_Accept\nwait 30\ntap DIALOG_ARBEIT_RESULT/Anchor/Common_Button/Button_Ok\nwait 15";
+	const string Piece = "tap Screen_PuzzleMain(Clone)/Camera/Anchor/Panel_Puzzle/Piece_";
+	const string Lesson = "tap Map/Camera/Anchor/Panel/Map/Button_Trainning\nwait 10\ntap Screen_SelectDifficulty_a(Clone)/Camera/Anchor/Panel_Menu/MENU_00\nwait 10\n" +
+		"tap Screen_SelectLesson(Clone)/Camera/Anchor/Panel_Menu/MENU_00\nwait 10\ntap Screen_PrepareTraining(Clone)/Camera/Anchor/Common_Button/Button_Accept\nwait 20\n" +
+		Piece + "00\n" + Piece + "00\nwait 2\n" + Piece + "07\n" + Piece + "07\nwait 2\n" + Piece + "14\n" + Piece + "14\nwait 20\n" +
+		"tap DIALOG_TRAINING_RESULT/Anchor/Common_Button/Button_Ok\nwait 15";
+	const string Battle = "tap Map/Camera/Anchor/Panel/Map/Button_Battle\nwait 20\ntap Screen_BattleSelect(Clone)/Camera/Anchor/Panel_Menu/Item_00\nwait 5\n" +
+		"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept\nwait 60\ntap DIALOG_BATTLE_RESULT/Anchor/Common_Button/Button_Ok\nwait 20";
+	const string Graduation = "tap Screen_Graduation(Clone)/Camera/Anchor/Button_Skip\nwait 5\ntap DIALOG_ADVENTURE/Anchor/Button_Message\nwait 5";
+	const string Talk = "tap Map/Camera/Anchor/Panel/Map/Button_Event_1\nwait 10";
+	const string Footer = "tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_";
+	static readonly string[] FirstGirl = {
+		Guide, Arbeit, Guide, Lesson, Guide, Battle,	// 3 part-time job, 4 lesson (5, 6), 7 theme battle
+		Guide, "tap DIALOG_ADVENTURE/Anchor/Button_Message\nwait 8", Graduation, Graduation, Graduation, Graduation, Graduation, Graduation, Graduation,	// 8, 9 graduation
+		"tap Screen_Graduation(Clone)/Camera/Anchor/Button_Next\nwait 5", "tap DIALOG_ADVENTURE/Anchor/Button_Message\nwait 5",
+		"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok\nwait 30", Guide,	// 10 the new girl
+		"type Screen_MusumeNameEntry(Clone)/Camera/Anchor/Panel_NameInput/Input_Area Sora", "tap Screen_MusumeNameEntry(Clone)/Camera/Anchor/Panel_NameInput/Button_Accept",
+		"wait 5\ntap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok\nwait 30" };
+	static readonly string[] SecondGirl = {	// after a new start
+		Guide, Arbeit, Guide, Arbeit, Guide, Lesson, Guide, Arbeit, Guide, Lesson, Guide, Talk, Guide,	// 11, 12 jobs, 13 lesson (14, 15), 16 job, 17 special lesson (18, 19), 20 talk
+		"tap Screen_GachaList(Clone)/Camera/Anchor/Panel_Menu/Menu_9999\nwait 5", "tap DIALOG_GACHA_CHECK/Anchor/Button_Common/Button_One\nwait 10",	// 21 gacha
+		"tap Screen_EventPlayer(Clone)/Camera81/Anchor/Button_Skip\nwait 15", "tap DIALOG_GACHA_RESULT/Anchor/Panel_Menu/Button/Button_OK/Button_Ok\nwait 10",
+		"tap DIALOG_GACHA_CHECK/Anchor_Bottom/Button_Common/Button_Back\nwait 5", Footer + "Character\nwait 10", Guide,	// 22 equipment
+		"tap Screen_CharacterTop(Clone)/Camera/Anchor/Panel_Menu/Button_00\nwait 10",
+		"tap Screen_StatusMusume(Clone)/Camera/Anchor/Panel_Menu/Go_Common/Panel_Equip/Icon_01/Button_IconImage_01\nwait 10",
+		"tap Screen_JobEquip(Clone)/Camera/Anchor/Panel_Menu/Item_000\nwait 10", "tap DIALOG_CHANGE_EQUIP/Anchor/Panel_Button/Button_Ok\nwait 10",
+		Footer + "Map\nwait 10", Guide, Battle, Guide, Talk, Guide, "wait 10", Guide,	// 23 theme battle, 24 talk, 25, 26 festival
+		"tap Screen_BattleOfficialTop(Clone)/Camera/Anchor/Panel_Button/Button_Battle\nwait 10",
+		"tap Screen_BattleOfficialFormation(Clone)/Camera/Anchor/Panel_Button/Button_Next\nwait 10",
+		"tap Screen_BattleOfficialSelectContender(Clone)/Camera/Anchor/Panel_Menu/Item_00\nwait 10",
+		"tap Screen_BattleOfficialConfirm(Clone)/Camera/Anchor/Panel_Button/Button_BattleStart\nwait 60",
+		"tap DIALOG_BATTLE_OFFICIAL_SCORE_RESULT/Anchor/Common_Button/Button_Ok\nwait 30", "tap DIALOG_BATTLE_OFFICIAL_RESULT/Anchor/Common_Button/Button_Ok\nwait 20",
+		Guide, "wait 5", "show" };	// 27, then 9999
+
 	[Fact]
 	public void J2_NewPlayerNamesHerselfAndHerGirlThroughTheTutorial()
 	{
@@ -32,23 +71,34 @@ public class BootJobsTest
 		const string ok = "tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok";
 		using (Game game = new Game())
 		{
-			string output = game.Play("2000001", Start, "show",
+			string output = game.Play("2000001", new[] { Start, "show",
 				"tap Screen_SelectChara(Clone)/Camera/Anchor/Button_Common/Button_Decide", "wait 20",
 				"type " + musume + "Input_Area Hana", "tap " + musume + "Button_Accept", "wait 5", ok, "wait 60",
 				"tap Screen_NameEntry(Clone)/Camera/Anchor/Panel_Opening/Button_Opening", "wait 20",
 				"tap DIALOG_ADVENTURE/Anchor/Button_Message", "wait 5",
 				"type " + name + "Input_Area", "tap " + name + "Button_Accept", "wait 3", "show",
-				"type " + name + "Input_Area Taro", "tap " + name + "Button_Accept", "wait 3", ok, "wait 20", "show");
+				"type " + name + "Input_Area Taro", "tap " + name + "Button_Accept", "wait 3", ok, "wait 20", "show" }.Concat(FirstGirl).ToArray());
+			output += game.Play("2000001", new[] { Start }.Concat(SecondGirl).ToArray());
 			Assert.Contains("screen: SCREEN_CHARA_SELECT", output);
 			string refused = output.Substring(output.IndexOf("screen: SCREEN_NAME_ENTRY"));
 			Assert.Contains("dialogs: \n", refused);	// an empty name opens no confirmation
+			string town = output.Substring(output.IndexOf("screen: SCREEN_MAP"));
+			Assert.Contains("dialogs: DIALOG_ADVENTURE", town);	// the tutorial goes on in town
+			Assert.Contains("button MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Shop disabled", town);
+			foreach (string screen in new[] { "GRADUATION", "MUSUME_NAME_ENTRY", "GACHA_RESULT", "JOBEQUIP", "BATTLE_OFFICIAL_RESULT" })
+				Assert.Contains("SetScreen = SCREEN_" + screen + "\n", output);
 			string show = Game.LastShow(output);
-			Assert.Contains("screen: SCREEN_MAP", show);
-			Assert.Contains("dialogs: DIALOG_ADVENTURE", show);	// the tutorial goes on in town
+			Assert.Contains("screen: SCREEN_MAP\ndialogs: \n", show);
+			Assert.Contains("button MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Shop enabled", show);
 			JObject user = (JObject)game.Server.Player("2000001")["userdata"];
 			Assert.Equal("Taro", (string)user["name"]);
-			Assert.Equal("Hana", (string)user["musume"][0]["name"]);
-			Assert.Equal(3, (int)user["tutorial_step"]);
+			Assert.Equal("Hana", (string)user["job_musume"][0]["name"]);	// the tutorial's graduate
+			Assert.Equal("Sora", (string)user["musume"][0]["name"]);
+			Assert.Equal(CONSTPARAM.DEF_TUTORIAL.END_STEP_FES, (int)user["tutorial_step"]);
+
+			show = Game.LastShow(game.Play("2000001", Start, "show"));	// a second start: straight to the town
+			Assert.Contains("screen: SCREEN_MAP", show);
+			Assert.Contains("button MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Shop enabled", show);
 		}
 	}
 
