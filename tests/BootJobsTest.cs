@@ -95,6 +95,7 @@ public class BootJobsTest
 			Assert.Equal("Hana", (string)user["job_musume"][0]["name"]);	// the tutorial's graduate
 			Assert.Equal("Sora", (string)user["musume"][0]["name"]);
 			Assert.Equal(CONSTPARAM.DEF_TUTORIAL.END_STEP_FES, (int)user["tutorial_step"]);
+			Assert.Equal(2, (int)user["rank"]);	// one of the festival's since the tutorial's graduation
 
 			show = Game.LastShow(game.Play("2000001", Start, "show"));	// a second start: straight to the town
 			Assert.Contains("screen: SCREEN_MAP", show);

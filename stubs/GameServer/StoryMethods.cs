@@ -97,8 +97,7 @@ namespace GameServer
 		}
 
 		// data [null] or [tutorial step]: the girl graduates on her diagnosed job and joins the graduates; the next girl
-		// inherits money up to 5,000 and the skill items of 3 stars or more; the rank counts the girls raised (the profile's
-		// 人, the festival opens at 2)
+		// inherits money up to 5,000 and the skill items of 3 stars or more
 		JObject Graduate(Call c)
 		{
 			JObject user = c.User;
@@ -116,7 +115,6 @@ namespace GameServer
 			if (money != null)
 				money["num"] = Math.Min((int)money["num"], 5000);
 			user["puzzle"] = new JArray(user["puzzle"].Where(p => ((int?)Table("item").FirstOrDefault(i => (int)i["ID"] == (int)p["item_id"])?["puzzlerare"] ?? 0) >= 3));
-			user["rank"] = (int)user["rank"] + 1;
 			TutorialStep(c, 0);
 			return new JObject();
 		}

@@ -38,13 +38,16 @@ namespace GameServer
 		}
 
 		// the data element at `index` is the next tutorial step (0 or missing: not a tutorial call); some steps bring a
-		// talk event of the girl's day (the battle day of the tutorial's theme battles, a talk in town) or an item (tutorialstep rows)
+		// talk event of the girl's day (the battle day of the tutorial's theme battles, a talk in town), an item, or a
+		// rank (the tutorial's graduation makes the player one of the festival's, rank 2) (tutorialstep rows)
 		void TutorialStep(Call c, int index)
 		{
 			JToken[] data = c.Data?.ToArray() ?? new JToken[0];
 			if (data.Length <= index || data[index].Type != JTokenType.Integer || (int)data[index] <= 0)
 				return;
 			int step = (int)data[index];
+			if (step == (int)c.User["tutorial_step"])
+				return;	// the step's rows come once, when the phase moves on to it
 			c.User["tutorial_step"] = step;
 			JArray talk = (JArray)c.User["talkevent"];
 			int today = c.User["musume"].Any() ? (int)c.User["musume"][0]["days"] : 0;
@@ -54,6 +57,7 @@ namespace GameServer
 					talk.Add(new JObject { ["type"] = row["talk_type"], ["talk_id"] = row["talk_id"], ["turn"] = today, ["life"] = 0 });
 				if ((int)row["item_id"] != 0)
 					AddItem(c.User, (int)row["item_id"], (int)row["num"]);
+				c.User["rank"] = (int)c.User["rank"] + (int)row["rank"];
 			}
 		}
 
