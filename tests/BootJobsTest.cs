@@ -34,7 +34,7 @@ public class BootJobsTest
 	const string Lesson = "tap Map/Camera/Anchor/Panel/Map/Button_Trainning\nwait 10\ntap Screen_SelectDifficulty_a(Clone)/Camera/Anchor/Panel_Menu/MENU_00\nwait 10\n" +
 		"tap Screen_SelectLesson(Clone)/Camera/Anchor/Panel_Menu/MENU_00\nwait 10\ntap Screen_PrepareTraining(Clone)/Camera/Anchor/Common_Button/Button_Accept\nwait 20\n" +
 		Piece + "00\n" + Piece + "00\nwait 2\n" + Piece + "07\n" + Piece + "07\nwait 2\n" + Piece + "14\n" + Piece + "14\nwait 20\n" +
-		"tap DIALOG_TRAINING_RESULT/Anchor/Common_Button/Button_Ok\nwait 15";
+		Guide + "\n" + Guide + "\ntap DIALOG_TRAINING_RESULT/Anchor/Common_Button/Button_Ok\nwait 15";	// the reward's and the evaluation's guides
 	const string Battle = "tap Map/Camera/Anchor/Panel/Map/Button_Battle\nwait 20\ntap Screen_BattleSelect(Clone)/Camera/Anchor/Panel_Menu/Item_00\nwait 5\n" +
 		"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept\nwait 60\ntap DIALOG_BATTLE_RESULT/Anchor/Common_Button/Button_Ok\nwait 20";
 	const string Graduation = "tap Screen_Graduation(Clone)/Camera/Anchor/Button_Skip\nwait 5\ntap DIALOG_ADVENTURE/Anchor/Button_Message\nwait 5";
@@ -87,6 +87,8 @@ public class BootJobsTest
 			Assert.Contains("button MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Shop disabled", town);
 			foreach (string screen in new[] { "GRADUATION", "MUSUME_NAME_ENTRY", "GACHA_RESULT", "JOBEQUIP", "BATTLE_OFFICIAL_RESULT" })
 				Assert.Contains("SetScreen = SCREEN_" + screen + "\n", output);
+			for (int phase = 3; phase <= 27; phase++)
+				Assert.Contains(" phase:" + phase + " guide:", output);	// each phase's guide on its screen
 			string show = Game.LastShow(output);
 			Assert.Contains("screen: SCREEN_MAP\ndialogs: \n", show);
 			Assert.Contains("button MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Shop enabled", show);

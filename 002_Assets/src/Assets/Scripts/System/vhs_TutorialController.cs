@@ -154,9 +154,11 @@ public class vhs_TutorialController : MonoBehaviour
 			return;	// マスタデータを取得する前
 		}
 		int serverphase = vhs_DataPool.root.GetTutorialPhase();
-		if (_phase != PHASE_INITIALIZED && serverphase > _phase) {
-			Debug.Log("vhs_TutorialController.UpdateScreen( phase:" + _phase + " -> " + serverphase + " )");
-			SetPhase(serverphase);
+		SCREEN_ID current = screen == SCREEN_ID.SCREEN_NULL ? vhs_Controller.root.screenController.GetCurrentScreen() : screen;
+		int phase = _phase == PHASE_INITIALIZED ? _phase : GetNextPhase(current, serverphase);
+		if (phase != _phase) {
+			Debug.Log("vhs_TutorialController.UpdateScreen( phase:" + _phase + " -> " + phase + " server:" + serverphase + " )");
+			SetPhase(phase);
 			UpdateTutorial();
 		}
 		if (screen == SCREEN_ID.SCREEN_NULL) {
@@ -167,6 +169,23 @@ public class vhs_TutorialController : MonoBehaviour
 		}
 		Debug.Log("vhs_TutorialController.UpdateScreen( " + screen + " " + dialogname + " phase:" + _phase + " guide:" + _GUIDE[_step, 2] + " )");
 		PlayGuide();
+	}
+
+	// サーバで進んだ段階へ。途中の段階（サーバの処理で進む段階）のこの画面のガイドは、出していなければ一段ずつ出してから
+	private int GetNextPhase(SCREEN_ID screen, int serverphase)
+	{
+		if (serverphase <= _phase || _loading || _playing) {
+			return _phase;
+		}
+		if (_step >= 0 && !_played && _GUIDE[_step, 3] == 0 && (SCREEN_ID)_GUIDE[_step, 1] == screen) {
+			return _phase;
+		}
+		for (int i = 0; i < _GUIDE.GetLength(0); i++) {
+			if (_GUIDE[i, 0] > _phase && _GUIDE[i, 0] < serverphase && _GUIDE[i, 3] == 0 && (SCREEN_ID)_GUIDE[i, 1] == screen) {
+				return _GUIDE[i, 0];
+			}
+		}
+		return serverphase;
 	}
 
 	/// <summary>
@@ -313,6 +332,8 @@ public class vhs_TutorialController : MonoBehaviour
 		_playing = false;
 		if (_listener != null) {
 			_listener(result);
+			return;
 		}
+		UpdateScreen(vhs_Controller.root.screenController.GetCurrentScreen(), string.Empty);	// この画面の次のガイドへ
 	}
 }
