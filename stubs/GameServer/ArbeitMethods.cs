@@ -38,7 +38,7 @@ namespace GameServer
 			return new JObject { ["moneybonus"] = level == null ? 0 : level["moneybonus"][0], ["dropbonus"] = level == null ? 0 : level["dropbonus"][0] };
 		}
 
-		// data [parttimejob_id, building_id]: spends the job's AP; success when the girl's params reach the desired ones
+		// data [parttimejob_id, building_id(, tutorial step)]: spends the job's AP; success when the girl's params reach the desired ones
 		// (one in ten a great success); rewards bysucceed[rank] (money raised by the building level's bonus) and the random
 		// drops; applies the param changes; the building gains one exp
 		JObject ExecArbeit(Call c)

@@ -14,7 +14,7 @@ namespace GameServer
 			Methods["lesson/puzzle/snap"] = c => { c.User["puzzle_state"]["snap"] = c.Data[2]; return new JObject(); };
 		}
 
-		// data [lesson_id, {setskill}]: pays AP and money, the lesson is under way until its commit
+		// data [lesson_id, {setskill}(, tutorial step)]: pays AP and money, the lesson is under way until its commit
 		JObject StartLesson(Call c)
 		{
 			JObject user = c.User, lesson = (JObject)Table("training").FirstOrDefault(r => (int)r["ID"] == (int)c.Data[0]);
@@ -36,7 +36,7 @@ namespace GameServer
 			return new JObject { ["puzzle_start_info"] = user["puzzle_state"].DeepClone() };
 		}
 
-		// data [lesson_id, {del_param, use_item}]: the gems cleared raise the girl's params, the lesson's bonus when a clear line is reached
+		// data [lesson_id, {del_param, use_item}(, tutorial step)]: the gems cleared raise the girl's params, the lesson's bonus when a clear line is reached
 		JObject CommitLesson(Call c)
 		{
 			JObject user = c.User;

@@ -25,7 +25,7 @@ namespace GameServer
 			return (int?)user["item"].FirstOrDefault(i => (int)i["item_id"] == itemId)?["num"] ?? 0;
 		}
 
-		// data [gacha_id]: pays gacha_point (996), use_num of use_id, or one verified purchase of shop_id; draws exec_num rows of gachatable_<table> by permyriad; adds the bonus items
+		// data [gacha_id(, tutorial step)]: pays gacha_point (996), use_num of use_id, or one verified purchase of shop_id; draws exec_num rows of gachatable_<table> by permyriad; adds the bonus items
 		JObject GachaExec(Call c)
 		{
 			JObject user = c.User;
