@@ -38,7 +38,7 @@ namespace GameServer
 			return new JObject { ["moneybonus"] = level == null ? 0 : level["moneybonus"][0], ["dropbonus"] = level == null ? 0 : level["dropbonus"][0] };
 		}
 
-		// data [parttimejob_id, building_id]: spends the job's AP; success when the girl's params reach the desired ones
+		// data [parttimejob_id, building_id(, tutorial step)]: spends the job's AP; success when the girl's params reach the desired ones
 		// (one in ten a great success); rewards bysucceed[rank] (money raised by the building level's bonus) and the random
 		// drops, and evsucceed[rank] (event points) while an AP campaign runs on the building; applies the param changes;
 		// the building gains one exp; the missions of part-time jobs and building levels advance
@@ -93,6 +93,7 @@ namespace GameServer
 			building["level"] = ArbeitLevel(c, buildingId)["ID"];
 			AdvanceMissions(c.Player, CONSTPARAM.DEF_mission.category_parttimejob, 1);
 			AdvanceMissions(c.Player, CONSTPARAM.DEF_mission.category_buildinglevel, (int)building["level"], buildingId);
+			TutorialStep(c, 2);
 			return new JObject {
 				["parttimejob_exec_result"] = new JObject { ["parttimejob_found"] = job.DeepClone(), ["item"] = items, ["parttimejob_ability"] = new JArray(),
 					["is_burst"] = burst, ["burst_count"] = burst, ["rank"] = rank, ["splesson_id"] = 0 },

@@ -27,11 +27,11 @@ namespace GameServer
 		// a talk event of type 12 (the battle today), before it one of type 11 whose life is that day (life - turn days to go)
 		void Announce(JObject user)
 		{
+			if (InTutorial(user) || !user["musume"].Any())
+				return;	// the tutorial's battle days come with its steps
 			JArray talk = (JArray)user["talkevent"];
 			foreach (JToken t in talk.Where(t => (int)t["type"] == 11 || (int)t["type"] == 12).ToList())
 				t.Remove();
-			if ((int)user["tutorial_step"] < CONSTPARAM.DEF_TUTORIAL.END_STEP || !user["musume"].Any())
-				return;
 			int day = (int)user["musume"][0]["days"];
 			int next = Master["battle_days"].Values<int>().Where(d => d >= day).DefaultIfEmpty(-1).Min();
 			if (next >= 0)
@@ -48,7 +48,7 @@ namespace GameServer
 
 		JObject TurnEnum(Call c)
 		{
-			JArray themes = Table("growthTheme");
+			JArray themes = new JArray(Table("growthTheme").Where(t => !TutorialRow(t)));
 			return new JObject { ["themebattle_turn_enum_result"] = new JObject {
 				["growthTheme_found"] = themes.DeepClone(),
 				["growth_npc_data"] = new JArray(themes.Select(t => Rival(t))) } };
@@ -62,8 +62,6 @@ namespace GameServer
 			JToken theme = Table("growthTheme").FirstOrDefault(t => (int)t["ID"] == (int)c.Data[0]);
 			if (theme == null)
 				return Error("rc_end_themebattle", "大会がありません");
-			if (c.Data.Count() > 1)
-				c.User["tutorial_step"] = (int)c.Data[1];
 			JObject musume = (JObject)c.User["musume"][0], rival = Rival(theme);
 			string unique = (string)musume["musume_unique"], rivalUnique = "npc" + rival["jobid"];
 			int[] worn = GirlParams(musume);
@@ -96,6 +94,7 @@ namespace GameServer
 			JArray talk = (JArray)c.User["talkevent"];
 			foreach (JToken t in talk.Where(t => (int)t["type"] == 12 && (int)t["turn"] == (int)musume["days"]).ToList())
 				t.Remove();
+			TutorialStep(c, 1);
 			int[] users = detail.Select(d => (int)d["user"]).ToArray(), rivals = detail.Select(d => (int)d["rival"]).ToArray();
 			var battle = new JObject { ["tid"] = theme["ID"], ["result"] = outcome, ["win_point"] = won, ["cheer_cnt"] = 0, ["rival_name"] = rival["name"],
 				["param"] = new JArray(users), ["rival_param"] = new JArray(rivals), ["ability_boost"] = new JArray(users), ["rival_ability_boost"] = new JArray(rivals),

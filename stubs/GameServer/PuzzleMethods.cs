@@ -8,13 +8,13 @@ namespace GameServer
 	{
 		void RegisterPuzzle()
 		{
-			Methods["lesson/enum"] = c => new JObject { ["sd_training"] = Table("training").DeepClone() };
+			Methods["lesson/enum"] = c => new JObject { ["sd_training"] = new JArray(Table("training").Where(r => !TutorialRow(r) || InTutorial(c.User)).Select(r => r.DeepClone())) };
 			Methods["lesson/puzzle/start"] = StartLesson;
 			Methods["lesson/puzzle/commit"] = CommitLesson;
 			Methods["lesson/puzzle/snap"] = c => { c.User["puzzle_state"]["snap"] = c.Data[2]; return new JObject(); };
 		}
 
-		// data [lesson_id, {setskill}]: pays AP and money, the lesson is under way until its commit
+		// data [lesson_id, {setskill}(, tutorial step)]: pays AP and money, the lesson is under way until its commit
 		JObject StartLesson(Call c)
 		{
 			JObject user = c.User, lesson = (JObject)Table("training").FirstOrDefault(r => (int)r["ID"] == (int)c.Data[0]);
@@ -26,6 +26,7 @@ namespace GameServer
 			ap["current"] = (int)ap["current"] - (int)lesson["consume_ap"];
 			money["num"] = (int)money["num"] - (int)lesson["consume_num"];
 			JToken musume = user["musume"][0];
+			TutorialStep(c, 2);
 			user["puzzle_state"] = new JObject
 			{
 				["lesson_id"] = lesson["ID"], ["turns"] = lesson["turn_limit"], ["setskill"] = c.Data[1]["setskill"],
@@ -35,7 +36,7 @@ namespace GameServer
 			return new JObject { ["puzzle_start_info"] = user["puzzle_state"].DeepClone() };
 		}
 
-		// data [lesson_id, {del_param, use_item}]: the gems cleared raise the girl's params, the lesson's bonus when a clear line is reached;
+		// data [lesson_id, {del_param, use_item}(, tutorial step)]: the gems cleared raise the girl's params, the lesson's bonus when a clear line is reached;
 		// the lesson's change (stress) is applied
 		JObject CommitLesson(Call c)
 		{
@@ -62,6 +63,7 @@ namespace GameServer
 				musume["param_" + change["param"]] = ((int?)musume["param_" + change["param"]] ?? 0) + (int)change["num"];
 			AdvanceMissions(c.Player, CONSTPARAM.DEF_mission.category_lesson, 1);
 			user["puzzle_state"] = new JObject { ["lesson_id"] = 0 };
+			TutorialStep(c, 2);
 			return new JObject { ["puzzle_effect_info"] = info };
 		}
 	}

@@ -115,8 +115,7 @@ namespace GameServer
 			if (money != null)
 				money["num"] = Math.Min((int)money["num"], 5000);
 			user["puzzle"] = new JArray(user["puzzle"].Where(p => ((int?)Table("item").FirstOrDefault(i => (int)i["ID"] == (int)p["item_id"])?["puzzlerare"] ?? 0) >= 3));
-			if (c.Data != null && c.Data.Any() && c.Data[0].Type == JTokenType.Integer)
-				user["tutorial_step"] = (int)c.Data[0];
+			TutorialStep(c, 0);
 			return new JObject();
 		}
 	}

@@ -32,6 +32,9 @@ public class vhs_TutorialController : MonoBehaviour
 	// チュートリアル娘の立ち絵（アドベンチャーで今の娘の立ち絵に差し替える）
 	private const string _TUTORIAL_MUSUME_IMAGE = "st_3100011";
 
+	// メインメニューのボタン名
+	private const string _MAIN_MENU_BUTTON = "MainMenuButton_";
+
 	// ガイド：{ 段階, 表示する画面, アドベンチャーID(0:なし), NextTutorialで進む段階(同じ段階:次のガイド / 0:サーバの処理で進む) }
 	private static readonly int[,] _GUIDE = {
 		{ PHASE_UPDATETUTORIAL, (int)SCREEN_ID.SCREEN_NAME_ENTRY, 0, PHASE_UPDATETUTORIAL },									// オープニング（ボタン待ち）
@@ -151,9 +154,11 @@ public class vhs_TutorialController : MonoBehaviour
 			return;	// マスタデータを取得する前
 		}
 		int serverphase = vhs_DataPool.root.GetTutorialPhase();
-		if (_phase != PHASE_INITIALIZED && serverphase > _phase) {
-			Debug.Log("vhs_TutorialController.UpdateScreen( phase:" + _phase + " -> " + serverphase + " )");
-			SetPhase(serverphase);
+		SCREEN_ID current = screen == SCREEN_ID.SCREEN_NULL ? vhs_Controller.root.screenController.GetCurrentScreen() : screen;
+		int phase = _phase == PHASE_INITIALIZED ? _phase : GetNextPhase(current, serverphase);
+		if (phase != _phase) {
+			Debug.Log("vhs_TutorialController.UpdateScreen( phase:" + _phase + " -> " + phase + " server:" + serverphase + " )");
+			SetPhase(phase);
 			UpdateTutorial();
 		}
 		if (screen == SCREEN_ID.SCREEN_NULL) {
@@ -164,6 +169,23 @@ public class vhs_TutorialController : MonoBehaviour
 		}
 		Debug.Log("vhs_TutorialController.UpdateScreen( " + screen + " " + dialogname + " phase:" + _phase + " guide:" + _GUIDE[_step, 2] + " )");
 		PlayGuide();
+	}
+
+	// サーバで進んだ段階へ。途中の段階（サーバの処理で進む段階）のこの画面のガイドは、出していなければ一段ずつ出してから
+	private int GetNextPhase(SCREEN_ID screen, int serverphase)
+	{
+		if (serverphase <= _phase || _loading || _playing) {
+			return _phase;
+		}
+		if (_step >= 0 && !_played && _GUIDE[_step, 3] == 0 && (SCREEN_ID)_GUIDE[_step, 1] == screen) {
+			return _phase;
+		}
+		for (int i = 0; i < _GUIDE.GetLength(0); i++) {
+			if (_GUIDE[i, 0] > _phase && _GUIDE[i, 0] < serverphase && _GUIDE[i, 3] == 0 && (SCREEN_ID)_GUIDE[i, 1] == screen) {
+				return _GUIDE[i, 0];
+			}
+		}
+		return serverphase;
 	}
 
 	/// <summary>
@@ -233,6 +255,14 @@ public class vhs_TutorialController : MonoBehaviour
 	/// </summary>
 	public bool CheckButton(string buttonname, bool longpress, string rootname)
 	{
+		// チュートリアル中のメインメニューは閉じていて（vhs_MainStatus.SetMainMenuDisabled）、開いているボタンはガイドの画面へ
+		if (!_loading && !_playing && CheckTutorial() && _step >= 0 && buttonname.StartsWith(_MAIN_MENU_BUTTON) && !vhs_Controller.root.mainStatus.GetMainMenuEnabled()) {
+			SCREEN_ID screen = (SCREEN_ID)_GUIDE[_step, 1];
+			if (screen != vhs_Controller.root.screenController.GetCurrentScreen()) {
+				vhs_Controller.root.screenController.SetScreen(screen);
+			}
+			return false;
+		}
 		if (!_loading && !_playing) {
 			return true;
 		}
@@ -302,6 +332,8 @@ public class vhs_TutorialController : MonoBehaviour
 		_playing = false;
 		if (_listener != null) {
 			_listener(result);
+			return;
 		}
+		UpdateScreen(vhs_Controller.root.screenController.GetCurrentScreen(), string.Empty);	// この画面の次のガイドへ
 	}
 }

@@ -194,6 +194,7 @@ public class vhs_MusumeNameEntry : vhs_ScreenBase
 		}
 		else
 		{
+			vhs_Controller.root.networkController.SetNetworkMask(false);
 			vhs_Controller.root.screenController.SetScreen(vhs_ScreenController.SCREEN_ID.SCREEN_INITIALIZE);
 		}
     }
