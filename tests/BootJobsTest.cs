@@ -120,6 +120,9 @@ public class BootJobsTest
 			Assert.Equal(1, (int)user["loginbonus_count"]);
 			Assert.Equal(13000, (int)user["item"][0]["num"]);
 			Assert.Equal("13,000", Screen.Number(Game.LastShow(output), Status + "Panel_Money/Numbers_Money"));
+			game.Server.SetToday("+1");	// the next day, as `today +1` typed to the server sets it
+			Assert.Contains("Panel_Fukidashi/Label \"ログイン2日目！\"", game.Play("1000001", Start, "show"));
+			Assert.Equal(2, (int)user["loginbonus_count"]);
 		}
 	}
 

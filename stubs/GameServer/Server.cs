@@ -66,8 +66,7 @@ namespace GameServer
 					Master.Merge(part["master"] ?? new JObject(), merge);
 				}
 			long real = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-			if (!string.IsNullOrEmpty(Today))
-				shift = 86400L * (Today.StartsWith("+") ? int.Parse(Today.Substring(1)) : (DateTime.Parse(Today).Date - Day(real)).Days);
+			SetToday(Today);
 			// the seeded players are as of the real today: their day goes on from it
 			foreach (JObject player in ((JObject)State["players"]).Values())
 			{
@@ -109,14 +108,21 @@ namespace GameServer
 			return ((JObject)State["players"]).Properties().Select(p => (JObject)p.Value).FirstOrDefault(p => (string)p["userdata"]["uid"] == uid);
 		}
 
+		// the day setting, at the start or while the server runs: the server's clock is the real one moved by whole days
+		public void SetToday(string today)
+		{
+			Today = today;
+			shift = string.IsNullOrEmpty(today) ? 0 : 86400L * (today.StartsWith("+") ? int.Parse(today.Substring(1)) : (DateTime.Parse(today).Date - Day(DateTimeOffset.UtcNow.ToUnixTimeSeconds())).Days);
+		}
+
 		void Loop()
 		{
-			threadShift = shift;
 			while (listener.IsListening)
 			{
 				HttpListenerContext ctx;
 				try { ctx = listener.GetContext(); }
 				catch (Exception) { return; }
+				threadShift = shift;
 				try { Serve(ctx); }
 				catch (Exception ex)
 				{
