@@ -149,6 +149,7 @@ public class vhs_DialogBattleResult : vhs_DialogResultBase
 			}
 
 			//	強制、Map画面へ戻る
+			vhs_Controller.root.mainStatus.ReleaseMainMenuDisabled();
 			vhs_Controller.root.dialogController.ReleaseDialog(vhs_DialogController.DIALOG_ID.DIALOG_BATTLE_RESULT);
 			vhs_Controller.root.screenController.SetScreen(vhs_ScreenController.SCREEN_ID.SCREEN_MAP);
 			break;
@@ -164,6 +165,7 @@ public class vhs_DialogBattleResult : vhs_DialogResultBase
 	{
 		vhs_Controller.root.dialogController.ReleaseDialog( vhs_DialogController.DIALOG_ID.DIALOG_COMMON );
 		//	強制、Map画面へ戻る
+		vhs_Controller.root.mainStatus.ReleaseMainMenuDisabled();
 		vhs_Controller.root.dialogController.ReleaseDialog(vhs_DialogController.DIALOG_ID.DIALOG_BATTLE_RESULT);
 		vhs_Controller.root.screenController.SetScreen(vhs_ScreenController.SCREEN_ID.SCREEN_MAP);
 	}
