@@ -25,7 +25,10 @@ public class BattleJobsTest
 				"tap Map/Camera/Anchor/Panel/Map/Button_Battle", "wait 20", "show",
 				"tap Screen_BattleSelect(Clone)/Camera/Anchor/Panel_Menu/Item_00", "wait 5", "show",
 				"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept", "wait 60", "show",
-				"tap DIALOG_BATTLE_RESULT/Anchor/Common_Button/Button_Ok", "wait 20", "show");
+				"tap DIALOG_BATTLE_RESULT/Anchor/Common_Button/Button_Ok", "wait 20", "show",
+				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_SubMenu", "wait 10", "show");	// the footer unlocked
+			Assert.Contains("screen: SCREEN_SUBMENU", Game.LastShow(output));
+			output = output.Substring(0, output.LastIndexOf("screen: "));
 			Assert.Contains("label Screen_BattleSelect(Clone)/Camera/Anchor/Panel_Menu/Item_00/Parts_Label/Label_Name \"体力勝負\"", output);
 			Assert.Contains("label DIALOG_BATTLE_PREPARE/Anchor/Panel_Label/Label_ContenderName \"サクラ\"", output);
 			string result = output.Substring(output.IndexOf("dialogs: DIALOG_BATTLE_RESULT"));

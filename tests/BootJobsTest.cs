@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -109,7 +110,8 @@ public class BootJobsTest
 	public void J3_FirstStartOfTheDayShowsAndGrantsTheLoginBonus()
 	{
 		const string item = "tap Screen_LoginBonus(Clone)/Camera/Anchor/Panel_Button_Menu/Item_00";
-		using (Game game = new Game())
+		string month = DateTime.UtcNow.ToString("yyyy-MM-");
+		using (Game game = new Game(month + "14"))	// a 14th as the server's day: the seeded last login is the day before
 		{
 			string output = game.Play("1000001", Start, "show", item, "wait 3", "show", item, "wait 20", "show");
 			string bonus = output.Substring(output.IndexOf("screen: SCREEN_LOGIN_BONUS"));
@@ -120,7 +122,7 @@ public class BootJobsTest
 			Assert.Equal(1, (int)user["loginbonus_count"]);
 			Assert.Equal(13000, (int)user["item"][0]["num"]);
 			Assert.Equal("13,000", Screen.Number(Game.LastShow(output), Status + "Panel_Money/Numbers_Money"));
-			game.Server.SetToday("+1");	// the next day, as `today +1` typed to the server sets it
+			game.Server.SetToday(month + "15");	// the next day, as `today yyyy-MM-15` typed to the server sets it
 			Assert.Contains("Panel_Fukidashi/Label \"ログイン2日目！\"", game.Play("1000001", Start, "show"));
 			Assert.Equal(2, (int)user["loginbonus_count"]);
 		}

@@ -76,6 +76,8 @@ public class CheerJobsTest
 				"tap DIALOG_BATTLE_PREPARE/Anchor/Common_Button/Button_Accept", "wait 60",
 				"tap DIALOG_BATTLE_RESULT/Anchor/Common_Button/Button_Ok", "wait 5", "show",
 				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 20",
+				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_SubMenu", "wait 10", "show",	// the footer unlocked
+				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Map", "wait 20",
 				"tap Screen_Map(Clone)/Camera/Anchor/Panel_Button/Button_Campaign", "wait 10", "show",
 				"tap " + top + "Panel_Menu/Button_Reward", "wait 10", "show",
 				"tap Screen_ApCampaignReward(Clone)/Camera/Anchor/Common_Button/Button_Back", "wait 10",
@@ -88,6 +90,7 @@ public class CheerJobsTest
 			Assert.Contains("label DIALOG_ARBEIT_DETAIL/Anchor/Panel_Label/Label_Name \"ウェイトレス\"", first);
 			Assert.Contains("label DIALOG_BATTLE_PREPARE/Anchor/Panel_Label/Label_ThemeName \"キャンペーン勝負\"", output);
 			Assert.Contains("イベント報酬獲得！\n\nAPドリンク×2\n", output);
+			Assert.Contains("screen: SCREEN_SUBMENU", output);
 			string again = output.Substring(output.LastIndexOf("screen: SCREEN_AP_CAMPAIGN_TOP"));
 			Assert.Contains("label " + top + "Panel_Label/Label_WinCount_Num \"1勝\"", again);
 			int points = Num(user, 994) + 1;	// the campaign's job: 1 point, 2 on a great success; the battle spent one

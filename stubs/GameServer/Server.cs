@@ -67,10 +67,12 @@ namespace GameServer
 				}
 			long real = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			SetToday(Today);
-			// the seeded players are as of the real today: their day goes on from it
+			// the seeded players are as of the real today: their day goes on from it; a seeded login stamp of 0 or less
+			// counts the seconds before the server's today
 			foreach (JObject player in ((JObject)State["players"]).Values())
 			{
 				player["day_stamp"] = real;
+				if ((long?)player["login_stamp"] <= 0) player["login_stamp"] = real + shift + (long)player["login_stamp"];
 				Announce((JObject)player["userdata"]);
 			}
 			// a seeded present's stamp of 0 or less counts the seconds before the server's today
