@@ -80,13 +80,16 @@ public class StoryJobsTest
 			game.Play("1000001", Start);
 			JObject user = User(game);
 			string output = game.Play("1000001", Start, "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back", "wait 20",
-				Message, "wait 8", skip, "wait 5", Message, "wait 5", skip, "wait 8", skip, "wait 3", skip, "wait 1", skip, "wait 5",
+				Message, "wait 8", skip, "wait 5", Message, "wait 5", skip, "wait 8", "show", skip, "wait 3", skip, "wait 1", skip, "wait 5",
 				Message, "wait 10", skip, "wait 5", "show", "tap Screen_Graduation(Clone)/Camera/Anchor/Button_Next", "wait 5", Message, "wait 5", "show",
 				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 30", "show", Message, "wait 3",
 				"tap Screen_SelectChara(Clone)/Camera/Anchor/Button_Common/Button_Decide", "wait 10",
 				"type " + name + "Input_Area Sora", "tap " + name + "Button_Accept", "wait 5", "tap DIALOG_COMMON/Anchor/Panel_Button/Button_Ok", "wait 60", "show",
-				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Job", "wait 5", "tap Screen_JobMenu(Clone)/Camera/Anchor/Panel_Menu/Button_01", "wait 5", "show");
-			string[] shows = output.Split(new[] { "screen: " }, System.StringSplitOptions.None).Skip(1).ToArray();
+				"tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_Job", "wait 5", "tap Screen_JobMenu(Clone)/Camera/Anchor/Panel_Menu/Button_01", "wait 5", "show",
+				"tap Screen_JobList(Clone)/Camera/Anchor/Panel_Menu/MENU_005", "wait 10", "show");
+			string[] shows = output.Split(new[] { "screen: " }, System.StringSplitOptions.None).Skip(2).ToArray();	// after the counted params
+			string wit = Screen.Number(output, "Screen_Graduation(Clone)/Camera/Anchor/Panel_Params/Param_2");	// her wit with the nurse's +10
+			Assert.Equal("30", wit);
 			Assert.StartsWith("SCREEN_GRADUATION", shows[0]);
 			Assert.Contains("button JOB_MAP/Camera/Anchor/Panel_Menu/Button_Job/Button_JobTree_101 disabled", shows[0]);
 			Assert.Contains("マネー：5,000", shows[1]);
@@ -94,6 +97,8 @@ public class StoryJobsTest
 			Assert.StartsWith("SCREEN_MAP", shows[3]);
 			Assert.StartsWith("SCREEN_JOBLIST", shows[4]);	// the graduates with her among them
 			Assert.Equal(user["job_musume"].Count().ToString(), Screen.Number(shows[4], "Screen_JobList(Clone)/Camera/Anchor/Panel_Numbers/Numbers_Now"));
+			Assert.Contains("Label_Name \"ミライ\"", shows[5]);	// her entry in the list shows the wit the graduation showed
+			Assert.Equal(wit, Screen.Number(shows[5], "Screen_StatusJobMusume(Clone)/Camera/Anchor/Panel_Menu/Go_Status/Panel_Numbers/Numbers_Param2"));
 			JToken graduate = user["job_musume"].Last;
 			Assert.Equal("ミライ", (string)graduate["name"]);
 			Assert.Equal(101, (int)graduate["job_id"]);	// the diagnosed job

@@ -104,7 +104,16 @@ namespace GameServer
 			if (!user["musume"].Any())
 				return Error("rc_not_musume", "卒業する娘がいません");
 			JObject girl = (JObject)user["musume"][0];
-			girl["job_id"] = JobDiag(c)["ID"];
+			JToken job = JobDiag(c);
+			girl["job_id"] = job["ID"];
+			// her params counted up by the job's add as Screen_Graduation shows them: 1-5 param_N, 6/7 light/dark (param_1001
+			// and 100 less it), 8/9 tomboy/ladylike (param_1004 and 100 less it)
+			foreach (JToken add in job["add"].Where(a => (int)a["param"] != 0))
+			{
+				int p = (int)add["param"];
+				string name = p <= 5 ? "param_" + p : p <= 7 ? "param_1001" : "param_1004";
+				girl[name] = ((int?)girl[name] ?? 0) + (p == 7 || p == 9 ? -1 : 1) * (int)add["num"];
+			}
 			girl["avatar_costume"] = new JArray();
 			((JArray)user["job_musume"]).Add(girl.DeepClone());
 			foreach (JToken costume in user["costume"].Where(e => (string)e["musume_unique"] == (string)girl["musume_unique"]))
