@@ -38,6 +38,15 @@ public class StoryJobsTest
 			Assert.Equal(wit + 5, (int)user["musume"][0]["param_3"]);	// the library branch only
 			Assert.Equal(items + 1, Item(user, 10));
 			Assert.DoesNotContain(user["talkevent"], t => (string)t["talk_id"] == "5001");
+			game.Server.SetToday("+1");	// the next day (`today +1` typed to the server) brings its talk in town, once
+			const string bonus = "tap Screen_LoginBonus(Clone)/Camera/Anchor/Panel_Button_Menu/Item_00";
+			output = game.Play("1000001", Start, bonus, "wait 3", bonus, "wait 20", Town, "show",
+				Event + "0", "wait 10", Message, "wait 3", "tap DIALOG_ADVENTURE_SELECT/Anchor/Common_Button/Button_0", "wait 5", Message, "wait 10", "show");
+			string day1 = output.Substring(output.IndexOf("screen: SCREEN_MAP"));
+			Assert.Contains("button Map/Camera/Anchor/Panel/Map/Button_Event_0 enabled", day1);
+			Assert.DoesNotContain("Button_Event_2", day1);	// no diagnosis on day 1
+			Assert.DoesNotContain("Button_Event_0", Game.LastShow(output));
+			Assert.Equal(1, (int)user["musume"][0]["days"]);
 		}
 	}
 
@@ -47,7 +56,7 @@ public class StoryJobsTest
 		const string tree = "Map_JobTree/Camera/Anchor/Panel_Menu/Button_Job/Button_JobTree_";
 		const string detail = "Screen_JobTree_Detail(Clone)/Camera/Anchor/Panel_Menu/Panel_Label/";
 		const string Back = "tap MainStatus/Camera/Anchor/Panel_Place/Button_Back", Change = "tap Map_JobTree/Camera/Anchor_Top/Panel/Button_Change";
-		using (Game game = new Game())
+		using (Game game = new Game("+5"))	// the girl's day 5, a day of the diagnosis talk
 		{
 			game.Play("1000001", Start);
 			string output = game.Play("1000001", Start, Town, Event + "2", "wait 10", Message, "wait 15", "show",
@@ -95,6 +104,8 @@ public class StoryJobsTest
 			Assert.Contains("マネー：5,000", shows[1]);
 			Assert.StartsWith("SCREEN_CHARA_SELECT", shows[2]);
 			Assert.StartsWith("SCREEN_MAP", shows[3]);
+			Assert.Contains("button Map/Camera/Anchor/Panel/Map/Button_Event_0 enabled", shows[3]);	// the new girl's talks of day 0
+			Assert.Contains("button Map/Camera/Anchor/Panel/Map/Button_Event_2 enabled", shows[3]);
 			Assert.StartsWith("SCREEN_JOBLIST", shows[4]);	// the graduates with her among them
 			Assert.Equal(user["job_musume"].Count().ToString(), Screen.Number(shows[4], "Screen_JobList(Clone)/Camera/Anchor/Panel_Numbers/Numbers_Now"));
 			Assert.Contains("Label_Name \"ミライ\"", shows[5]);	// her entry in the list shows the wit the graduation showed

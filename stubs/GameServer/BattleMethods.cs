@@ -23,15 +23,14 @@ namespace GameServer
 			Announce(user);
 		}
 
-		// the theme battle of the girl's day (after the tutorial): master battle_days are the days of a battle; on one of them
-		// a talk event of type 12 (the battle today), before it one of type 11 whose life is that day (life - turn days to go)
+		// the girl's day (after the tutorial): its talk events (DayTalks) and theme battle: master battle_days are the days of a
+		// battle; on one of them a talk event of type 12 (the battle today), before it one of type 11 whose life is that day
+		// (life - turn days to go)
 		void Announce(JObject user)
 		{
 			if (InTutorial(user) || !user["musume"].Any())
-				return;	// the tutorial's battle days come with its steps
-			JArray talk = (JArray)user["talkevent"];
-			foreach (JToken t in talk.Where(t => (int)t["type"] == 11 || (int)t["type"] == 12).ToList())
-				t.Remove();
+				return;	// the tutorial's battle days and talks come with its steps
+			JArray talk = DayTalks(user);
 			int day = (int)user["musume"][0]["days"];
 			int next = Master["battle_days"].Values<int>().Where(d => d >= day).DefaultIfEmpty(-1).Min();
 			if (next >= 0)

@@ -16,6 +16,16 @@ namespace GameServer
 			Methods["musume/graduate"] = Graduate;
 		}
 
+		// the talk events of the girl's day (dated that day) in place of the days before's: master talk_days give each talk
+		// (its type: 4 town, 2 school, 3 job diagnosis) the girl's days it comes on
+		JArray DayTalks(JObject user)
+		{
+			int day = (int)user["musume"][0]["days"];
+			user["talkevent"] = new JArray(Master["talk_days"].Where(t => t["days"].Values<int>().Contains(day))
+				.Select(t => new JObject { ["type"] = t["type"], ["talk_id"] = t["talk_id"], ["turn"] = day, ["life"] = 0 }));
+			return (JArray)user["talkevent"];
+		}
+
 		static JToken TalkEvent(Call c, string id)
 		{
 			return c.User["talkevent"].FirstOrDefault(t => (string)t["talk_id"] == id);
