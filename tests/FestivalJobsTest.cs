@@ -24,7 +24,7 @@ public class FestivalJobsTest
 			game.Play("1000001", Start);
 			JObject user = (JObject)game.Server.Player("1000001")["userdata"];
 			int money = Num(user, 999), tickets = Num(user, 1);
-			string output = game.Play("1000001", Start, CloseNews, ToFormation,
+			string output = game.Play("1000001", Start, CloseNews, ToFormation, "show",
 				"tap " + Formation + "Panel_Button/Button_Next", "wait 10", "show",
 				"tap Screen_BattleOfficialSelectContender(Clone)/Camera/Anchor/Panel_Menu/Item_00", "wait 10",
 				"tap Screen_BattleOfficialConfirm(Clone)/Camera/Anchor/Panel_Button/Button_BattleStart", "wait 60", "show",
@@ -48,6 +48,17 @@ public class FestivalJobsTest
 			Assert.Equal(100, (int)game.Server.Player("1000001")["festival"]["win_point"]);
 			Assert.Equal(money + 500, Num(user, 999));
 			Assert.Equal(tickets - 1, Num(user, 1));
+			Assert.Contains("label " + Formation + "Panel_Label/Label_Title_Day \"春の女神祭 1日目\"", output);	// begun a day before the start
+			game.Server.SetToday("+7");	// past the festival's end, as `today +7` typed to the server sets it
+			game.Play("1000001", Start);
+			string menu = "tap MainStatus/Camera/AnchorB/Panel_Menu/MainMenuButton_";
+			output = game.Play("1000001", Start, CloseNews, menu + "Battle", "wait 30", "show", "tap DIALOG_FESTIVAL_RESULT/Anchor/Panel_Button/Button_Next", "wait 30",
+				menu + "Map", "wait 20", menu + "Battle", "wait 30", "show");
+			Assert.StartsWith("SCREEN_FESTIVAL_RESULT", output.Substring(output.IndexOf("screen: ") + 8));
+			Assert.Contains("label DIALOG_FESTIVAL_RESULT/Anchor/Panel_Rank/Label_RankNum \"2\"", output);
+			Assert.Single(output.Split('\n'), l => l.EndsWith("SetScreen = SCREEN_FESTIVAL_RESULT"));	// the closing once
+			Assert.DoesNotContain("mask up", output);	// the footer's taps taken
+			Assert.Contains("screen: SCREEN_BATTLE_OFFICIAL_TOP", Game.LastShow(output));
 		}
 	}
 

@@ -28,6 +28,17 @@ namespace GameServer
 			return at;
 		}
 
+		// when the player saw the festival's closing: 0 until then; the answer that shows it (past the festival's end, no other closing before it) records now;
+		// a player without points has no closing (it shows a rank from 1)
+		long ClosingPlayed(JObject player, JToken theme, long now)
+		{
+			JObject f = FestivalRecord(player);
+			long at = (long?)f["end_playback"] ?? (WinPoint(player) > 0 ? 0 : 1);
+			if (at == 0 && now > (long)theme["end"] && ((long?)f["previous"]?["end_playback"] ?? 1) != 0)
+				f["end_playback"] = now;
+			return at;
+		}
+
 		// the player's last ended festival (ID, rank, win_point, end_playback): its closing shows while end_playback is 0, once
 		JObject PreviousFestival(JObject player, long now)
 		{

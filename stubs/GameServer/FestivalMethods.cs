@@ -109,7 +109,7 @@ namespace GameServer
 				["rank"] = Rank(c.Player), ["win_point"] = WinPoint(c.Player), ["cheer_num"] = 0, ["cheer_battlebonus"] = 0,
 				["group_info"] = new JArray(Others(c).Select(p => new JObject { ["uid"] = p["userdata"]["uid"], ["name"] = p["userdata"]["name"], ["level"] = p["userdata"]["level"],
 					["leader_musume_name"] = SlotGirl((JObject)p["userdata"], 0)?["name"] ?? "", ["leader_job_id"] = LeaderJob(p) })),
-				["playback"] = new JObject { ["ID"] = theme["ID"], ["begin_playback"] = OpeningPlayed(c.Player, now), ["end_playback"] = 0 }, ["previous_playback"] = PreviousFestival(c.Player, now) ?? none },
+				["playback"] = new JObject { ["ID"] = theme["ID"], ["begin_playback"] = OpeningPlayed(c.Player, now), ["end_playback"] = ClosingPlayed(c.Player, theme, now) }, ["previous_playback"] = PreviousFestival(c.Player, now) ?? none },
 				["event_formation_param"] = FormationParam(c.User) };
 		}
 

@@ -76,6 +76,12 @@ namespace GameServer
 			// a seeded present's stamp of 0 or less counts the seconds before the server's today
 			foreach (JToken present in State["players"].Values().SelectMany(p => p["presents"]).Where(p => (long)p["stamp"] <= 0))
 				present["stamp"] = real + shift + (long)present["stamp"];
+			// a festival's begin and end count seconds from the real today (the seeded players'): a day setting moves through it
+			foreach (JObject theme in Table("eventtheme"))
+			{
+				theme["begin"] = real + (long)theme["begin"];
+				theme["end"] = real + (long)theme["end"];
+			}
 			Port = port;
 			listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
