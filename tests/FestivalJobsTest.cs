@@ -55,7 +55,11 @@ public class FestivalJobsTest
 			output = game.Play("1000001", Start, CloseNews, menu + "Battle", "wait 30", "show", "tap DIALOG_FESTIVAL_RESULT/Anchor/Panel_Button/Button_Next", "wait 30",
 				menu + "Map", "wait 20", menu + "Battle", "wait 30", "show");
 			Assert.StartsWith("SCREEN_FESTIVAL_RESULT", output.Substring(output.IndexOf("screen: ") + 8));
-			Assert.Contains("label DIALOG_FESTIVAL_RESULT/Anchor/Panel_Rank/Label_RankNum \"2\"", output);
+			string closing = output.Substring(output.IndexOf("screen: "));
+			Assert.Contains("label DIALOG_FESTIVAL_RESULT/Anchor/Panel_Rank/Label_RankNum \"2\"", closing);
+			Assert.Equal("100", Screen.Number(closing, "DIALOG_FESTIVAL_RESULT/Anchor/Panel_Numbers/Numbers_VictoryPoint"));
+			Assert.Contains("Pos_RankingReward/Festival_RewardResultPlate(Clone)/Parts_Label/Label_RewardNum0 \"×2\"", closing);	// ranks 2-10: two tickets
+			Assert.Equal(tickets + 1, Num(user, 1));
 			Assert.Single(output.Split('\n'), l => l.EndsWith("SetScreen = SCREEN_FESTIVAL_RESULT"));	// the closing once
 			Assert.DoesNotContain("mask up", output);	// the footer's taps taken
 			Assert.Contains("screen: SCREEN_BATTLE_OFFICIAL_TOP", Game.LastShow(output));
