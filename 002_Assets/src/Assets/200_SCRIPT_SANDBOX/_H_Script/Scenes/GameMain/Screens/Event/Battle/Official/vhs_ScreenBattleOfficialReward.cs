@@ -341,11 +341,11 @@ public class vhs_ScreenBattleOfficialReward : vhs_ScreenBase
 			GameObject iconParts = _button[ButtonCounter].transform.Find("Parts_Item").gameObject; 	// アイコン画像挿入場所
 			//アイテムがない(ID=0)
 			int itemID = _RewardDataList[ButtonCounter]._itemList[_FEATURE_ITEM_INDEX];
-			if (itemID == 0) return;
+			if (itemID == 0) continue;
 			
 			sd = vhs_DataPool.root.GetSDItemID(itemID);
 
-			if (sd == null) return;
+			if (sd == null) continue;
 			GameObject itemIcon = NGUITools.AddChild(iconParts, _prefabItem);
 			NGUITools.SetLayer(itemIcon, iconParts.layer);
 			itemIcon.name = _ICON_LABEL + ButtonCounter.ToString("D2") + _FEATURE_ITEM_INDEX.ToString("D2");
