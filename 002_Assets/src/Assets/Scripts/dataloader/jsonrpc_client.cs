@@ -117,6 +117,7 @@ public sealed class jsonrpc_client
 					catch(System.Exception ex)
 					{
 						Debug.LogWarning(ex.ToString());
+						raise_callback_error();
 					}
 				}
 				);
@@ -176,6 +177,16 @@ public sealed class jsonrpc_client
 				catch(System.NullReferenceException ex)
 				{
 					Debug.LogError(ex.Message);
+					if((--retry)>0)
+					{
+						raise_callback_retry();
+						System.Threading.Thread.Sleep(5000);
+					}
+					else
+					{
+						raise_callback_error();
+						return;
+					}
 				}
 				catch(System.Net.WebException)
 				{
@@ -431,6 +442,10 @@ else
 			}
 			else if( element_type == typeof(float) )
 			{
+				if( iijsondata.IsInt == true )
+					return (float)iijsondata.GetInt();
+				if( iijsondata.IsLong == true )
+					return (float)iijsondata.GetLong();
 				return (float)iijsondata.GetDouble();
 			}
 			else if ( element_type == typeof(double) )
