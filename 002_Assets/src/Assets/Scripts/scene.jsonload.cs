@@ -6,6 +6,7 @@ using UnityEngine;
 public class loadandtext : MonoBehaviour, IServerResponseCallback, IServerResponseErrorCallback, IServerErrorRetryingCallback
 {
 	private string getcontent_url="http://203.0.113.56/svn/project/";
+	private volatile string loaded_text;
 	
 	// Use this for initialization
 	void Start () {
@@ -15,6 +16,10 @@ public class loadandtext : MonoBehaviour, IServerResponseCallback, IServerRespon
 	}
 
 	void Update () {
+		if (loaded_text != null) {
+			guiText.text = loaded_text;
+			loaded_text = null;
+		}
 		//クリックした時
 		if (Input.GetMouseButtonDown(0)){//左クリック
 			guitext_reload_by_protocol1();
@@ -24,16 +29,22 @@ public class loadandtext : MonoBehaviour, IServerResponseCallback, IServerRespon
 	{
 		//URLへHTTPリクエスト
 		string url = getcontent_url;
-		var http = (System.Net.HttpWebRequest) WebRequest.Create(url);
-		//レスポンスを取得
-		var stream = http.GetResponse().GetResponseStream();
-		StreamReader st = new StreamReader(stream);
-		//取得したHTMLをStringに代入
-		string html = st.ReadToEnd();
-		st.Close();
-		stream.Close();
-		//状態を表示
-		guiText.text = html;
+		System.Threading.ThreadPool.QueueUserWorkItem(delegate(object state) {
+			try {
+				var http = (System.Net.HttpWebRequest) WebRequest.Create(url);
+				//レスポンスを取得
+				var stream = http.GetResponse().GetResponseStream();
+				StreamReader st = new StreamReader(stream);
+				//取得したHTMLをStringに代入
+				string html = st.ReadToEnd();
+				st.Close();
+				stream.Close();
+				//状態を表示
+				loaded_text = html;
+			} catch (System.Exception) {
+				loaded_text = "**SERVER ERROR**";
+			}
+		});
 	}
 
 	private void guitext_reload_by_protocol1()
