@@ -91,7 +91,7 @@ public class vhs_SoundController : MonoBehaviour
     	
     	"JGL01",
     	"JGL02",
-    	"JGL02", 
+    	"JGL03", 
     	"JGL04", 
     	"JGL05", 
     	"JGL06", 
@@ -324,6 +324,7 @@ public class vhs_SoundController : MonoBehaviour
 			return;
 		}
 
+		int prevRequestBgm = _requestBgm;
 		_requestBgm = bgm;
 		
         // 現在再生中のBGM停止
@@ -353,7 +354,7 @@ public class vhs_SoundController : MonoBehaviour
             _lastBgm = _requestBgm;
         }
 
-        _requestBgm = -1;
+        _requestBgm = prevRequestBgm;
 
     }
 
