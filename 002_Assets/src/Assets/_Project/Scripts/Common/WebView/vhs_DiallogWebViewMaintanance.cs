@@ -44,14 +44,14 @@ public class vhs_DiallogWebViewMaintanance : vhs_DialogBase {
         print ("CreateWebDialog");
 		
 		//-------------------
-		// 常駐メニューの設定
-		//
-		SetMainStatus();
-
-		//-------------------
 		// WebViewObjectの作成
 		//
 		CreateWebViewObject ();
+
+		//-------------------
+		// 常駐メニューの設定
+		//
+		SetMainStatus();
 
 		base.CreateScreen( listener );
 	}
@@ -67,7 +67,7 @@ public class vhs_DiallogWebViewMaintanance : vhs_DialogBase {
 		// 常駐メニューの設定
 		//
 		if (_NameGoMainStatus != string.Empty) {
-			_GoMainStatus = GameObject.Find(_NameGoMainStatus);
+			if (_GoMainStatus == null) _GoMainStatus = GameObject.Find(_NameGoMainStatus);
 			if (_GoMainStatus != null) {
 				_GoMainStatus.SetActive (false);
 			}
@@ -76,7 +76,7 @@ public class vhs_DiallogWebViewMaintanance : vhs_DialogBase {
 		// メインスクリーンの設定
 		//
 		if (_NameGoMainScreen != string.Empty) {
-			_GoMainScreen = GameObject.Find(_NameGoMainScreen);
+			if (_GoMainScreen == null) _GoMainScreen = GameObject.Find(_NameGoMainScreen);
 			if (_GoMainScreen != null) {
 				_GoMainScreen.SetActive (false);
 			}
