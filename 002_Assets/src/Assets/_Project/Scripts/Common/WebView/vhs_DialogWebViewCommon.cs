@@ -79,7 +79,7 @@ public class vhs_DialogWebViewCommon : vhs_DialogBase {
 		switch ( buttonname )
 		{
 		case "Button_Back" :
-			vhs_Controller.root.dialogController.ReleaseDialog( vhs_DialogController.DIALOG_ID.DIALOG_WEB_VIEW );
+			vhs_Controller.root.dialogController.ReleaseDialog( _DialogId );
 			break;
 
 		default :
