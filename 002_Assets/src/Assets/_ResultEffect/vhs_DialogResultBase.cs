@@ -657,7 +657,7 @@ public class vhs_DialogResultBase : vhs_DialogBase
 	private void InitBuildingExpObject()
 	{
 		_goLabelLevelUp	= transform.Find("Anchor/Panel_Label/Label_LevelUp").gameObject;
-		TweenAlpha.Begin(_goLabelStress, 0f, 0.01f) ;
+		TweenAlpha.Begin(_goLabelLevelUp, 0f, 0.01f) ;
 	}
 
 	/// <summary>演出 特別レッスン オブジェクトを配置</summary>
