@@ -217,6 +217,8 @@ public class vhs_Mobage
 
 			offerwallC.Hide();
 
+			vhs_Controller.root.networkController.SetNetworkMask(false);
+
 			string title			= "Error";
 			string message			= null;
 
