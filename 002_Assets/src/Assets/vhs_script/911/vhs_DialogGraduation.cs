@@ -89,6 +89,7 @@ public class vhs_DialogGraduation : vhs_DialogBase
 			_player.Play(OnNextStep, "_congratulations");
 			break;
 		case 9:
+			OnPlayFinish(string.Empty);
 			break;
 		}
 	}
