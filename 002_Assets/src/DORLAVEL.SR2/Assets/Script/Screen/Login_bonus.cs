@@ -89,7 +89,7 @@ public class vhs_ScreenLoginBonus : vhs_ScreenBase{
 
 		}
 
-		_CharaID = chara_data.ID;
+		_CharaID = id;
 		//最後に何番目までのアイテムを獲得していたかを保存
 		_loginbonus_count = DATAPOOL.root.userdata.loginbonus_count - 1;
 		//カウントの、一つ先の番号を取っていた。
@@ -181,8 +181,9 @@ public class vhs_ScreenLoginBonus : vhs_ScreenBase{
 		}
 		Debug.Log("VOICE TIME:" + voice_time);
 
+		int offset = login_bonus_item_num * (_CharaID-1);
 		for(int i=0; i<num; i++) {
-			if(login_bonus_items[i].loss_leader==1){
+			if(login_bonus_items[i+offset].loss_leader==1){
 				_itembutton[i].transform.FindChild("Cursor").gameObject.SetActive(true);
 			}
 			//受け取ったアイテムに判子を押す
@@ -204,7 +205,7 @@ public class vhs_ScreenLoginBonus : vhs_ScreenBase{
 			//アイテムの画像にDAY情報をつけていく
 			_itembutton[i].transform.FindChild("Day_Num").GetComponent<UISprite>().spriteName = "font_day_0" + (i+1).ToString("D2");
 			//アイテム取得
-			_itemicon[i].SetImage(GetItemDataForId(login_bonus_items[i].item_id).itemicon,0);
+			_itemicon[i].SetImage(GetItemDataForId(login_bonus_items[i+offset].item_id).itemicon,0);
 		}
 		
 	}
@@ -251,7 +252,7 @@ public class vhs_ScreenLoginBonus : vhs_ScreenBase{
 		if(_cursor.activeSelf == true){	
 			_cursor.SetActive(false);
 			msg_count++;
-			if(msg_count < login_bonus_items[_loginbonus_count].text.Length){
+			if(msg_count < login_bonus_items[_loginbonus_count + login_bonus_item_num * (_CharaID-1)].text.Length){
 				UpdateMsg(msg_count);
 			}else{
 				vhs_Controller.root.soundController.StopLoopSE();
