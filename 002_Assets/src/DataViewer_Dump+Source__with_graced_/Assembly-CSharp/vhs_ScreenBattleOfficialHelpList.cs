@@ -90,6 +90,9 @@ public class vhs_ScreenBattleOfficialHelpList : vhs_ScreenBase {
 
 			default:
 				_selectindex = int.Parse( btnname.Substring(_ITEM_LABEL.Length) );
+				if ( _npcList.Count <= _selectindex ) {
+					break;
+				}
 
 				vhs_DataDialogCommon.ReplaceTable[] replace = new vhs_DataDialogCommon.ReplaceTable[] {
 					new vhs_DataDialogCommon.ReplaceTable( "$PLAYER_NAME$", _npcList[_selectindex].player_name ),
