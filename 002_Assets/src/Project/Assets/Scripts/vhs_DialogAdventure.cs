@@ -261,6 +261,9 @@ public class vhs_DialogAdventure : vhs_DialogBase {
                 };
             }
         }
+        if(!tweenrun){
+            UpdateAdventure();
+        }
     }
     private void OnDisappearCharacter(GameObject[] characterT){
         int num = characterT.Length;
