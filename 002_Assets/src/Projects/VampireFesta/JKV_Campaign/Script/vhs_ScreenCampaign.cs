@@ -115,7 +115,10 @@ public class vhs_ScreenCampaign : vhs_ScreenBase
 		if ( _data.invitebonusdata_found.Length != 0 )
 		{
 			InviteCampaignFlag	= 1;
-			BannerNum	= _data.inviteserial_found[ 0 ].graid;
+			if ( _data.inviteserial_found.Length != 0 )
+			{
+				BannerNum	= _data.inviteserial_found[ 0 ].graid;
+			}
 		}
 			
 		DateTime timeStamp_	= new System.DateTime( 1970 , 1 , 1 , 0 , 0 , 0 , System.DateTimeKind.Utc );
