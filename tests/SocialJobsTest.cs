@@ -86,6 +86,8 @@ public class SocialJobsTest
 				openInvite, "type " + invite + "Input I999", "tap " + invite + "Button_OK", "wait 5", "show", Ok,
 				openInvite, "type " + invite + "Input I100000002", "tap " + invite + "Button_OK", "wait 5", HelpOk,
 				"tap Screen_Campaign(Clone)/Camera/Anchor/Panel_Bottom/Button_Invitation_Remuneration", "wait 10", "show",
+				"tap Screen_Invitation_remuneration(Clone)/Camera/Anchor/Panel_Menu/Item_00", "wait 5", "show",
+				"tap DIALOG_COMMON/Anchor/Panel_Button/Button_Cancel", "wait 5",
 				"tap Screen_Invitation_remuneration(Clone)/Camera/Anchor/Button_Back", "wait 10",
 				"tap Screen_Campaign(Clone)/Camera/Anchor/Button_Common/Button_Back", "wait 10",
 				"tap Screen_SubMenu(Clone)/Camera/Anchor/Panel_Menu/Item_07", "wait 10",
@@ -93,6 +95,7 @@ public class SocialJobsTest
 				openSerial, "type " + serial + "Input 123456", "tap " + serial + "Button_C", "wait 5", "show", HelpOk);
 			Assert.Contains("label DIALOG_COMMON/Anchor/Panel_Window/Label \"招待コードが見つかりません\"", output);
 			Assert.Contains("label Screen_Invitation_remuneration(Clone)/Camera/Anchor/Panel_Menu/Item_00/Label_Name \"招待された\"", output);
+			Assert.Contains("label DIALOG_COMMON/Anchor/Panel_Window/Label \"宝石\"", output);		// the reward tapped
 			Assert.Contains("label DIALOG_COMMON/Anchor/Panel_Window/Label \"シリアルコードが違います\"", output);
 			Assert.Contains("label DIALOG_HELP/Anchor/Panel_Window/Label_Title \"入力完了\"", output);
 			Assert.Equal("100000002", (string)yuki["userdata"]["invite_uid"]);

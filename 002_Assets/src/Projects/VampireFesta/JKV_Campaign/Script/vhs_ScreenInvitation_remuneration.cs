@@ -223,7 +223,7 @@ public class vhs_ScreenInvitation_remuneration : vhs_ScreenBase
 			//　ダイアログ表示
 			vhs_DataDialogCommon.ReplaceTable[] replaceList = new vhs_DataDialogCommon.ReplaceTable[1]
 			{
-				new vhs_DataDialogCommon.ReplaceTable( "$ITEM_NAME$" , ( _data[_selectindex].message ) ),
+				new vhs_DataDialogCommon.ReplaceTable( "$ITEM_NAME$" , ( _invitebonusdata[_selectindex].item_name ) ),
 			};
 			vhs_DataDialogCommon.SetCommonParam( vhs_DataDialogCommon.COMMON_ID.DIALOG_PRESENT , replaceList );
 			vhs_Controller.root.dialogController.SetDialog( vhs_DialogController.DIALOG_ID.DIALOG_COMMON , this.OnRecieveItem );
