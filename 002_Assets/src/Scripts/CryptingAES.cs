@@ -94,14 +94,19 @@ namespace protocol
       MemoryStream msDecrypt = new MemoryStream(DecryptedBytes);
       CryptoStream csDecrypt = new CryptoStream(msDecrypt, Decryptor, CryptoStreamMode.Read);
 
-      csDecrypt.Read(DecryptedSource, 0, DecryptedSource.Length);
+      int DecryptedLength = 0;
+      int ReadCount;
+      while ((ReadCount = csDecrypt.Read(DecryptedSource, DecryptedLength, DecryptedSource.Length - DecryptedLength)) > 0)
+      {
+        DecryptedLength += ReadCount;
+      }
 
       csDecrypt.Dispose();
       csDecrypt = null;
 
       msDecrypt.Dispose();
       msDecrypt = null;
-      return System.Text.Encoding.UTF8.GetString(DecryptedSource);
+      return System.Text.Encoding.UTF8.GetString(DecryptedSource, 0, DecryptedLength);
     }
   }
 }
