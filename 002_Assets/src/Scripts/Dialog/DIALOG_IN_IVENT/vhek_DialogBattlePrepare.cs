@@ -283,14 +283,14 @@ public class vhs_DialogBattlePrepare : vhs_DialogBase
 			_data.compare_param[index];
 
 			vhs_DataBattle.root.battleResultMyParams[index] =
-			vhs_DataPool.root.GetParam(_data.compare_param[index]);
+			vhs_DataPool.root.GetParam(_data.compare_param[index]-1);
 
 			vhs_DataBattle.root.battleResultRivalParams[index] =
-			vhs_DataBattle.root.npcData.param[_data.compare_param[index]];
+			vhs_DataBattle.root.npcData.param[_data.compare_param[index]-1];
 
 			vhs_DataBattle.root.battleResultResults[index] = 0;
-			if (vhs_DataPool.root.GetParam(_data.compare_param[index]) >=
-			    vhs_DataBattle.root.npcData.param[_data.compare_param[index]]){
+			if (vhs_DataPool.root.GetParam(_data.compare_param[index]-1) >=
+			    vhs_DataBattle.root.npcData.param[_data.compare_param[index]-1]){
 				vhs_DataBattle.root.battleResultResults[index] = 1;
 			}
 			return;
