@@ -350,7 +350,7 @@ namespace EVVELIA
 				if (!Application.isEditor) {
 					AssetBundle hndl = FindContainsAsset(texture.name);
 					if (hndl != null) {
-						hndl.Unload(texture as UnityEngine.Object);
+						Resources.UnloadAsset(texture);
 						return;
 					}
 				}
