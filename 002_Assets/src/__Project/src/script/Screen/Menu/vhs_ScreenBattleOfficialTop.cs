@@ -108,7 +108,7 @@ vhs_ScreenBattleOfficialTop : vhs_ScreenTweenActionBase
 		_eventThemeSlot_found = DATAPOOL.root.themebattle_event_info_result.eventThemeSlot_found;
 		// スロットテーブルデータ.
 		SlotTableData +="\"";
-		for(int i = 0; i < _eventThemeSlot_found.Length - 1; i++)
+		for(int i = 0; i < _eventThemeSlot_found.Length; i++)
 		{
 			string tempSlotTableRowData = SlotTableRowData;
 			for(int j = 0; j < _eventThemeSlot_found[i].compare_param.Length; j++)
@@ -133,8 +133,8 @@ vhs_ScreenBattleOfficialTop : vhs_ScreenTweenActionBase
 		
 		
 		// 日期データ例 2014-02-17 16:00:10
-		string tempBegin = ConvertToDaysString(DATAPOOL.root.themebattle_event_info_result.eventTheme_found.begin,"MM/dd(ddd)hh:mm");
-		string tempEnd =ConvertToDaysString(DATAPOOL.root.themebattle_event_info_result.eventTheme_found.end,"MM/dd(ddd)hh:mm");
+		string tempBegin = ConvertToDaysString(DATAPOOL.root.themebattle_event_info_result.eventTheme_found.begin,"MM/dd(ddd)HH:mm");
+		string tempEnd =ConvertToDaysString(DATAPOOL.root.themebattle_event_info_result.eventTheme_found.end,"MM/dd(ddd)HH:mm");
 		
 		Battle_Info += "Info['begin'] = '" + tempBegin + " ~ ';";
 		Battle_Info += "Info['end'] = '" + tempEnd + "';";
@@ -163,7 +163,7 @@ vhs_ScreenBattleOfficialTop : vhs_ScreenTweenActionBase
 
 		System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("ja-JP", false);
 		ci.DateTimeFormat.Calendar = new System.Globalization.JapaneseCalendar();
-		return new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddSeconds( targetTime ).ToString(type, ci);
+		return new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddSeconds( targetTime ).ToLocalTime().ToString(type, ci);
 		
 	}
 
@@ -423,6 +423,11 @@ vhs_ScreenBattleOfficialTop : vhs_ScreenTweenActionBase
 		transform.Find("Camera/Anchor/Panel_Label/Label_NextText1").gameObject.SetActive(true);
 		transform.Find("Camera/Anchor/Panel_Label/Label_NextText2").gameObject.SetActive(true);
 		GameObject label	= transform.Find("Camera/Anchor/Panel_Label/Label_NextDate").gameObject;
+
+		if(_nextInfo == null)
+		{
+			return;
+		}
 
 		DateTime origin	= new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
