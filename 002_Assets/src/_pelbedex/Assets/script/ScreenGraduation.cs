@@ -408,6 +408,7 @@ public class vhs_ScreenGraduation : vhs_ScreenBase
 			int id = _newstudents[_newstudentsindex];
 			staticdata.character character = vhs_DataPool.root.GetCharacterDataFromID( id );
 			if( character == null ) {
+				_newstudentsindex++;
 				OnFinishGraduation();
 				break;
 			}
