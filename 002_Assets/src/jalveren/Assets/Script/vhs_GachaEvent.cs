@@ -80,7 +80,9 @@ public class vhs_GachaEvent : vhs_DialogBase
         string TexName = "icon_item_" + sd_data.itemicon;
         AssetBundle _tex = VGDownloader.DownloadManager.FindContainsAsset( TexName );
 
-        _images[ _step ].mainTexture = _tex.Load( TexName, typeof(Texture2D) ) as Texture2D;
+        if ( _tex != null ){
+            _images[ _step ].mainTexture = _tex.Load( TexName, typeof(Texture2D) ) as Texture2D;
+        }
 
         _step ++;
         vhs_Wait w = gameObject.AddComponent<vhs_Wait>();
