@@ -88,10 +88,10 @@ public class vhs_ScreenBuildingBase : vhs_ScreenBase {
 		if(_menunum == 0){
 			OnFinishMoveMenu();
 		} else {
-			for(int i=0 ; i<_menunum ; i++){
+			for(int i=0 ; i<_MAX_MENU_NUM ; i++){
 				GameObject	go = GetMenu(i);
 				if(go == null){
-					break;
+					continue;
 				}
 				Vector3		pos = go.transform.localPosition;
 				TweenPosition.Begin(go, 0.0f, new Vector3(500.0f, pos.y, pos.z));
@@ -103,14 +103,17 @@ public class vhs_ScreenBuildingBase : vhs_ScreenBase {
 	// メニューの移動
 	private void SetMoveMenu(string result="")
 	{
-		GameObject	go = GetMenu(_mindex);
+		GameObject	go = null;
+		while(_mindex < _MAX_MENU_NUM && (go = GetMenu(_mindex)) == null){
+			_mindex++;
+		}
 		if(go == null){
 			return ;
 		}
 		Vector3		pos = go.transform.localPosition;
 		TweenPosition	tp = TweenPosition.Begin(go, _MOVE_MENU, new Vector3(0.0f, pos.y, pos.z));
 		_mindex++;
-		if(_mindex == _menunum){
+		if(!HasMenuFrom(_mindex)){
 			tp.onFinished = delegate(UITweener t){
 				OnFinishMoveMenu();
 			};
@@ -132,6 +135,15 @@ public class vhs_ScreenBuildingBase : vhs_ScreenBase {
 			drag.enabled = true;
 		}
 		vhs_Controller.root.screenController.FinishOpenScreen();
+	}
+
+	// 指定番号以降のメニュー有無
+	private bool HasMenuFrom(int index)
+	{
+		for(int i=index ; i<_MAX_MENU_NUM ; i++){
+			if(GetMenu(i) != null){ return true; }
+		}
+		return false;
 	}
 
 	// メニュー取得
