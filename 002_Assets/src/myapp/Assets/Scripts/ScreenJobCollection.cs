@@ -72,9 +72,10 @@ public class vhs_ScreenJobCollection : vhs_ScreenBase
 	//***********************************************************
 	private void UpdateItems()
 	{
-		for( int i = 0; i < _sd_job.Length; i++ )
+		for( int i = 0; i < _data.Count; i++ )
 		{
-			int _jobnum = _sd_job[i].jobnumber;
+			if ( _icon[i] == null )	continue;
+			int _jobnum = _data[i].jobnumber;
 			_icon[i].SetNumber(vhs_IconImage.SORT.ID, _jobnum);
 		}
 	}
