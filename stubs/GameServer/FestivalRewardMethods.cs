@@ -6,7 +6,7 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		void RegisterFestival2()
+		void RegisterFestivalReward()
 		{
 			Methods["themebattle/event/get_ranking_reward"] = RankingReward;
 		}
