@@ -4,7 +4,7 @@ using Xunit;
 using static Game;
 
 // Jobs J7 (the goddess-war top's ranking and rewards, the opening of a festival) and J31 (festival and gacha info web views).
-public class Festival2JobsTest
+public class FestivalTopJobsTest
 {
 	const string CloseNews = "tap DIALOG_WEB_VIEW_MAINETENANCE_INFO/Anchor/Panel_Top/Web_View_Button_Back\nwait 15";
 	const string Top = "Screen_BattleOfficialTop(Clone)/Camera/Anchor/";
