@@ -342,7 +342,7 @@ public class vhs_ScreenPresent : vhs_ScreenBase {
 		
 		//受け取ったフラグを成功or失敗の効果音を鳴らす
 		if(numOfPresentboxReceived == 0) {
-			vhs_Controller.root.soundController.PlaySE( 5 );
+			vhs_Controller.root.soundController.PlaySE( vhs_DataSe.SE_ERROR );
 		} else {
 			vhs_Controller.root.soundController.PlaySE( 3 );
 		}
@@ -395,7 +395,7 @@ public class vhs_ScreenPresent : vhs_ScreenBase {
 			
 			vhs_Controller.root.dialogController.SetDialog( vhs_DialogController.DIALOG_ID.DIALOG_HELP, OnUpdateItem );
 		} else {
-			vhs_Controller.root.soundController.PlaySE( 5 );
+			vhs_Controller.root.soundController.PlaySE( vhs_DataSe.SE_ERROR );
 			//----全受け取りで上限に到達した場合
 			vhs_DataCommon.root.helpTitle = string.Empty;
 			Item_Message = "アイテム所持数\nが上限に達しているため\n受け取ることができません";

@@ -161,7 +161,7 @@ public class vhs_ScreenMergeEquipMaterial : vhs_BaseEquip
 		{
 			if(usese)
 			{
-				vhs_Controller.root.soundController.PlaySE(2);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_CANCEL);
 			}
 			_select.Remove(uniqueid);
 		} 
@@ -170,7 +170,7 @@ public class vhs_ScreenMergeEquipMaterial : vhs_BaseEquip
 			if(usese)
 			{
 				// effect NG
-				vhs_Controller.root.soundController.PlaySE(5);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_ERROR);
 			}
 		}
 		// していなかったらリストに追加して選択を表示させる
@@ -179,7 +179,7 @@ public class vhs_ScreenMergeEquipMaterial : vhs_BaseEquip
 			if(usese)
 			{
 				// effect OK
-				vhs_Controller.root.soundController.PlaySE(1);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_OK);
 			}
 			_select.Add(uniqueid);
 		}
@@ -233,7 +233,7 @@ public class vhs_ScreenMergeEquipMaterial : vhs_BaseEquip
 			if(_equipdata[num]._param.musume_unique != string.Empty && _equipdata[num]._param.musume_unique != null)
 			{
 				// effect NG
-				vhs_Controller.root.soundController.PlaySE(5);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_ERROR);
 				break;
 			}
 			
@@ -241,7 +241,7 @@ public class vhs_ScreenMergeEquipMaterial : vhs_BaseEquip
 			if(_equipdata[num]._param.costume_unique == vhs_DataMerge.root._equipbase._param.costume_unique)
 			{
 				// effect NG
-				vhs_Controller.root.soundController.PlaySE(5);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_ERROR);
 				break;
 			}
 			
@@ -249,7 +249,7 @@ public class vhs_ScreenMergeEquipMaterial : vhs_BaseEquip
 			if(vhs_DataMerge.root._limitbreak && vhs_DataMerge.root._equipbase._data.ID != _equipdata[num]._data.ID)
 			{
 				// effect NG
-				vhs_Controller.root.soundController.PlaySE(5);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_ERROR);
 				break;
 			}
 			

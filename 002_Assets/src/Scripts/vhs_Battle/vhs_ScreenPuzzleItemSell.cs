@@ -171,11 +171,11 @@ public class vhs_ScreenPuzzleItemSell : vhs_ScreenBase
 			string	unique = _itemdata[key]._uniqueid;
 			string uid = _itemdata[key]._data.ID+"";
 				if ( _selectitem.Contains(unique) ) {
-					vhs_Controller.root.soundController.PlaySE(2, false, 1f);
+					vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_CANCEL, false, 1f);
 					_selectitem.Remove(unique);
 					_selectitem_id.Remove(uid);
 				} else if (len < _ITEM_MAX_SELECT ) {
-					vhs_Controller.root.soundController.PlaySE(1, false, 1f);
+					vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_OK, false, 1f);
 					_selectitem.Add(unique);
 					_selectitem_id.Add(uid);
 				}

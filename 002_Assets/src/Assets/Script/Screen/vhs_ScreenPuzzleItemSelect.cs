@@ -132,16 +132,16 @@ public class vhs_ScreenPuzzleItemSelect : vhs_ScreenBase {
 			string uniqueid = _itemdata[index]._uniqueid;
 			if (_selectitem.Contains(uniqueid))
 			{
-				vhs_Controller.root.soundController.PlaySE(2, false, 1.0f);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_CANCEL, false, 1.0f);
 				_selectitem.Remove(uniqueid);
 			}
 			else if (count < _ITEM_MAX_SELECT)
 			{
-				vhs_Controller.root.soundController.PlaySE(1, false, 1.0f);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_OK, false, 1.0f);
 				_selectitem.Add(uniqueid);
 			}else{
 
-				vhs_Controller.root.soundController.PlaySE(5, false, 1.0f);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_ERROR, false, 1.0f);
 			}
 			UpdateItems();
 			break;

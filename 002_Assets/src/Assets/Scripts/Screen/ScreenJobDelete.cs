@@ -107,14 +107,14 @@ public class vhs_ScreenJobDelete : vhs_ScreenJobListBase {
 	
 	private void UpdateSelect( string uniqueid ) {
 		if( _selectitem.Contains( uniqueid ) ) {
-			vhs_Controller.root.soundController.PlaySE( 2, false, 1f );
+			vhs_Controller.root.soundController.PlaySE( vhs_DataSe.SE_CANCEL, false, 1f );
 			_selectitem.Remove( uniqueid );
 		} else {
 			if( _selectitem.Count >= _MAX_selectitem_NUM ) {
-				vhs_Controller.root.soundController.PlaySE( 5, false, 1f );
+				vhs_Controller.root.soundController.PlaySE( vhs_DataSe.SE_ERROR, false, 1f );
 				return;
 			}
-			vhs_Controller.root.soundController.PlaySE( 1, false, 1f );
+			vhs_Controller.root.soundController.PlaySE( vhs_DataSe.SE_OK, false, 1f );
 			_selectitem.Add( uniqueid );
 		}
 	}
@@ -143,7 +143,7 @@ public class vhs_ScreenJobDelete : vhs_ScreenJobListBase {
 		default:
 			int num = int.Parse( btnname.Substring(_BUTTON_LABEL.Length) );
 			if( CheckFormationFromMusumeUnique( _jobdata[num]._param.musume_unique ) ) {
-				vhs_Controller.root.soundController.PlaySE( 5, false, 1f );
+				vhs_Controller.root.soundController.PlaySE( vhs_DataSe.SE_ERROR, false, 1f );
 				return;
 			}
 			UpdateSelect( _jobdata[num]._param.musume_unique );

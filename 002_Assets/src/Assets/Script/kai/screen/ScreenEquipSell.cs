@@ -118,17 +118,17 @@ public class vhs_ScreenEquipSell : vhs_BaseEquip
 	{
 		if(_select.Contains(uniqueid))
 		{
-			vhs_Controller.root.soundController.PlaySE(2, false);
+			vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_CANCEL, false);
 			_select.Remove(uniqueid);
 			return;
 		}
 
 		if(_select.Count >= _MAX_SELECT_NUM)
 		{
-			vhs_Controller.root.soundController.PlaySE(5, false);
+			vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_ERROR, false);
 			return;
 		}
-		vhs_Controller.root.soundController.PlaySE(1, false);
+		vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_OK, false);
 		_select.Add(uniqueid);
 	}
 
@@ -182,7 +182,7 @@ public class vhs_ScreenEquipSell : vhs_BaseEquip
 
 			if (_equipdata[index]._param.musume_unique != string.Empty && _equipdata[index]._param.musume_unique != null)
 			{
-				vhs_Controller.root.soundController.PlaySE(5, false);
+				vhs_Controller.root.soundController.PlaySE(vhs_DataSe.SE_ERROR, false);
 			}
 			else
 			{
