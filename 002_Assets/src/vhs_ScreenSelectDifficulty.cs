@@ -70,7 +70,7 @@ public class vhs_ScreenSelectDifficulty : vhs_ScreenBuildingBase {
 		//ファイル名作成
 		string file_name = "st_" + (st_character == 0 ? 3100031: st_character);
 		//イメージ更新
-		UITexture texture = _goCharacter.GetComponent<UITexture>() as UITexture;
+		UITexture texture = _goCharacter.GetComponent<UITexture>();
 		texture.mainTexture = (Texture)VGDownloader.DownloadManager.GetTextureLoader()(file_name, string.Empty);
 		
 		//キャラクター指定時は表示位置をずらす

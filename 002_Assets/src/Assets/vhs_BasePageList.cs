@@ -116,7 +116,7 @@ public class vhs_BasePageList : vhs_ScreenBase {
 				string		title	= vhs_DataPool.root.GetItemNameFromId(999);
 				vhs_DataDialogCommon.ReplaceTable[]	param = 
 				{
-					new vhs_DataDialogCommon.ReplaceTable( "$MONEY_NAME$" , (string)title )
+					new vhs_DataDialogCommon.ReplaceTable( "$MONEY_NAME$" , title )
 				};
 				vhs_DataDialogCommon.SetCommonParam(vhs_DataDialogCommon.COMMON_ID.MONEY_SHORTAGE , param);
 				

@@ -57,7 +57,7 @@ public class vhs_ListBase : vhs_ScreenBase {
 		int	len	= _data.Length;
 		for(int num = 0; num < len; num++)
 		{
-			UILabel	_label	= (UILabel)_button[num].transform.Find("Label_Name").GetComponent<UILabel>();
+			UILabel	_label	= _button[num].transform.Find("Label_Name").GetComponent<UILabel>();
 			_label.text = "アイテム名";
 			_label.text = _data[num].ToString();
 		}

@@ -116,7 +116,7 @@ public class vhs_DialogShop : vhs_DialogBase {
 		_view_items = _shop_list.Count;
 
 		//	表示ボタンインスタンスを生成
-		_parent = (GameObject)transform.Find(_ITEM_PASS).gameObject;
+		_parent = transform.Find(_ITEM_PASS).gameObject;
 		_button = new GameObject[_view_items];
 		for (int count = 0; count < _view_items; count++) {
 			_button[count] = NGUITools.AddChild(_parent, _prefabButton);
@@ -139,7 +139,7 @@ public class vhs_DialogShop : vhs_DialogBase {
 			_button[count].transform.Find("Numbers_Price").GetComponent<vhs_Number>().UpdateNumber(vhs_TextFunction.AddComma(prise), vhs_Number.NumberColor.BASECOLOR);
 
 			//	期間限定なら情報を出す
-			UILabel limited = (UILabel)_button[count].transform.Find("Label_Limited").GetComponent<UILabel>();
+			UILabel limited = _button[count].transform.Find("Label_Limited").GetComponent<UILabel>();
 			limited.text = "";
 			if (_shop_list[count].term_flag != null) {
 				limited.text = _shop_list[count].term_flag;
@@ -148,7 +148,7 @@ public class vhs_DialogShop : vhs_DialogBase {
 
 
 			if (_shop_list[count].limit_count != -1) {
-				vhs_Number buycount = (vhs_Number)_button[count].transform.Find("LimitedCount/Numbers").GetComponent<vhs_Number>();
+				vhs_Number buycount = _button[count].transform.Find("LimitedCount/Numbers").GetComponent<vhs_Number>();
 				string buynum = vhs_DataPool.root.GetShopBuyCount(_shop_list[count].ID).ToString();
 				buycount.UpdateNumber(buynum, vhs_Number.NumberColor.BASECOLOR);
 			} else {
@@ -202,7 +202,7 @@ public class vhs_DialogShop : vhs_DialogBase {
 				}
 			}
 			if (_shop_list[i].limit_count != -1) {
-				vhs_Number buycount = (vhs_Number)_button[i].transform.Find("LimitedCount/Numbers").GetComponent<vhs_Number>();
+				vhs_Number buycount = _button[i].transform.Find("LimitedCount/Numbers").GetComponent<vhs_Number>();
 				string buynum = vhs_DataPool.root.GetShopBuyCount(_shop_list[i].ID).ToString();
 				buycount.UpdateNumber(buynum, vhs_Number.NumberColor.BASECOLOR);
 			}

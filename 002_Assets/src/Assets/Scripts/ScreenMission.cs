@@ -157,7 +157,7 @@ public class vhs_ScreenMission : vhs_ScreenBase {
 	}
 	
 	private void InitButton() {
-		parent = (GameObject)transform.Find( _ITEM_PASS ).gameObject;
+		parent = transform.Find( _ITEM_PASS ).gameObject;
 		_button = new GameObject[ _buttonnum ];
 		for( int count = 0; count < _buttonnum; count++ ) {
 			_button[ count ] = NGUITools.AddChild( parent, _prefabButton );

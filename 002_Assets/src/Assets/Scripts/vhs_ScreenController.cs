@@ -1667,7 +1667,7 @@ public class vhs_ScreenController : MonoBehaviour
 				{
 					vhs_Controller.root.buttonController.SetScreenObject(_goScreen);//↓の初期化処理前にしないとボタンが機能しないから.
 
-					vhs_ScreenBase sbscript = (vhs_ScreenBase)_goScreen.GetComponent<vhs_ScreenBase>();
+					vhs_ScreenBase sbscript = _goScreen.GetComponent<vhs_ScreenBase>();
 					if (sbscript != null) 
 					{
 						//---------------------------

@@ -163,7 +163,7 @@ public class vhs_ScreenJobDelete : vhs_ScreenJobListBase {
 			_SaleJobData = new string[_selectitem.Count];
 		
 			for( int ii = 0; ii < _selectitem.Count; ii++ ){
-				_SaleJobData[ii] = ( string )_selectitem[ii];
+				_SaleJobData[ii] = _selectitem[ii];
 			
 			}
 		

@@ -55,7 +55,7 @@ public class vhs_DialogMergeEquipResult : vhs_DialogBase {
 		GameObject prefab = NGUITools.AddChild(icon, _prefabIcon);
 		NGUITools.SetLayer(prefab, icon.layer);
 		prefab.name = "Icon_Base";
-		_iconB = prefab.GetComponent<vhs_IconImage>() as vhs_IconImage;
+		_iconB = prefab.GetComponent<vhs_IconImage>();
 		_iconB.SetButtonDisabled();
 		_iconB.Initialize(vhs_IconImage.TYPE.ITEM);
 		_iconB.SetImage(vhs_DataMerge.root._equipresult._data.itemicon, 0);

@@ -108,7 +108,7 @@ public class vhs_DialogArbeitDetail : vhs_DialogBase
 		if( bonusbuilding != null ) _bonus = bonusbuilding._type;
 
 		//アルバイト名
-		((GameObject)this.transform.Find( "Anchor/Panel_Label/Label_Name" ).gameObject).GetComponent<UILabel>().text = _data.parttime;
+		this.transform.Find( "Anchor/Panel_Label/Label_Name" ).gameObject.GetComponent<UILabel>().text = _data.parttime;
 
 		//賃金
 		if( _data.view.money != 0 )
@@ -120,21 +120,21 @@ public class vhs_DialogArbeitDetail : vhs_DialogBase
 			vhs_Number.NumberColor numCol = vhs_Number.NumberColor.BASECOLOR;
 			if( _bonus == 1 ) numCol = vhs_Number.NumberColor.BLUE;
 
-			((GameObject)this.transform.Find( "Anchor/Panel_Numbers/Numbers_Money" ).gameObject).GetComponent<vhs_Number>().UpdateNumber( "+" + vhs_TextFunction.AddComma( money ), numCol );
+			this.transform.Find( "Anchor/Panel_Numbers/Numbers_Money" ).gameObject.GetComponent<vhs_Number>().UpdateNumber( "+" + vhs_TextFunction.AddComma( money ), numCol );
 			
 			//収入ボーナス
-			if( bonusPoint != 0 ) ((GameObject)this.transform.Find( "Anchor/Panel_Numbers/Numbers_Bonus" ).gameObject).GetComponent<vhs_Number>().UpdateNumber( "+" + vhs_TextFunction.AddComma( bonusPoint ), numCol );
+			if( bonusPoint != 0 ) this.transform.Find( "Anchor/Panel_Numbers/Numbers_Bonus" ).gameObject.GetComponent<vhs_Number>().UpdateNumber( "+" + vhs_TextFunction.AddComma( bonusPoint ), numCol );
 			
-			((GameObject)this.transform.Find( "Anchor/Panel_Window/Sprite_Remuneration" ).gameObject).SetActive( true );
+			this.transform.Find( "Anchor/Panel_Window/Sprite_Remuneration" ).gameObject.SetActive( true );
 
 			//ボーナステキストの追加
-			if( _bonus == 1 ) ((GameObject)this.transform.Find( "Anchor/Panel_Board/Board_MoneyBonus" ).gameObject).SetActive( true );
+			if( _bonus == 1 ) this.transform.Find( "Anchor/Panel_Board/Board_MoneyBonus" ).gameObject.SetActive( true );
 		}
 
 		if( _data.view.gachapoint != 0 )
 		{
-			((GameObject)this.transform.Find( "Anchor/Panel_Numbers/Numbers_Gacha" ).gameObject).GetComponent<vhs_Number>().UpdateNumber( "+" + vhs_TextFunction.AddComma( _data.view.gachapoint ), vhs_Number.NumberColor.BASECOLOR );
-			((GameObject)this.transform.Find( "Anchor/Panel_Window/Sprite_Ggacha" ).gameObject).SetActive( true );
+			this.transform.Find( "Anchor/Panel_Numbers/Numbers_Gacha" ).gameObject.GetComponent<vhs_Number>().UpdateNumber( "+" + vhs_TextFunction.AddComma( _data.view.gachapoint ), vhs_Number.NumberColor.BASECOLOR );
+			this.transform.Find( "Anchor/Panel_Window/Sprite_Ggacha" ).gameObject.SetActive( true );
 		}
 
 		//娘さんのキャラ変動
@@ -142,15 +142,15 @@ public class vhs_DialogArbeitDetail : vhs_DialogBase
 		_numCharacteristicPoint = new vhs_Number[ _MAX_CHARACTERISTIC ];
 		for( int i=0; i<_MAX_CHARACTERISTIC; i++ )
 		{
-			_goCharacteristicIcon[ i ] = (GameObject)this.transform.Find( "Anchor/Panel_Window/Icon_Characteristic" + i ).gameObject;
-			_numCharacteristicPoint[ i ] = ((GameObject)this.transform.Find( "Anchor/Panel_Numbers/Numbers_Characteristic" + i ).gameObject).GetComponent<vhs_Number>();
+			_goCharacteristicIcon[ i ] = this.transform.Find( "Anchor/Panel_Window/Icon_Characteristic" + i ).gameObject;
+			_numCharacteristicPoint[ i ] = this.transform.Find( "Anchor/Panel_Numbers/Numbers_Characteristic" + i ).gameObject.GetComponent<vhs_Number>();
 		}
 		
 		//イベントポイント
 		if( _data.view.em != 0 )
 		{
-			((GameObject)this.transform.Find( "Anchor/Panel_Numbers/Numbers_Em" ).gameObject).GetComponent<vhs_Number>().UpdateNumber( "+" + vhs_TextFunction.AddComma( _data.view.em ), vhs_Number.NumberColor.BASECOLOR );
-			((GameObject)this.transform.Find( "Anchor/Panel_Window/Sprite_EventMoney" ).gameObject).SetActive( true );
+			this.transform.Find( "Anchor/Panel_Numbers/Numbers_Em" ).gameObject.GetComponent<vhs_Number>().UpdateNumber( "+" + vhs_TextFunction.AddComma( _data.view.em ), vhs_Number.NumberColor.BASECOLOR );
+			this.transform.Find( "Anchor/Panel_Window/Sprite_EventMoney" ).gameObject.SetActive( true );
 		}
 
 
@@ -191,8 +191,8 @@ public class vhs_DialogArbeitDetail : vhs_DialogBase
 		/******************************************************/
 		/*                       アイテム                     */
 		/******************************************************/
-		GameObject itemslot = (GameObject)this.transform.Find( _ITEM_SLOT ).gameObject;
-		GameObject rateslot = (GameObject)this.transform.Find( "Anchor/Panel_Rate/" ).gameObject;
+		GameObject itemslot = this.transform.Find( _ITEM_SLOT ).gameObject;
+		GameObject rateslot = this.transform.Find( "Anchor/Panel_Rate/" ).gameObject;
 		
 		int n = 0;
 		int count = 0;
@@ -252,7 +252,7 @@ public class vhs_DialogArbeitDetail : vhs_DialogBase
 		//ボーナステキストの表示
 		if( _bonus == 2 )
 		{
-			((GameObject)this.transform.Find( "Anchor/Panel_Board/Board_DropBonus" ).gameObject).SetActive( true );
+			this.transform.Find( "Anchor/Panel_Board/Board_DropBonus" ).gameObject.SetActive( true );
 		}
 
 		Vector3 spos = itemslot.transform.localPosition;

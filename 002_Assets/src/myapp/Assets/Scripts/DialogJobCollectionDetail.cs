@@ -12,7 +12,7 @@ public class vhs_DialogJobCollectionDetail : vhs_DialogBase
 	{
 		int iJob = _data_job.jobst;
 
-		UITexture _image = transform.Find("Anchor/Panel_Image/Texture").GetComponent<UITexture>() as UITexture;
+		UITexture _image = transform.Find("Anchor/Panel_Image/Texture").GetComponent<UITexture>();
 		_image.mainTexture = Resources.Load("character_image/st_" + iJob) as Texture2D;
 
 		base.CreateScreen(null);

@@ -97,7 +97,7 @@ public class vhs_MessageTransfar : MonoBehaviour
             _isDown         = true;
             _isLongPress    = false;
             _isSwipe        = false;
-            _pressTime      = (float)Time.time;
+            _pressTime      = Time.time;
         } else {
 
             _isDown         = false;
