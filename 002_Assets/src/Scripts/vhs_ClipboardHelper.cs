@@ -33,8 +33,7 @@ public class vhs_ClipboardHelper
 	{
 		get {
 			PropertyInfo P = GetSystemCopyBufferProperty();
-			string clipboard = (string) P.GetValue(null, null);
-			return clipboard;
+			return (string) P.GetValue(null, null);
 		}
 		set {
 			PropertyInfo P = GetSystemCopyBufferProperty();

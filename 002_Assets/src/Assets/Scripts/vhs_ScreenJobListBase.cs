@@ -95,8 +95,7 @@ public class vhs_ScreenJobListBase : vhs_ScreenBase
 			{
 				_icon[i].ReleaseCursor();
 			}
-			bool tmp = vhs_DataPool.root.CheckSpecialJobForFestival(_jobdata[i]._param.musume_unique,0);
-			_icon[i].SetSpecial(tmp);
+			_icon[i].SetSpecial(vhs_DataPool.root.CheckSpecialJobForFestival(_jobdata[i]._param.musume_unique,0));
 			
 			int num = GetIconNumber(_jobdata[i]);
 			_icon[i].SetNumber(sorttype,num);

@@ -262,8 +262,7 @@ public class vhs_DataPool
 
 	public int GetMusumeStressMax()
 	{
-		int result = 100;
-		return result;
+		return 100;
 	}
 
 	public int GetMusumeFavorability()
@@ -588,8 +587,7 @@ public class vhs_DataPool
 		{
 			return -1;
 		}
-		int result = this.GetLastDate() - musume.days + 1;
-		return result;
+		return this.GetLastDate() - musume.days + 1;
 	}
 
 	public bool CheckLastDay()
@@ -789,8 +787,7 @@ public class vhs_DataPool
 		{
 			return 0;
 		}
-		int num = DATAPOOL.root.userdata.job_musume.Length;
-		return num;
+		return DATAPOOL.root.userdata.job_musume.Length;
 	}
 
 	public int GetJobNumLimit()
@@ -809,8 +806,7 @@ public class vhs_DataPool
 		{
 			return 0;
 		}
-		int num = DATAPOOL.root.userdata.costume.Length;
-		return num;
+		return DATAPOOL.root.userdata.costume.Length;
 	}
 
 	public int GetEquipNumFromId(int equipId)
@@ -2582,8 +2578,7 @@ public class vhs_DataPool
 
 	public staticdata.parttimejob[] GetArbeitData()
 	{
-		staticdata.parttimejob[] sd_parttimejob = DATAPOOL.root.sd_parttimejob;
-		return sd_parttimejob;
+		return DATAPOOL.root.sd_parttimejob;
 	}
 
 	public int GetLevelBonustMoney(int basemoney, int level)

@@ -73,8 +73,7 @@ public class vhs_DialogMergeJobResult : vhs_DialogBase {
 	private int GetLeftMerge() {
 		int limit = vhs_DataMerge.root._musumeresult._data.mix_limit;
 		int used = vhs_DataMerge.root._musumeresult._param.job_grow;
-		int left = limit - used;
-		return left;
+		return limit - used;
 	}
 
 	private void UpdateMergeParam() {
