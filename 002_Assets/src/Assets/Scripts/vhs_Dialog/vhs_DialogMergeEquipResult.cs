@@ -262,10 +262,10 @@ public class vhs_DialogMergeEquipResult : vhs_DialogBase {
 						return;
 					}
 				}else {
-					int test = maxlv - limmitadd * addlimitbreak;
-					int moge = test + baselimitbreak * limmitadd;
+					int basemaxlv = maxlv - limmitadd * addlimitbreak;
+					int currentmaxlv = basemaxlv + baselimitbreak * limmitadd;
 
-					if (vhs_DataMerge.root._equipresult._param.level >= moge) {
+					if (vhs_DataMerge.root._equipresult._param.level >= currentmaxlv) {
 						vhs_DataMerge.root._equipbase = null;
 						vhs_Controller.root.screenController.SetScreen(vhs_ScreenController.SCREEN_ID.SCREEN_CHARACTERTOP);
 						return;
