@@ -232,7 +232,7 @@ public class vhs_Mobage
 				break;
 			}
 			
-			showErrorAialog(title, message);
+			showErrorDialog(title, message);
 		};
 		
 		offerwallC.LeaveApplication += ( object sender, System.EventArgs e) => 
@@ -254,7 +254,7 @@ public class vhs_Mobage
 		offerwallC.LoadAd();
 	}
 	
-	void showErrorAialog(string title, string message)
+	void showErrorDialog(string title, string message)
 	{
 	}
 
