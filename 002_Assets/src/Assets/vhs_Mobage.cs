@@ -451,7 +451,7 @@ public class vhs_Mobage
 		{
 			vhs_DataDialogCommon.ReplaceTable[]	param = 
 			{
-				new vhs_DataDialogCommon.ReplaceTable( "$ITEM_NAME$" , (string)shop.goods_name ),
+				new vhs_DataDialogCommon.ReplaceTable( "$ITEM_NAME$" , shop.goods_name ),
 				new vhs_DataDialogCommon.ReplaceTable( "$BEFORE_NUM$" , vhs_DataShop.root.before.ToString() ),
 				new vhs_DataDialogCommon.ReplaceTable( "$AFTER_NUM$" , vhs_DataShop.root.after.ToString() )
 			};
@@ -461,7 +461,7 @@ public class vhs_Mobage
 		{
 			vhs_DataDialogCommon.ReplaceTable[]	param = 
 			{
-				new vhs_DataDialogCommon.ReplaceTable( "$ITEM_NAME$" , (string)shop.goods_name )
+				new vhs_DataDialogCommon.ReplaceTable( "$ITEM_NAME$" , shop.goods_name )
 			};
 			vhs_DataDialogCommon.SetCommonParam(vhs_DataDialogCommon.COMMON_ID.SHOP_ITEM_COMPLETE_BUY, param);
 		}
