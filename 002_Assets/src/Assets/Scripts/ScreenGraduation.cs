@@ -294,7 +294,7 @@ public class vhs_ScreenGraduation : vhs_ScreenBase
 			break;
 		
 		case STATUS_PLAY_SCENARIO:
-			vhs_Controller.root.soundController.PlayBGM(1);
+			vhs_Controller.root.soundController.PlayBGM(vhs_DataBGM.BGM_ENDING);
 			_parambg.SetActive(false);
 			_params.SetActive(false);
 			_labelgo.SetActive(true);
@@ -374,7 +374,7 @@ public class vhs_ScreenGraduation : vhs_ScreenBase
 			break;
 
 		case STATUS_NEW_GAME_DIALOG:
-			vhs_Controller.root.soundController.PlayBGM(0);
+			vhs_Controller.root.soundController.PlayBGM(vhs_DataBGM.BGM_TOWN);
 			_buttonnext.SetActive (false);
 			_buttonskip.SetActive(true);
 			GameObject.Destroy( _jobmap );
