@@ -36,7 +36,7 @@ public class vhs_DialogGraduation : vhs_DialogBase
 	public override void CreateScreen(Action<string> listener = null)
 	{
 		_status = 0;
-		_positiongo = ((Component)base.transform.Find("Anchor/Panel_Lwf")).gameObject;
+		_positiongo = base.transform.Find("Anchor/Panel_Lwf").gameObject;
 		_labelgo.SetActive(false);
 		_player = new vhs_EventPlayer();
 		_player.Initialize(_positiongo, "cc40023", OnPostLoad);

@@ -304,7 +304,7 @@ public class vhs_ScreenBattleOfficialReward : vhs_ScreenBase
 			for(rewardCounter = 0;rewardCounter < count;rewardCounter++)
 			{
 				if(sdList[schoolCounter].reward_item_id[rewardCounter] == 0)	continue;
-				dat._itemList.Add((int)sdList[schoolCounter].reward_item_id[rewardCounter]);
+				dat._itemList.Add(sdList[schoolCounter].reward_item_id[rewardCounter]);
 				dat._numList.Add(sdList[schoolCounter].reward_item_num[rewardCounter]);
 			}
 
@@ -505,7 +505,7 @@ public class vhs_ScreenBattleOfficialReward : vhs_ScreenBase
 			
 
 			itemname[itemcounter].GetComponent<UILabel>().text = sd.item_name;
-			name = vhs_DataDialogCommon.STRING_NUM_TIMES_J + vhs_TextFunction.AddComma((int)numList[itemcounter]);
+			name = vhs_DataDialogCommon.STRING_NUM_TIMES_J + vhs_TextFunction.AddComma(numList[itemcounter]);
 			itemnum[itemcounter].GetComponent<UILabel>().text = name;
 			
 		}

@@ -16,7 +16,7 @@ public class vhs_ScreenJobListFormation : vhs_ScreenJobListBase {
 
 	public override void CreateScreen() {
 
-		_index = (int)vhs_DataFormation.root.selectindex;
+		_index = vhs_DataFormation.root.selectindex;
 		if( _index == 0 ) {
 			// ‰£‘jƒXƒƒbƒg‚Æ‚»‚êˆÈŠO‚Å”z’u‚ÌÝ’è‚ªˆÙ‚È‚é‚½‚ßABIndex‚ª0‚Ì‚Æ‚«ˆø‚©‚È‚¢‚Ü‚Ü‚É‚·‚é
 			transform.Find("Camera/Anchor/Panel_Menu/Button_Delete").gameObject.GetComponent< UIButton >().isEnabled = false;
@@ -69,7 +69,7 @@ public class vhs_ScreenJobListFormation : vhs_ScreenJobListBase {
 
 	public override void ButtonClicked( string btnname ) {
 
-		int index = (int)vhs_DataFormation.root.selectindex;
+		int index = vhs_DataFormation.root.selectindex;
 		switch( btnname ) {
 		case "Button_Back":
 			vhs_Controller.root.screenController.SetScreen( vhs_ScreenController.SCREEN_ID.SCREEN_BATTLE_OFFICIAL_FORMATION );
