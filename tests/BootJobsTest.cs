@@ -1,5 +1,8 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static Game;
@@ -23,6 +26,38 @@ public class BootJobsTest
 			Assert.Equal(((int)user["item"][0]["num"]).ToString("#,0"), Screen.Number(show, Status + "Panel_Money/Numbers_Money"));
 			Assert.Equal(user["ap"]["current"].ToString(), Screen.Number(show, Status + "MainStatus/Panel_Numbers/Numbers_Ap_Now"));
 			Assert.Contains("button Map/Camera/Anchor/Panel/Map/Button_Building_001 enabled", show);
+		}
+	}
+
+	// a sign-in that failed (the game server out of reach at the first try) is made again by a tap on the error
+	[Fact]
+	public void J1_SignInIsTriedAgainAfterAnError()
+	{
+		using (Game game = new Game())
+		using (HttpListener info = new HttpListener())
+		{
+			int port = GameServer.Server.FreePort(), down = GameServer.Server.FreePort(), asked = 0;
+			info.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			info.Start();
+			new Thread(() =>
+			{
+				try
+				{
+					while (true)
+					{
+						HttpListenerContext c = info.GetContext();
+						string root = "http://127.0.0.1:" + (asked++ == 0 ? down : game.Server.Port) + "/";
+						byte[] text = Encoding.UTF8.GetBytes("{\"url\":\"" + root + "rpc\",\"aurl\":\"" + root + "assets/\",\"webviewurl\":\"" + root + "webview/\",\"appreview\":0}");
+						c.Response.OutputStream.Write(text, 0, text.Length);
+						c.Response.Close();
+					}
+				}
+				catch (Exception) { }	// the listener closed
+			}) { IsBackground = true }.Start();
+			game.AppInfoUrl = "http://127.0.0.1:" + port + "/appinfo/";
+			string[] shows = game.Play("1000001", "wait 20", "show", "tap ScreenTop", Start, "show").Split(new[] { "screen: " }, StringSplitOptions.None);
+			Assert.Contains("label ScreenTop/Camera/Anchor/Panel_Error/Label \"通信エラー", shows[1]);
+			Assert.StartsWith("SCREEN_LOGIN_BONUS", shows[2]);
 		}
 	}
 

@@ -13,6 +13,8 @@ public sealed class Game : IDisposable
 	public readonly GameServer.Server Server = new GameServer.Server();
 	readonly string prefs = Path.GetTempFileName();
 	static readonly string dir = AppDomain.CurrentDomain.BaseDirectory;
+	// where the game reads its app-info (VHS_APP_INFO_URL): the server's own unless set
+	public string AppInfoUrl;
 
 	// today: the server's day setting, as GAMESERVER_TODAY gives it ("+N": N days after the real today)
 	public Game(string today = null)
@@ -27,7 +29,7 @@ public sealed class Game : IDisposable
 		ProcessStartInfo si = new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "Player.exe") + "\"");
 		si.UseShellExecute = false;
 		si.RedirectStandardInput = si.RedirectStandardOutput = true;
-		si.EnvironmentVariables["VHS_APP_INFO_URL"] = "http://127.0.0.1:" + Server.Port + "/appinfo/";
+		si.EnvironmentVariables["VHS_APP_INFO_URL"] = AppInfoUrl ?? "http://127.0.0.1:" + Server.Port + "/appinfo/";
 		si.EnvironmentVariables["MOBAGE_USER_ID"] = signIn;
 		si.EnvironmentVariables["UNITY_PLAYERPREFS"] = prefs;
 		using (Process p = Process.Start(si))

@@ -74,7 +74,7 @@ public class VGMobageConnection : MonoBehaviour {
 	///	MobageSocial プラグイン.onLoginComplete
 	public void onLoginComplete( string	userID ) {
 		
-		if(mLoginUserId == null || mLoginUserId != userID){
+		if(mLoginUserId == null || mLoginUserId != userID || loginSequence == LOGSEQ_CHECK){
 			mLoginUserId = userID;
 			loginSequence = LOGSEQ_CHECK;
 			

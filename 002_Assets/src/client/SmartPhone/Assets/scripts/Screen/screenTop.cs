@@ -208,6 +208,7 @@ public class vhs_ScreenTop : MonoBehaviour
 		switch( _status ) {
 		case STATUS_ERROR:
 			_status = STATES_LOGIN;
+			_connection.loginSequence = 0;	// 前回のエラーを残さない
 			_errorpanel.SetActive(false);
 	        StartCoroutine(LoginRetry());
 			break;
