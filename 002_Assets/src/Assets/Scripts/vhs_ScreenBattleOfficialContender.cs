@@ -45,11 +45,12 @@ public class vhs_ScreenBattleOfficialContender : vhs_ScreenTweenActionBase {
 		for(int i = 0; i < _PARAM_MAX; i++) {
 			transform.Find("Camera/Anchor/Panel_Numbers/Param_1" + i).gameObject.GetComponent<vhs_Number>().UpdateNumber(""+_matchingData.rival_param[i], vhs_Number.NumberColor.BASECOLOR);
 		}
-		int  female_side_num = _matchingData.image.Length;
+		job[] rivalsjob = vhs_DataBattleOfficial.root.rivalsjob;
+		int  female_side_num = rivalsjob.Length;
 		_button_1 = new GameObject[female_side_num];
 		_icon_1 = new vhs_IconImage[female_side_num];
 		for(int i = 0; i < female_side_num; i++) {
-			if( _matchingData.image[i] == 0 ){
+			if( rivalsjob[i] == null ){
 				continue;
 			}
 			
@@ -57,7 +58,7 @@ public class vhs_ScreenBattleOfficialContender : vhs_ScreenTweenActionBase {
 			_button_1[i].name = _BUTTON_LABEL + ((1*10)+i).ToString("D3");
 			_icon_1[i] = _button_1[i].GetComponent<vhs_IconImage>();
 			_icon_1[i].Initialize(vhs_IconImage.TYPE.JOB);
-			_icon_1[i].SetImage(_matchingData.image[i], 0);
+			_icon_1[i].SetImage(rivalsjob[i].jobicon, 0);
 			_icon_1[i].SetButtonDisabled();
 		}
 		
@@ -231,6 +232,7 @@ public class vhs_ScreenBattleOfficialContender : vhs_ScreenTweenActionBase {
 		int	num = 5;
 		int[] image = new int[num];
 		int[] param = new int[5];
+		job[] rivalsjob = new job[num];
 		for(int i = 0; i < num; i++) {
 			int npc_id = npclist.npc_id[i];
 			
@@ -247,10 +249,12 @@ public class vhs_ScreenBattleOfficialContender : vhs_ScreenTweenActionBase {
 			}
 			
 			image[i] = npc_user_job.jobicon;
+			rivalsjob[i] = npc_user_job;
 		}
 		
 		vhs_DataBattleOfficial.root.matchingResult.rival_param = param;
 		vhs_DataBattleOfficial.root.matchingResult.image = image;
+		vhs_DataBattleOfficial.root.rivalsjob = rivalsjob;
 		vhs_DataBattleOfficial.root.matchingResult.rival_name = npclist.player_name;
 		vhs_Controller.root.screenController.SetScreen(vhs_ScreenController.SCREEN_ID.SCREEN_BATTLE_OFFICIAL_CONTENDER);
 	}
