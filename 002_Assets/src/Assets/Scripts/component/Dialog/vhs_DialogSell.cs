@@ -272,10 +272,10 @@ public class vhs_DialogSell : vhs_DialogBase
 		{
 			Sell_Title.spriteName = "title_equipment";
 			
-			vhs_DataCommon.root.helpTitle = "" + Total_Coin_Value;
-			
 			Total_Point_Value = vhs_DataCommon.root.totalPointValue;
 			Total_Coin_Value = vhs_DataCommon.root.totalCoinValue;
+			
+			vhs_DataCommon.root.helpTitle = "" + Total_Coin_Value;
 		}
 		else if(ParentName  == "JOB")
 		{
