@@ -3465,11 +3465,11 @@ public class vhs_DataPool
 				this._dummy_item[i].item_id = sd_item[i].ID;
 				if (id == this._dummy_item[i].item_id)
 				{
-					this._dummy_item[i].num = 0;
+					this._dummy_item[i].num = num;
 				}
 				else
 				{
-					this._dummy_item[i].num = num;
+					this._dummy_item[i].num = 0;
 				}
 			}
 		}
