@@ -24,6 +24,7 @@ public class vhs_DialogFriendDetail : vhs_DialogBase {
   {
     _button_delete  = transform.Find( _BUTTON_DELETE_PASS ).gameObject;
     _button_entry   = transform.Find( _BUTTON_ENTRY_PASS ).gameObject;
+    friend_name     = DATAPOOL.root.friend_info_result.friend_userdata.name;
 
     base.CreateScreen( null );
 
