@@ -96,6 +96,8 @@ public class vhs_ScreenJobCollection : vhs_ScreenBase
 				vhs_DataCharacter.root._jobdetailBack = vhs_ScreenController.SCREEN_ID.SCREEN_JOBCOLLECTION;
 				vhs_DataCharacter.root._musume = null;
 				vhs_DataCharacter.root._musumejob = _data[iIndex];
+				vhs_DataCharacter.root._playername = string.Empty;
+				vhs_Controller.root.screenController.SetScreen(vhs_ScreenController.SCREEN_ID.SCREEN_STATUS_COLLECTION_MUSUME);
 				break;
 		}
 
